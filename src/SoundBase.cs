@@ -106,7 +106,7 @@ public class SoundBase : MonoBehaviour
     /// <summary>
     /// The volume given here is multiplied by the source volume, so a muted source stays silent.
     /// </summary>
-    public void PlayOne(AudioClip clip, float volume)
+    public void PlayOne(AudioClip clip, float volume = 1f)
     {
         audioSource.PlayOneShot(clip, volume);
     }

@@ -136,10 +136,9 @@ namespace Elite.Data
         {
             if (airCraftsInfo == null || airCraftsInfo.Length <= 0)
             {
-                // The count starts at 1, not 0, and is capped at NUMBER_OF_AIRCRAFT. With only the
-                // first plane unlocked it reads 2, so IsUnlockAllAircaft turns true once four of
-                // the five are unlocked.
-                _counterUnlockAirCaft = 1;
+                // Counts every unlocked plane, the first one included, capped at
+                // NUMBER_OF_AIRCRAFT, so IsUnlockAllAircaft turns true once all five are unlocked.
+                _counterUnlockAirCaft = 0;
                 airCraftsInfo = new AirCraftInfo[NUMBER_OF_AIRCRAFT];
                 for (int i = 0; i < NUMBER_OF_AIRCRAFT; i++)
                 {
@@ -323,7 +322,7 @@ namespace Elite.Data
         /// </summary>
         void CounterAirCaft()
         {
-            _counterUnlockAirCaft = 1;
+            _counterUnlockAirCaft = 0;
             if (airCraftsInfo == null || airCraftsInfo.Length <= 0)
             {
                 for (int i = 0; i < NUMBER_OF_AIRCRAFT; i++)

@@ -11,7 +11,7 @@ namespace Elite.Data
     {
         public static event Action<int> OnClaimedReward = delegate { };
         /// <summary>
-        /// -1 means not loaded yet; the getters read the save lazily.
+        /// -1 means not loaded yet; Awake loads them through the getters.
         /// </summary>
         int _currentMission = -1;
         public int CurrentMission
@@ -46,6 +46,9 @@ namespace Elite.Data
                 SaveGame.Save<int>("EndlessCurrentMission", 1);
                 SaveGame.Save<int>("EndlessCurrentEnemyNumber", 0);
             }
+            // Loaded here, so the methods that read the fields see the saved progress.
+            _currentMission = CurrentMission;
+            _currentEnemy = CurrentEnemy;
         }
 
         public int GetQuestTarget()
@@ -79,8 +82,7 @@ namespace Elite.Data
 
         public void ClaimReward()
         {
-            // Reads the backing fields directly, so CurrentMission or CurrentEnemy should have
-            // loaded them first.
+            // Reads the backing fields directly; Awake has loaded them.
             if (_currentEnemy < GetQuestTarget())
             {
                 return;

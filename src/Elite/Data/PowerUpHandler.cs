@@ -82,9 +82,10 @@ namespace Elite.Data
         }
         private void OnSceneChanged(Scene arg0, Scene arg1)
         {
-            // Entering a gameplay scene uses up one of each picked kind. The flag stays set, so it
-            // is consumed again on the next gameplay scene until a Menu scene clears it.
-            if(arg1.name.Contains("Level") || arg1.name.Contains("EndBoss") || arg1.name.Contains("EndLess"))
+            // Entering a play scene (Level*, Boss, EndLess) uses up one of each picked kind. The
+            // flag stays set, so it is consumed again on the next play scene until a Menu scene
+            // clears it.
+            if(arg1.name.StartsWith("Level") || arg1.name == "Boss" || arg1.name == "EndLess")
             {
                 for(int i = 0; i < NUMBER_OF_KIND_POWERUP; i++)
                 {

@@ -1,0 +1,10 @@
+namespace Elite.Data
+{
+    /// <summary>
+    /// The order matches the save-key arrays that are indexed by it; the names are save keys.
+    /// </summary>
+    public enum DailyQuestType
+    {
+        Booters, DestroyBosses, DestroyEnemies, MissionsComplete, Skills, NormalIsEasy, HardIsHandle, CrazyIsPossible
+    }
+}

@@ -1,0 +1,56 @@
+using Elite.Data;
+using NewUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Scenes
+{
+    /// <summary>
+    /// The first scene: creates the persistent objects (the data set, the data handlers, sound and
+    /// music) and loads "Menu". The data set is read once per process; the handlers are made when
+    /// they are not there yet.
+    /// </summary>
+    public static class BootScene
+    {
+        public const string Name = "Boot";
+        static bool dataLoaded;
+
+        public static void Build()
+        {
+            if (!dataLoaded)
+            {
+                dataLoaded = true;
+                var init = SceneKit.Make<InitData>("InitData");
+                init.data = Resources.Load<SerializableSet>("SerializableSet");
+                Object.DontDestroyOnLoad(SceneKit.On(init));
+            }
+            Persistent<GameUnit>();
+            Persistent<GameStatistic>();
+            Persistent<SettingHandler>();
+            Persistent<AchievementHandler>();
+            Persistent<DailyQuestHandler>();
+            Persistent<PowerUpHandler>();
+            Persistent<SocialInteractiveHandler>();
+            Persistent<AirCraftHandler>();
+            Persistent<SoundBase>();
+            var music = Persistent<MusicBase>();
+            if (music != null)
+            {
+                music.music = SceneKit.Many<AudioClip>("music", 3, music.transform);
+            }
+            SceneManager.LoadScene("Menu");
+        }
+
+        /// <summary>A root object kept across scenes, unless one is already there.</summary>
+        static T Persistent<T>() where T : Component
+        {
+            if (Object.FindObjectOfType<T>() != null)
+            {
+                return null;
+            }
+            var c = SceneKit.Make<T>(typeof(T).Name);
+            Object.DontDestroyOnLoad(c.gameObject);
+            return SceneKit.On(c);
+        }
+    }
+}
