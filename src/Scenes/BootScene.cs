@@ -32,6 +32,7 @@ namespace Scenes
             Persistent<PowerUpHandler>();
             Persistent<SocialInteractiveHandler>();
             Persistent<AirCraftHandler>();
+            Persistent<IronSourceManager>();
             Persistent<SoundBase>();
             var music = Persistent<MusicBase>();
             if (music != null)

@@ -1,0 +1,99 @@
+// Stand-in for the IronSource ads SDK (an ad service): a rewarded video or an interstitial shows
+// at once and reports itself watched; its events arrive on the next frame, as the SDK calls back
+// after the ad.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class IronSourcePlacement
+{
+    readonly string name, rewardName; readonly int amount;
+    public IronSourcePlacement(string name, string rewardName, int amount) { this.name = name; this.rewardName = rewardName; this.amount = amount; }
+    public string getPlacementName() => name;
+    public string getRewardName() => rewardName;
+    public int getRewardAmount() => amount;
+}
+
+public class IronSourceError
+{
+    readonly int code; readonly string description;
+    public IronSourceError(int code, string description) { this.code = code; this.description = description; }
+    public int getCode() => code;
+    public string getDescription() => description;
+}
+
+public static class IronSourceEvents
+{
+    public static event Action onRewardedVideoAdOpenedEvent;
+    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+    public static event Action onRewardedVideoAdClosedEvent;
+    public static event Action<bool> onRewardedVideoAvailabilityChangedEvent;
+    public static event Action onInterstitialAdReadyEvent;
+    public static event Action<IronSourceError> onInterstitialAdLoadFailedEvent;
+    public static event Action onInterstitialAdShowSucceededEvent;
+    public static event Action onInterstitialAdClosedEvent;
+
+    internal static void RewardedShown(string placement)
+    {
+        onRewardedVideoAdOpenedEvent?.Invoke();
+        onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement(placement, "reward", 1));
+        onRewardedVideoAdClosedEvent?.Invoke();
+    }
+    internal static void InterstitialShown()
+    {
+        onInterstitialAdShowSucceededEvent?.Invoke();
+        onInterstitialAdClosedEvent?.Invoke();
+    }
+}
+
+public class IronSource
+{
+    public static IronSource Agent { get; } = new IronSource();
+    readonly List<Action> pending = new List<Action>();
+    bool hooked;
+
+    /// <summary>How many rewarded videos and interstitials were shown.</summary>
+    public int RewardedShown { get; private set; }
+    public int InterstitialsShown { get; private set; }
+
+    public void init(string appKey) { }
+    public void init(string appKey, params string[] adUnits) { }
+    public void validateIntegration() { }
+    public void shouldTrackNetworkState(bool track) { }
+    public void onApplicationPause(bool paused) { }
+    public void setUserId(string id) { }
+
+    public bool isRewardedVideoAvailable() => true;
+    public void showRewardedVideo() => showRewardedVideo("DefaultRewardedVideo");
+    public void showRewardedVideo(string placement)
+    {
+        RewardedShown++;
+        Debug.Log("[Ads] rewarded video " + placement);
+        Later(() => IronSourceEvents.RewardedShown(placement));
+    }
+
+    public void loadInterstitial() { }
+    public bool isInterstitialReady() => true;
+    public void showInterstitial() => showInterstitial("DefaultInterstitial");
+    public void showInterstitial(string placement)
+    {
+        InterstitialsShown++;
+        Debug.Log("[Ads] interstitial " + placement);
+        Later(IronSourceEvents.InterstitialShown);
+    }
+
+    void Later(Action a)
+    {
+        if (!hooked) { hooked = true; Engine.Updating += Flush; }
+        pending.Add(a);
+    }
+    void Flush()
+    {
+        var list = pending.ToArray();
+        pending.Clear();
+        foreach (var a in list)
+        {
+            try { a(); } catch (Exception e) { Debug.LogException(e); }
+        }
+    }
+}
