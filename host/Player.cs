@@ -179,12 +179,26 @@ namespace Host
             var type = FindType(target.Substring(0, dot));
             string member = target.Substring(dot + 1);
             const BindingFlags all = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+            object instance = null;
+            bool staticMember = type.GetMethods(all).Any(m => m.Name == member && m.IsStatic && m.GetParameters().Length >= args.Length)
+                || (type.GetProperty(member, all)?.GetMethod?.IsStatic ?? type.GetField(member, all)?.IsStatic ?? false);
+            if (!staticMember && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                // A plain class: its constructor takes the first arguments, the member the rest.
+                var ctor = type.GetConstructors().Where(c => c.GetParameters().Length <= args.Length)
+                    .OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
+                if (ctor != null && ctor.GetParameters().Length > 0)
+                {
+                    var ps = ctor.GetParameters();
+                    instance = ctor.Invoke(ps.Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
+                    args = args.Skip(ps.Length).ToArray();
+                }
+            }
             var method = type.GetMethods(all).Where(m => m.Name == member && m.GetParameters().Length >= args.Length
                     && m.GetParameters().Skip(args.Length).All(p => p.IsOptional) && !m.IsGenericMethodDefinition)
                 .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
-            object instance = null;
             bool isStatic = method != null ? method.IsStatic : (type.GetProperty(member, all)?.GetMethod?.IsStatic ?? type.GetField(member, all)?.IsStatic ?? false);
-            if (!isStatic)
+            if (!isStatic && instance == null)
             {
                 instance = UnityEngine.Object.FindObjectOfType(type);
                 if (instance == null) throw new ArgumentException($"no active {type.Name}");

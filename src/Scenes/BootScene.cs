@@ -29,6 +29,7 @@ namespace Scenes
             Persistent<SettingHandler>();
             Persistent<AchievementHandler>();
             Persistent<DailyQuestHandler>();
+            Persistent<EndlessQuestHandler>();
             Persistent<PowerUpHandler>();
             Persistent<SocialInteractiveHandler>();
             Persistent<AirCraftHandler>();
