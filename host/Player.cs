@@ -133,15 +133,42 @@ namespace Host
             return go;
         }
 
-        /// <summary>Presses the active Button at the path, as a person's tap does.</summary>
+        /// <summary>
+        /// A person's tap on the active Button at the path: the pointer goes down on it for the
+        /// frame, and the button is pressed unless the event system is off or a full-screen UI
+        /// overlay drawn above it catches the tap.
+        /// </summary>
         public static void Click(string path)
         {
             var go = Find(path);
             var button = go.GetComponent<Button>();
             if (button == null) throw new ArgumentException($"'{path}' has no Button");
-            if (!button.IsInteractable()) { Console.WriteLine($"'{path}' is not interactable"); return; }
             EventSystem.pointerTarget = go;
+            var cam = Camera.main;
+            Input.Press(cam != null ? (Vector2)cam.WorldToScreenPoint(go.transform.position) : Vector2.zero);
+            Input.Release();
+            if (!button.IsInteractable()) { Console.WriteLine($"'{path}' is not interactable"); return; }
+            if (EventSystem.current != null && !EventSystem.current.enabled) { Console.WriteLine("input is off"); return; }
+            var blocker = Blocker(go);
+            if (blocker != null) { Console.WriteLine($"'{path}' is covered by '{Path(blocker.transform)}'"); return; }
             button.Press();
+        }
+
+        /// <summary>An active full-screen raycast target drawn after the object (above it), if any.</summary>
+        static GameObject Blocker(GameObject target)
+        {
+            bool after = false;
+            foreach (var root in Engine.Roots())
+                foreach (var g in root.GetComponentsInChildren<Graphic>())
+                {
+                    if (g.gameObject == target) { after = true; continue; }
+                    if (!after || !g.enabled || !g.raycastTarget) continue;
+                    var rt = g.rectTransform;
+                    if (rt.anchorMin != Vector2.zero || rt.anchorMax != Vector2.one) continue;
+                    if (target.transform.IsChildOf(g.transform) || g.transform.IsChildOf(target.transform)) continue;
+                    return g.gameObject;
+                }
+            return null;
         }
 
         public static void TypeText(string rest)
