@@ -1,0 +1,7 @@
+namespace LanleFen
+{
+	public interface IMessage
+	{
+		string GetEvent ();
+	}
+}
