@@ -294,7 +294,7 @@ namespace DG.Tweening
         public static void Init() { }
         public static IDisposable Init(bool? recycleAllByDefault, bool? useSafeMode, object logBehaviour) => null;
         public static void SetTweensCapacity(int tweeners, int sequences) { }
-        static IEnumerable<Tween> Of(object o) => tweens.Where(t => !t.killed && (Equals(t.target, o) || Equals(t.id, o))).ToList();
+        internal static IEnumerable<Tween> Of(object o) => tweens.Where(t => !t.killed && (Equals(t.target, o) || Equals(t.id, o))).ToList();
     }
 
     public static class DOVirtual

@@ -18,14 +18,15 @@ namespace Sirenix.OdinInspector
         public InlineEditorAttribute(InlineEditorModes mode) { }
         public InlineEditorAttribute(InlineEditorObjectFieldModes mode) { }
         public InlineEditorAttribute(InlineEditorModes mode, InlineEditorObjectFieldModes objectFieldMode) { }
+        public float PreviewHeight;
         public bool Expanded;
     }
-    public sealed class ShowIfAttribute : OdinAttribute { public ShowIfAttribute(string condition) { } public ShowIfAttribute(string condition, object value) { } }
+    public sealed class ShowIfAttribute : OdinAttribute { public ShowIfAttribute(string condition) { } public ShowIfAttribute(string condition, object value) { } public ShowIfAttribute(string condition, object value, bool animate) { } }
     public sealed class HideIfAttribute : OdinAttribute { public HideIfAttribute(string condition) { } public HideIfAttribute(string condition, object value) { } }
     public sealed class LabelTextAttribute : OdinAttribute { public LabelTextAttribute(string text) { } }
     public sealed class PropertyTooltipAttribute : OdinAttribute { public PropertyTooltipAttribute(string tooltip) { } }
     public sealed class ValueDropdownAttribute : OdinAttribute { public ValueDropdownAttribute(string memberName) { } }
-    public sealed class ListDrawerSettingsAttribute : OdinAttribute { public bool ShowIndexLabels; public bool Expanded; public string ListElementLabelName; public int NumberOfItemsPerPage; public bool ShowPaging; }
+    public sealed class ListDrawerSettingsAttribute : OdinAttribute { public bool ShowIndexLabels; public bool Expanded; public string ListElementLabelName; public int NumberOfItemsPerPage; public bool ShowPaging; public bool HideAddButton, HideRemoveButton; }
     public sealed class DisplayAsStringAttribute : OdinAttribute { }
     public sealed class ShowInInspectorAttribute : OdinAttribute { }
     public sealed class InfoBoxAttribute : OdinAttribute { public InfoBoxAttribute(string message) { } }
