@@ -66,13 +66,13 @@ public class BarItemsPlane : MonoBehaviour
                 case PowerUpKind.Magnetic:
                     namePowerInfo = ScriptLocalization.upgrade_namePowerUp_Magnetic;
                     break;
-                case PowerUpKind.Shield:
+                case PowerUpKind.HP:
                     namePowerInfo = ScriptLocalization.upgrade_namePowerUp_HP;
                     break;
-                case PowerUpKind.Star:
+                case PowerUpKind.DoubleStar:
                     namePowerInfo = ScriptLocalization.upgrade_namePowerUp_x2Stars;
                     break;
-                case PowerUpKind.Powerup:
+                case PowerUpKind.Booters:
                     namePowerInfo = ScriptLocalization.upgrade_namePowerUp_Powerup;
                     break;
             }
@@ -92,13 +92,13 @@ public class BarItemsPlane : MonoBehaviour
             case PowerUpKind.Magnetic:
                 UpgradeSystem.Instance.txtDescriptionItem.text = ScriptLocalization.upgrade_desPowerUp_Magnetic;
                 break;
-            case PowerUpKind.Shield:
+            case PowerUpKind.HP:
                 UpgradeSystem.Instance.txtDescriptionItem.text = ScriptLocalization.upgrade_desPowerUp_HP;
                 break;
-            case PowerUpKind.Star:
+            case PowerUpKind.DoubleStar:
                 UpgradeSystem.Instance.txtDescriptionItem.text = ScriptLocalization.upgrade_desPowerUp_x2Stars;
                 break;
-            case PowerUpKind.Powerup:
+            case PowerUpKind.Booters:
                 UpgradeSystem.Instance.txtDescriptionItem.text = ScriptLocalization.upgrade_desPowerUp_PowerUp;
                 break;
         }

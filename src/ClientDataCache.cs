@@ -202,6 +202,12 @@ public static class ClientDataCache
         set { ConvertPlayerPrefToSaveGame.SetFloat("FirstSessionTime", value); }
     }
 
+    /// <summary>The objective code LevelsMap keeps for the level being played in the current mode.</summary>
+    public static int LevelStarCountConst
+    {
+        get { return LevelsMap.GetLevelCode(ShowPopUpChoose.openLevel, ShowPopUpChoose.modePlay); }
+    }
+
     /// <summary>Medals earned on the level map in each mode.</summary>
     public static int NumberStarNormal
     {

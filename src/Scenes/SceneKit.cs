@@ -24,25 +24,42 @@ namespace Scenes
             return go;
         }
 
-        /// <summary>An inactive object with a component of type T, its Unity fields filled.</summary>
+        /// <summary>An inactive object with a component of type T.</summary>
         public static T Make<T>(string name, Transform parent = null) where T : Component
         {
             var go = Make(name, parent);
-            return Add<T>(go);
+            return go.AddComponent<T>();
         }
 
         public static T Add<T>(GameObject go) where T : Component
         {
-            var c = go.AddComponent<T>();
-            Fill(c);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// Activates an object the builder has finished, after giving the Unity fields still null
+        /// in its hierarchy their placeholders.
+        /// </summary>
+        public static T On<T>(T c) where T : Component
+        {
+            On(c.gameObject);
             return c;
         }
 
-        /// <summary>Activates an object the builder has finished.</summary>
-        public static T On<T>(T c) where T : Component
+        public static GameObject On(GameObject go)
         {
-            c.gameObject.SetActive(true);
-            return c;
+            FillAll(go);
+            go.SetActive(true);
+            return go;
+        }
+
+        /// <summary>Fills every component of the object and its children (a scene part or a prefab).</summary>
+        public static void FillAll(GameObject go)
+        {
+            foreach (var c in go.GetComponentsInChildren<Component>(true))
+            {
+                Fill(c);
+            }
         }
 
         /// <summary>A child with a component, active, for the UI parts a builder wires itself.</summary>

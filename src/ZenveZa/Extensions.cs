@@ -18,15 +18,19 @@ namespace ZenveZa
                 .AddTo(mono);
         }
 
-        public static void SetLocalScale(this Transform transform, float x, float y, float z)
-        {
-            transform.localScale = new Vector3(x, y, z);
-        }
-
         public static void SetPositionY(this Transform transform, float y)
         {
             var p = transform.position;
             transform.position = new Vector3(p.x, y, p.z);
         }
+    }
+}
+
+/// <summary>Transform shortcuts that scripts outside the ZenveZa namespace use too.</summary>
+public static class TransformExtensions
+{
+    public static void SetLocalScale(this Transform transform, float x, float y, float z)
+    {
+        transform.localScale = new Vector3(x, y, z);
     }
 }

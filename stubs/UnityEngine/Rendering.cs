@@ -202,3 +202,18 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Unity's bridge to Android's Java classes: there is no Java runtime here, so an object only holds its class name.</summary>
+    public class AndroidJavaObject : System.IDisposable
+    {
+        public string ClassName { get; }
+        public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
+        public void Dispose() { }
+    }
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -6,9 +6,9 @@ namespace Squadron1943.Network
 	{
 		public int type;
 		
-		public CSLeaderboard (int type)
+		public CSLeaderboard (uint type)
 		{
-			this.type = type;
+			this.type = (int)type;
 		}
 		
 		public override string GetEvent ()
