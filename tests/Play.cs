@@ -23,6 +23,7 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
             Engine.DestroyAll();
+            EasyMobile.InAppPurchasing.TestPays = null;
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
             PlayerPrefs.Reload();
             Restart();
