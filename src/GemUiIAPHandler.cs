@@ -115,9 +115,7 @@ public class GemUiIAPHandler : MonoBehaviour
             return;
         }
 
-        // Reads keys 0..Count-1 by index, so the saved keys must be contiguous from 0 or the
-        // lookup throws KeyNotFoundException.
-        for (int i = 0; i < _savedStateBuyDictionary.Count; i++)
+        foreach (int i in _savedStateBuyDictionary.Keys)
         {
             // The first pack marked as bought becomes the current pack, and CreateNewSale then
             // moves from it using the daysShowIfBuy rule.

@@ -179,7 +179,6 @@ public class IAPController : PersistentSingleton<IAPController>
 				break;
 			case "packagecombo_removeads":
 				RemoveIronSourceAds ();
-				GameUnit.Instance.AddStar (ShopPackSheet.Get(1).numberOfItems[1]);
 				break;
 			case "packagecombo_spinticket1":
 				GameUnit.Instance.AddSpinTicket (12);

@@ -63,6 +63,7 @@ public class OnlineReward : MonoBehaviour
 			{
 				buttonClaim[i].interactable = false;
 				textDoneClaim[i].text = ScriptLocalization.community_btn_done;
+				isClaimed[i] = true;
 				continue;
 			}
 			textDoneClaim[i].text = ScriptLocalization.comunity_btn_claim;
@@ -132,8 +133,7 @@ public class OnlineReward : MonoBehaviour
 
 	private void ReciveReward()
 	{
-		// isClaimed means "already unlocked this session", not claimed; the saved claims come from
-		// SetClaimX.
+		// isClaimed means already unlocked this session or claimed today (set from the saved claims).
 		if ((float)timeToReward[0] <= OnlineReWardControl.Instance.totalTime && !isClaimed[0])
 		{
 			buttonClaim[0].interactable = true;

@@ -64,6 +64,7 @@ public class StarterPack : SgkSingleton<StarterPack>
 
 	private void Start()
 	{
+		AutoOpenStartPack();
 	}
 
 	private void AutoOpenStartPack()
@@ -193,7 +194,7 @@ public class StarterPack : SgkSingleton<StarterPack>
 		int num4 = 0;
 		for (int j = 0; j < num2; j++)
 		{
-			if (num3 <= (num4 += Values[j]))
+			if (num3 < (num4 += Values[j]))
 			{
 				return j;
 			}

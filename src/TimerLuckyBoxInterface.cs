@@ -565,8 +565,8 @@ public class TimerLuckyBoxInterface : SgkSingleton<TimerLuckyBoxInterface>
     }
     private void OnCanClaim()
     {
-        // The first onCanClaim after enabling is skipped, which arms later calls. Only later calls
-        // grant a box.
+        // Until the first normal box is opened, the timer's first onCanClaim (at its start) is
+        // skipped; after that each one grants a box and clears the flag OnInitialize reads.
         if (waitInGame)
         {
             txtDigitFreeLuckyBoxNormal[0].text = formatNull;
@@ -576,7 +576,7 @@ public class TimerLuckyBoxInterface : SgkSingleton<TimerLuckyBoxInterface>
             GameUnit.Instance.AddNormalBox(1);
             ChangeTextNumberFreeBox();
             CheckNormalBox();
-            PlayerPrefs.SetInt("CHECK_TIME_END_LUCKY_BOX", 1);
+            PlayerPrefs.SetInt("CHECK_TIME_END_LUCKY_BOX", 0);
         }
         waitInGame = true;
     }
@@ -612,6 +612,7 @@ public class TimerLuckyBoxInterface : SgkSingleton<TimerLuckyBoxInterface>
         {
             if (keyFirstOpen.Equals(1))
             {
+                waitInGame = true;
                 // A cooldown still running keeps claims blocked. Once it is over a claim is
                 // allowed, and a box is granted if the flag is set, which it is by default.
                 TimeSpan timer = TimerLuckyBox.instance.timer;

@@ -34,6 +34,9 @@ namespace Scenes
             Persistent<SocialInteractiveHandler>();
             Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
+            Persistent<IAPController>();
+            Persistent<TimerHoldOnUI>();
+            Persistent<OnlineReWardControl>();
             Persistent<SoundBase>();
             var music = Persistent<MusicBase>();
             if (music != null)

@@ -198,8 +198,7 @@ namespace UnityEngine
                 }
                 if (c is MonoBehaviour mb) StopAllCoroutines(mb);
             }
-            foreach (var child in t.children.ToList())
-                if (!child.gameObject.activeInHierarchy) DeactivateTree(child);
+            foreach (var child in t.children.ToList()) DeactivateTree(child);
         }
 
         internal static void EnabledChanged(Behaviour b)

@@ -1,6 +1,7 @@
 // Stand-in for the ZUI asset (menus and popups of a Unity UI): opens and closes the scene's menu
 // and popup objects by name, keeping the stack of open popups and the menu history; Escape goes
-// back while EscIsBack is on.
+// back while EscIsBack is on. An element raises OnShow / OnHide when it turns visible / hidden
+// (the events a scene wires in the inspector).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,8 +9,14 @@ using UnityEngine;
 public abstract class ZUIElementBase : MonoBehaviour
 {
     public bool Visible => gameObject.activeSelf;
+    public UnityEngine.Events.UnityEvent OnShow = new UnityEngine.Events.UnityEvent(), OnHide = new UnityEngine.Events.UnityEvent();
     public void ChangeVisibility(bool visible) => ChangeVisibility(visible, false);
-    public virtual void ChangeVisibility(bool visible, bool trivial) => gameObject.SetActive(visible);
+    public virtual void ChangeVisibility(bool visible, bool trivial)
+    {
+        bool changed = visible != Visible;
+        gameObject.SetActive(visible);
+        if (changed) (visible ? OnShow : OnHide).Invoke();
+    }
     public void SwitchVisibility() => ChangeVisibility(!Visible);
 }
 public class Menu : ZUIElementBase { }
