@@ -53,6 +53,7 @@ public class GemUiIAPHandler : MonoBehaviour
     public void Awake()
     {
         _manager = GetComponent<IAPManager>();
+        _maxGemUnit = _manager.listIAP.Count;
     }
 
     public void OnEnable()
@@ -80,7 +81,8 @@ public class GemUiIAPHandler : MonoBehaviour
 
     public void Start()
     {
-        // Read in Start, so GenerateDictionary(true) adds no entries if it runs before Start.
+        // Read in Awake too (a sale can be created in OnEnable, before Start); GenerateDictionary(true)
+        // adds no entries if it runs before Awake.
         _maxGemUnit = _manager.listIAP.Count;
         _manager.BuySuccessfull += BuySuccessfullEvent;
     }

@@ -61,12 +61,17 @@ namespace Game.Tests
         public void UnpaidPurchasesGrantNothing()
         {
             var before = Wallet();
-            Play.Run("click Canvas/MainMenu/BtnShop", "click Canvas/ShopGame/Tabs/Gems");
-            Play.Run(Host.Player.ShowLines().Where(l => l.StartsWith("Canvas/ShopGame/TabGems/") && l.EndsWith("[button]"))
-                .Select(l => "click " + l.Substring(0, l.IndexOf(':'))).ToArray());
-            Play.Run("click Canvas/ShopGame/Tabs/Packs");
-            Play.Run(Host.Player.ShowLines().Where(l => l.StartsWith("Canvas/ShopGame/TabPacks/") && l.EndsWith("[button]") && !l.Contains("WatchAds"))
-                .Select(l => "click " + l.Substring(0, l.IndexOf(':'))).Append("wait 0.5").ToArray());
+            int clicks = 0, unpaid = 0;
+            foreach (var tab in new[] { "Gems", "Packs" })
+            {
+                Play.Run("click Canvas/MainMenu/BtnShop", "click Canvas/ShopGame/Tabs/" + tab);
+                var offers = Host.Player.ShowLines().Where(l => l.StartsWith("Canvas/ShopGame/Tab" + tab) && l.EndsWith("[button]") && !l.Contains("WatchAds"))
+                    .Select(l => "click " + l.Substring(0, l.IndexOf(':'))).ToArray();
+                clicks += offers.Length;
+                unpaid += Play.Run(offers.Append("wait 0.5").ToArray()).Count(l => l.StartsWith("[IAP] purchase") && l.EndsWith(": unpaid"));
+            }
+            Assert.Equal(19, clicks);
+            Assert.Equal(clicks, unpaid);
             Assert.Equal(new int[6], Gained(before));
             Assert.Equal("[button]", Line("Canvas/ShopGame/TabPacks/StarterPack"));
             Assert.Equal(0, ClientDataCache.CheckRemoveAds);
@@ -81,8 +86,11 @@ namespace Game.Tests
         [InlineData("Packs", "SuperPower", 0, 500, 0, 3, 5, 0)]
         [InlineData("Packs", "PowerUp", 0, 0, 0, 0, 0, 12)]
         [InlineData("Packs", "MiniStarterPack", 20000, 0, 3, 0, 0, 0)]
+        [InlineData("Packs", "NormalBox1", 0, 0, 10, 0, 0, 0)]
         [InlineData("Packs", "NormalBox2", 0, 0, 50, 0, 0, 0)]
         [InlineData("Packs", "EpicBox1", 0, 0, 0, 5, 0, 0)]
+        [InlineData("Packs", "EpicBox2", 0, 0, 0, 25, 0, 0)]
+        [InlineData("Packs", "SpinTicket1", 0, 0, 0, 0, 12, 0)]
         [InlineData("Packs", "SpinTicket2", 0, 0, 0, 0, 50, 0)]
         public void PaidShopPurchasesGrantWhatTheTableSays(string tab, string offer, params int[] gained)
         {
@@ -127,12 +135,26 @@ namespace Game.Tests
             Assert.Matches("\"11:59:5\\d\"", Line(sale));
             Assert.Equal("[button]", Line("Canvas/ShopGame/TabGems/GemPack4/SalePrice/BuySale"));
             Assert.Null(Line("Canvas/ShopGame/TabGems/GemPack4/Buy"));
+            InAppPurchasing.TestPays = id => true;
+            Play.Run("click Canvas/ShopGame/TabGems/GemPack4/SalePrice/BuySale", "wait 0.5");
+            Assert.Equal(1500, Unit.GemNumber);
 
             Play.Restart();
             Assert.Empty(Engine.Errors);
             Assert.True(Active("Canvas/MainMenu/BtnNotes/Dot"));
             Play.Run("click Canvas/Header/AddGem", "wait 0.2");
             Assert.Matches("\"11:59:\\d\\d\"", Line(sale));
+        }
+
+        [Fact]
+        public void GemSaleMovesOnePackOnceItsDaysHavePassed()
+        {
+            ClientDataCache.LevelHighestNormalMode = 12;
+            ClientDataCache.LastDaySaleGem = Now(-60 * 3600);
+            Play.Run("click Canvas/Header/AddGem", "wait 0.2");
+            var onSale = Enumerable.Range(2, 5).Where(n => Line($"Canvas/ShopGame/TabGems/GemPack{n}/SaleTime") != null).ToArray();
+            Assert.Single(onSale);
+            Assert.Contains(onSale[0], new[] { 3, 5 });
         }
 
         [Theory]
@@ -303,6 +325,8 @@ namespace Game.Tests
             Assert.Null(Line(Wheel + "BtnFree"));
             Assert.Equal(new[] { "5", "9" }, Digits(Wheel + "FreeIn").Take(2));
             Assert.Equal(Unit.SpinTicketNumber > 0, NotificationUIAuto.instance.objNotifySpin.activeSelf);
+            SpinGrantsItsSlot("BtnWatchAds");
+            Assert.Equal("[button, not interactable]", Line(Wheel + "BtnWatchAds"));
 
             Play.Run("call GameUnit.MinusSpinTicket " + Unit.SpinTicketNumber, "click " + Wheel + "BtnTicket");
             Assert.True(Active(Wheel + "PopupNotEnoughTicket"));
@@ -315,15 +339,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LeverSpinsOnlyPulledToTheTopAndTheFreeSpinComesBackAfterTheHour()
+        public void FreeAndAdSpinsComeBackAfterTheHourAndTheLeverSpinsOnlyPulledToTheTop()
         {
-            RestartWith(() => { PlayerPrefs.SetInt("FirstOpenLuckyWheel", 1); PlayerPrefs.SetString("TimerLuckyWheel", Now(-3600 + 8)); });
+            RestartWith(() => { PlayerPrefs.SetInt("FirstOpenLuckyWheel", 1); PlayerPrefs.SetString("TimerLuckyWheel", Now(-3600 + 8)); ClientDataCache.ActiveWatchAdsFree = 1; });
             Play.Run("click Canvas/MainMenu/BtnLuckyWheel", "wait 0.5");
             Assert.Null(Line(Wheel + "BtnFree"));
+            Assert.Equal("[button, not interactable]", Line(Wheel + "BtnWatchAds"));
             Assert.Matches("000[1-7]", string.Concat(Digits(Wheel + "FreeIn")));
             Play.Run("wait 10");
             Assert.Equal("[button]", Line(Wheel + "BtnFree"));
             Assert.Equal(new[] { "-", "-", "-", "-" }, Digits(Wheel + "FreeIn"));
+            Assert.Equal("[button]", Line(Wheel + "BtnWatchAds"));
 
             Play.Run("call Slider.value 0.5", "call TimerLuckyWheelFreeInterface.HandleSliderSwitchLuckyWheelUp", "wait 5");
             Assert.Equal("[button]", Line(Wheel + "BtnFree"));
