@@ -18,7 +18,7 @@ public class LevelsMap : MonoBehaviour
     /// <summary>Raised when a level up to the highest unlocked one is clicked.</summary>
     public static event EventHandler<LevelReachedEventArgs> LevelSelected;
 
-    /// <summary>The level points, level 1 first; each point's child 1 is its lock.</summary>
+    /// <summary>The level points (each with a collider), level 1 first; each point's child 1 is its lock.</summary>
     public Transform[] levels;
     public Transform character;
     public float walkDuration = 1f;
@@ -40,6 +40,23 @@ public class LevelsMap : MonoBehaviour
         for (int i = 0; i < levels.Length; i++)
         {
             levels[i].GetChild(1).gameObject.SetActive(i + 1 > LevelHighest);
+        }
+    }
+
+    /// <summary>A tap lifted on a level point clicks that level.</summary>
+    private void Update()
+    {
+        if (!Input.GetMouseButtonUp(0))
+        {
+            return;
+        }
+        Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        for (int i = 0; i < levels.Length; i++)
+        {
+            if (levels[i].GetComponent<Collider2D>().OverlapPoint(point))
+            {
+                ClickLevel(i + 1);
+            }
         }
     }
 

@@ -75,7 +75,7 @@ public class ShowPopUpChoose : MonoBehaviour
         GameUnit.StarUpdateSuccess += UpdateStar;
         GameUnit.GemUpdateSuccess += UpdateGem;
         GameUnit.MedalUpdateSuccess += UpdateMedal;
-        UpdatePictureModePlay(0);
+        UpdatePictureModePlay(modePlay);
         for (int i = 0; i < LightModePlay.Length; i++)
         {
             if (LightModePlay[i] != null)

@@ -1,5 +1,6 @@
 using System;
 using DG.Tweening;
+using Elite.Data;
 using UnityEngine;
 
 public class TutorialManager : MonoBehaviour
@@ -38,7 +39,7 @@ public class TutorialManager : MonoBehaviour
         {
             Instance = this;
         }
-        else if (Instance == this)
+        else if (Instance != this)
         {
             DestroyImmediate(Instance);
             Instance = this;
@@ -67,6 +68,20 @@ public class TutorialManager : MonoBehaviour
         onFirstCompleteAchievement += OnFirstComplete;
         // Records that handlers were added, so OnDestroy removes them only in that case.
         subscribeCount = 1;
+        // The first claimable achievement in the menu starts the tutorial; one already claimable
+        // on arrival counts too (the menu's re-raise comes before Start).
+        AchievementHandler.AchievementComplete += OnAchievementComplete;
+        if (PersistentSingleton<AchievementHandler>.Instance.CheckCanClaim())
+        {
+            OnAchievementComplete();
+        }
+    }
+
+    private void OnAchievementComplete()
+    {
+        AchievementHandler.AchievementComplete -= OnAchievementComplete;
+        onFirstCompleteAchievement();
+        canTakeActionNotify();
     }
 
     private void OnDestroy()
@@ -75,6 +90,7 @@ public class TutorialManager : MonoBehaviour
         {
             canTakeActionNotify -= FireTutorial;
             onFirstCompleteAchievement -= OnFirstComplete;
+            AchievementHandler.AchievementComplete -= OnAchievementComplete;
             subscribeCount = 0;
         }
 
@@ -152,6 +168,7 @@ public class TutorialManager : MonoBehaviour
                 noti.ForceEventOn();
             }
             completed = true;
+            ConvertPlayerPrefToSaveGame.SetInt("FirstAchievementTut", 0);
             ZUIManager.Instance.EscIsBack = true;
         }
     }

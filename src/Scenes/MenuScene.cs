@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Elite.Data;
 using NewUI;
 using PathologicalGames;
@@ -42,6 +43,11 @@ namespace Scenes
             BuildMenu(map);
             BuildShop();
             BuildOnline();
+            // The header's player card, unless the online part has built it.
+            if (canvas.GetComponentInChildren<ProfileRanking>(true) == null)
+            {
+                Obj(canvas.Find("Header"), "Profile").AddComponent<ProfileRanking>().iDCountryData = ScriptableObject.CreateInstance<IDCountryData>();
+            }
             SceneKit.On(map);
             SceneKit.On(root);
         }
@@ -75,6 +81,15 @@ namespace Scenes
             return go;
         }
 
+        /// <summary>A full-screen image on the object: while shown it catches the taps on what is drawn before it.</summary>
+        static GameObject Cover(GameObject go)
+        {
+            var back = SceneKit.Add<Image>(go);
+            back.rectTransform.anchorMin = Vector2.zero;
+            back.rectTransform.anchorMax = Vector2.one;
+            return go;
+        }
+
         /// <summary>A ZUI popup of the canvas (closed), made once; the parts add their content to it.</summary>
         static Transform PopupNamed(string name)
         {
@@ -83,11 +98,7 @@ namespace Scenes
             {
                 return found;
             }
-            var popup = SceneKit.Make<Popup>(name, canvas);
-            var back = SceneKit.Add<Image>(popup.gameObject);
-            back.rectTransform.anchorMin = Vector2.zero;
-            back.rectTransform.anchorMax = Vector2.one;
-            return popup.transform;
+            return Cover(SceneKit.Make<Popup>(name, canvas).gameObject).transform;
         }
 
         static Image Filled(Transform parent, string name)
@@ -98,26 +109,35 @@ namespace Scenes
             return i;
         }
 
+        /// <summary>Sets a serialized private field, as the inspector does.</summary>
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .SetValue(target, value);
+        }
+
         // ---------------- the level map ----------------
-        /// <summary>20 level points in a zigzag up the map, each with its lock (child 1) and markers (3, 4).</summary>
+        /// <summary>
+        /// 20 level points in a zigzag up the map (world objects a tap picks), each with its number,
+        /// lock (child 1), medals, and the highest-level markers (3, 4); the path's dots between
+        /// them laid by CreateLines, as in the editor.
+        /// </summary>
         static GameObject BuildMap()
         {
             var map = SceneKit.Make("Map");
             var levelsMap = SceneKit.Add<LevelsMap>(map);
-            var levelsRoot = SceneKit.Make("Levels", map.transform);
-            levelsRoot.SetActive(true);
+            var levelsRoot = Obj(map.transform, "Levels");
             var levels = new Transform[LevelsMap.NUMBER_OF_LEVELS];
             for (int i = 0; i < levels.Length; i++)
             {
-                var level = Btn(levelsRoot.transform, "Level" + (i + 1), null);
-                int number = i + 1;
-                level.onClick.AddListener(() => levelsMap.ClickLevel(number));
+                var level = Obj(levelsRoot.transform, "Level" + (i + 1));
+                level.AddComponent<BoxCollider2D>();
                 level.transform.position = new Vector3(i % 2 == 0 ? -1.2f : 1.2f, -3 + i * 1.6f, 0);
-                Label(level.transform, "Number", number.ToString());
-                Obj(level.transform, "Lock");
+                Label(level.transform, "Number", (i + 1).ToString());
+                Label(level.transform, "Lock", "locked");
                 Obj(level.transform, "Medals");
-                Obj(level.transform, "Marker", false);
-                Obj(level.transform, "MarkerTop", false);
+                Label(level.transform, "Marker", "highest");
+                Obj(level.transform, "MarkerGlow");
                 levels[i] = level.transform;
             }
             levelsMap.levels = levels;
@@ -130,18 +150,18 @@ namespace Scenes
             levelsMap.character = SceneKit.On(character).transform;
 
             var lines = SceneKit.Make<LinesController>("Lines", map.transform);
-            var lineList = new Transform[LevelsMap.NUMBER_OF_LEVELS - 1];
-            for (int i = 0; i < lineList.Length; i++)
+            var drawer = SceneKit.Add<CreateLines>(lines.gameObject);
+            drawer.dot = Engine.NewPrefab("dot");
+            drawer.dot.AddComponent<SpriteRenderer>();
+            drawer.positionOfMap = levels;
+            drawer.DrawLines();
+            var lineList = Engine.Roots().Where(r => r.name.StartsWith("Line_")).Select(r => r.transform).ToArray();
+            foreach (var line in lineList)
             {
-                lineList[i] = Obj(lines.transform, "Line_" + (i + 1)).transform;
-                for (int d = 0; d < 3; d++)
-                {
-                    SceneKit.Child<SpriteRenderer>(lineList[i], "Dot" + d);
-                }
+                line.SetParent(lines.transform, true);
             }
             Set(lines, "lines", lineList);
             Set(lines, "spriteDot", new[] { Sprite.Blank("dotNormal"), Sprite.Blank("dotHard"), Sprite.Blank("dotCrazy") });
-            SceneKit.Fill(lines);
             SceneKit.On(lines);
 
             var unlock = SceneKit.Add<SetLastLevelUnlock>(levelsRoot);
@@ -150,13 +170,6 @@ namespace Scenes
             background.sprites = new[] { Sprite.Blank("mapNormal"), Sprite.Blank("mapHard"), Sprite.Blank("mapCrazy") };
             SceneKit.On(background);
             return map;
-        }
-
-        /// <summary>Sets a serialized private field, as the inspector does.</summary>
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                .SetValue(target, value);
         }
 
         // ---------------- the menu ----------------
@@ -175,22 +188,31 @@ namespace Scenes
             Btn(header, "AddStar", menu.ButtonAddStar);
             Btn(header, "AddGem", menu.ButtonAddGem);
 
+            // A locked mode's lock sits over its button and takes its taps.
             var modes = Obj(canvas, "Modes").transform;
             string[] modeNames = { "Normal", "Hard", "Crazy" };
             menu.LightModePlay = new GameObject[3];
             menu.LuoiMode = new GameObject[3];
             menu.VienMode = new GameObject[3];
             menu.BG = new GameObject[3];
+            menu.LockMode = new Button[2];
             for (int i = 0; i < 3; i++)
             {
                 int mode = i;
-                var b = Btn(modes, "Mode" + modeNames[i], () => menu.ChosseModePlay(mode));
-                menu.LightModePlay[i] = Obj(b.transform, "Light", false);
+                var b = Btn(modes, "Mode" + modeNames[i], () =>
+                {
+                    if (mode > 0 && menu.LockMode[mode - 1].gameObject.activeSelf) menu.LockMode[mode - 1].onClick.Invoke();
+                    else menu.ChosseModePlay(mode);
+                });
+                menu.LightModePlay[i] = Label(b.transform, "Light", "selected").gameObject;
                 menu.LuoiMode[i] = Obj(map.transform, "Grid" + modeNames[i], false);
                 menu.VienMode[i] = Obj(map.transform, "Border" + modeNames[i], false);
                 menu.BG[i] = Obj(map.transform, "Sky" + modeNames[i], false);
+                if (i > 0)
+                {
+                    menu.LockMode[i - 1] = Btn(b.transform, "Lock", () => menu.ButtonLockMode(mode - 1));
+                }
             }
-            menu.LockMode = new[] { Btn(modes, "LockHard", () => menu.ButtonLockMode(0)), Btn(modes, "LockCrazy", () => menu.ButtonLockMode(1)) };
 
             var main = SceneKit.Make<Menu>("MainMenu", canvas);
             zui.CurActiveMenu = main;
@@ -202,7 +224,7 @@ namespace Scenes
             Btn(main.transform, "BtnAchievement", () => menu.ShowPopUp(1));
             main.gameObject.SetActive(true);
 
-            menu.DialogNotMedal = Obj(canvas, "DialogNotMedal", false);
+            menu.DialogNotMedal = Cover(Obj(canvas, "DialogNotMedal", false));
             menu.txtInfoDialog = Label(menu.DialogNotMedal.transform, "Info");
             Btn(menu.DialogNotMedal.transform, "Close", () => menu.DialogNotMedal.SetActive(false));
 
@@ -216,11 +238,13 @@ namespace Scenes
             menu.textNumberPlayBoss = Label(boss, "Attempts");
             menu.buttonPlayFightBoss = Btn(boss, "Play", menu.PlayFightBoss);
             menu.buttonWatchAds = Btn(boss, "WatchAds", menu.WatchAds);
+            Btn(boss, "Close", zui.ClosePopup);
             Btn(PopupNamed("PanelNotInternet"), "Close", zui.ClosePopup);
+            Btn(PopupNamed("UIFightEndLess"), "Play", menu.FightEndLess);
             var quit = PopupNamed("PanelQuit");
             Btn(quit, "Yes", menu.Yes);
             Btn(quit, "No", menu.No);
-            foreach (var name in new[] { "ShopGame", "UIFightEndLess", "UIRegister", "UILocalRanking", "UIProfile", "PanelOnlineReward" })
+            foreach (var name in new[] { "ShopGame", "UIRegister", "UILocalRanking", "UIProfile", "PanelOnlineReward" })
             {
                 PopupNamed(name);
             }
@@ -232,20 +256,23 @@ namespace Scenes
         }
 
         // ---------------- the hangar ----------------
+        /// <summary>The upgrade group: the plane browser (shown at the saved plane when it opens), the boosters, UpgradeSystem's popups.</summary>
         static void BuildHangar()
         {
             var group = SceneKit.Make<Menu>("GroupUpgrade", canvas);
             var hangar = SceneKit.Make<StepBarSelectPlane>("Hangar", group.transform);
             hangar.particlePlanes = SceneKit.Many<ParticleSystem>("particle", AirCraftHandler.NUMBER_OF_AIRCRAFT, hangar.transform);
+            hangar.scrollSnap = SceneKit.Child<HorizontalScrollSnap>(hangar.transform, "Planes");
             hangar.avatarPlane = new List<Animator>();
             for (int i = 0; i < AirCraftHandler.NUMBER_OF_AIRCRAFT; i++)
             {
-                var avatar = SceneKit.Child<SwitchControlPlane>(hangar.transform, "Avatar" + i);
-                hangar.avatarPlane.Add(avatar.GetComponent<Animator>());
+                hangar.avatarPlane.Add(SceneKit.Child<SwitchControlPlane>(hangar.scrollSnap.transform, "Avatar" + i).GetComponent<Animator>());
             }
             hangar.nameSceneTryPlane = "Choithu";
             Btn(hangar.transform, "Next", hangar.NextPlane);
             Btn(hangar.transform, "Prev", hangar.PrevPlane);
+            hangar.txtNamePlane = Label(hangar.transform, "Name");
+            hangar.lockObjectPlane = Label(hangar.transform, "Lock", "locked").gameObject;
             hangar.imgValDamagebar = Filled(hangar.transform, "DamageBar");
             hangar.imgValDamageWingMan = Filled(hangar.transform, "FuelBar");
             hangar.btnBuyByStar = Btn(hangar.transform, "BtnBuyByStar", hangar.ActiveBuyPlaneByStar).gameObject;
@@ -258,42 +285,53 @@ namespace Scenes
             hangar.txtReadyPlayGame = Label(play.transform, "Text");
             hangar.GaraUnlockAnim = SceneKit.Child<SkeletonGraphic>(hangar.transform, "UnlockAnim");
             hangar.GaraUnlockAnim.gameObject.SetActive(false);
-            SceneKit.Fill(hangar);
-            hangar.lockObjectPlane.SetActive(false);
+            var events = SceneKit.Add<EventStateGameObject>(hangar.gameObject);
+            events.onAwake = new UnityEvent();
+            events.onStart = new UnityEvent();
+            events.onEnable = new UnityEvent();
+            events.onDisable = new UnityEvent();
+            events.onEnable.AddListener(() => hangar.OpenSelectPlane());
 
             var boosters = Obj(group.transform, "Boosters").transform;
             foreach (PowerUpKind kind in System.Enum.GetValues(typeof(PowerUpKind)))
             {
-                var bar = SceneKit.Make<BarItemsPlane>("Booster" + kind, boosters);
+                var bar = Btn(boosters, "Booster" + kind, null).gameObject.AddComponent<BarItemsPlane>();
                 bar.typePowerUp = kind;
-                var button = SceneKit.Add<Button>(bar.gameObject);
-                button.onClick.AddListener(bar.SwitchActiveItem);
-                SceneKit.On(bar);
+                bar.GetComponent<Button>().onClick.AddListener(bar.SwitchActiveItem);
+                bar.objectNumberItems = Obj(bar.transform, "Count");
+                bar.numberItems = Label(bar.objectNumberItems.transform, "Number");
+                bar.objectOpenBuyItem = Label(bar.transform, "Buy", "+").gameObject;
             }
             hangar.itemChangeByIdPlane = boosters.GetChild(0).GetComponent<BarItemsPlane>();
 
-            var upgrade = SceneKit.Make<UpgradeSystem>("UpgradeSystem", group.transform);
+            Btn(group.transform, "Back", zui.Back);
+            SceneKit.FillAll(group.gameObject);
+            hangar.gameObject.SetActive(true);
+
+            // Always awake (the lucky box and wheel reach the menu through it); its popups draw over the group.
+            var upgrade = SceneKit.Make<UpgradeSystem>("UpgradeSystem", canvas);
             upgrade.popupChooseScript = menu;
-            upgrade.notEnoughMoneyKind = SceneKit.Many<GameObject>("NotEnough", 2, upgrade.transform);
-            SceneKit.Fill(upgrade);
-            upgrade.popupItem.SetActive(false);
+            upgrade.txtDescriptionItem = Label(boosters, "Description");
+            upgrade.popupItem = Cover(Obj(upgrade.transform, "PopupBuyItem", false));
+            upgrade.txtNameItem = Label(upgrade.popupItem.transform, "Name");
+            upgrade.txtPriceItem = Label(upgrade.popupItem.transform, "Price");
             Btn(upgrade.popupItem.transform, "Buy", upgrade.BuyItem);
             Btn(upgrade.popupItem.transform, "Close", () => upgrade.popupItem.SetActive(false));
-            upgrade.txtNameItem.transform.SetParent(upgrade.popupItem.transform, false);
-            upgrade.txtPriceItem.transform.SetParent(upgrade.popupItem.transform, false);
-            upgrade.popupConditionUnlockPlane.SetActive(false);
-            upgrade.txtConditionUnlockPlane.transform.SetParent(upgrade.popupConditionUnlockPlane.transform, false);
-            upgrade.popupNotEnoughMoney.SetActive(false);
-            foreach (var kind in upgrade.notEnoughMoneyKind)
+            upgrade.popupConditionUnlockPlane = Cover(Obj(upgrade.transform, "PopupConditionUnlockPlane", false));
+            upgrade.txtConditionUnlockPlane = Label(upgrade.popupConditionUnlockPlane.transform, "Text");
+            Btn(upgrade.popupConditionUnlockPlane.transform, "Close", () => upgrade.popupConditionUnlockPlane.SetActive(false));
+            upgrade.popupNotEnoughMoney = Cover(Obj(upgrade.transform, "PopupNotEnoughMoney", false));
+            upgrade.notEnoughMoneyKind = new[]
             {
-                kind.transform.SetParent(upgrade.popupNotEnoughMoney.transform, false);
-            }
+                Label(upgrade.popupNotEnoughMoney.transform, "Stars", "not enough stars").gameObject,
+                Label(upgrade.popupNotEnoughMoney.transform, "Gems", "not enough gems").gameObject,
+            };
+            Btn(upgrade.popupNotEnoughMoney.transform, "Close", () => upgrade.popupNotEnoughMoney.SetActive(false));
             SceneKit.On(upgrade);
-            Btn(group.transform, "Back", zui.Back);
-            hangar.gameObject.SetActive(true);
         }
 
         // ---------------- achievements ----------------
+        /// <summary>Six rows, parked in the hidden holder until the panel opens; a claim flies a star or gem (by the row's reward) from the pool to its counter.</summary>
         static void BuildAchievements()
         {
             var panel = PopupNamed("PanelAchievement");
@@ -301,14 +339,18 @@ namespace Scenes
             pools.poolName = "SpawnGemUIAchievement";
             SceneKit.On(pools);
             var money = SceneKit.Make<PoolSpawnMoney>("PoolSpawnMoney", canvas);
-            SceneKit.Fill(money);
             money.starTransformUI = menu.textStar.transform;
             money.gemTransformUI = menu.textGem.transform;
             SceneKit.On(money);
 
-            var coin = Engine.NewPrefab("GemFly");
-            coin.AddComponent<Image>();
-            coin.AddComponent<AnimMoneyUICtrl>().isGem = true;
+            var coins = new Transform[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var coin = Engine.NewPrefab(i == 0 ? "StarFly" : "GemFly");
+                coin.AddComponent<Image>();
+                coin.AddComponent<AnimMoneyUICtrl>().isGem = i == 1;
+                coins[i] = coin.transform;
+            }
 
             var manager = SceneKit.Make<AchievementManager>("Achievements", panel);
             SceneKit.Fill(manager);
@@ -317,10 +359,10 @@ namespace Scenes
             {
                 var bar = SceneKit.Make<AchievementBar>("Achievement" + i, manager.hideContentT);
                 bar.typeA = (AchievementType)i;
-                SceneKit.Fill(bar);
+                bar.imgProcessA = Filled(bar.transform, "Progress");
+                bar.btnGetReward = Btn(bar.transform, "btnClaim", null);
                 bar.isSpawnUI = true;
-                bar.gemSpawnUIObj = coin.transform;
-                bar.btnGetReward.name = "btnClaim";
+                bar.gemSpawnUIObj = coins[AchievementSheet.Get(i).rewardStar < 0 ? 1 : 0];
                 SceneKit.On(bar);
                 manager.listABar.Add(bar);
             }
@@ -329,21 +371,22 @@ namespace Scenes
         }
 
         // ---------------- badges and tutorial ----------------
+        /// <summary>The red dots (named by their fields), and the tutorial: focus the achievements button, then a claim button.</summary>
         static void BuildBadgesAndTutorial()
         {
             var badges = SceneKit.Make<NotificationUIAuto>("Badges", canvas);
             SceneKit.Fill(badges);
             foreach (Transform b in badges.transform)
             {
+                b.gameObject.AddComponent<Text>().text = "!";
                 b.gameObject.SetActive(false);
             }
             SceneKit.On(badges);
 
             var tutorial = SceneKit.Make<TutorialManager>("Tutorial", canvas);
-            SceneKit.Fill(tutorial);
-            var blur = tutorial.blurFocus.AddComponent<Image>();
-            blur.rectTransform.anchorMin = Vector2.zero;
-            blur.rectTransform.anchorMax = Vector2.one;
+            tutorial.blurFocus = Cover(Obj(tutorial.transform, "BlurFocus", false));
+            tutorial.objectNotify = Label(tutorial.transform, "Pointer", "tap here").gameObject;
+            tutorial.objectNotify.SetActive(false);
             tutorial.queueNotify = new List<Notify>();
             var steps = new[] { "MainMenu/BtnAchievement", "PanelAchievement/Achievements" };
             var raycaster = canvas.GetComponent<GraphicRaycaster>();
@@ -356,7 +399,6 @@ namespace Scenes
                 step.target = canvas.Find(steps[i]).gameObject;
                 step.haveBoxInformation = false;
                 step.mustBeHitTarget = true;
-                SceneKit.Fill(step);
                 SceneKit.On(step);
                 tutorial.queueNotify.Add(step);
             }
