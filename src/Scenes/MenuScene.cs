@@ -109,13 +109,6 @@ namespace Scenes
             return i;
         }
 
-        /// <summary>Sets a serialized private field, as the inspector does.</summary>
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                .SetValue(target, value);
-        }
-
         // ---------------- the level map ----------------
         /// <summary>
         /// 20 level points in a zigzag up the map (world objects a tap picks), each with its number,
@@ -170,6 +163,13 @@ namespace Scenes
             background.sprites = new[] { Sprite.Blank("mapNormal"), Sprite.Blank("mapHard"), Sprite.Blank("mapCrazy") };
             SceneKit.On(background);
             return map;
+        }
+
+        /// <summary>Sets a serialized private field, as the inspector does.</summary>
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .SetValue(target, value);
         }
 
         // ---------------- the menu ----------------
