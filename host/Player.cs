@@ -45,6 +45,7 @@ namespace Host
             int sp = line.IndexOf(' ');
             string cmd = sp < 0 ? line : line.Substring(0, sp);
             string rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+            Engine.RunStarts();
             try
             {
                 switch (cmd)

@@ -375,7 +375,8 @@ namespace UnityEngine
 
         static bool Runnable(MonoBehaviour b) => !b.destroyed && b.started && b.enabledFlag && b.go.activeInHierarchy;
 
-        static void RunStarts()
+        /// <summary>Runs the Start of every behaviour due to start, as Unity does before a frame's input.</summary>
+        public static void RunStarts()
         {
             for (int guard = 0; guard < 100; guard++)
             {
