@@ -30,6 +30,16 @@ namespace Scenes
             var wall = SceneKit.Make<OfferWallListenner>("OfferWall", canvas);
             Set(wall, "btnOfferWall", Btn(main, "BtnOfferWall", wall.OpenOfferWall).gameObject);
             wall.gameObject.SetActive(true);
+            // The shop opens over the reward screens (their not-enough popups lead to it); the
+            // purchase notice over everything.
+            canvas.Find("ShopGame").SetAsLastSibling();
+            pay.transform.SetAsLastSibling();
+        }
+
+        static void CloseButton(Transform popup)
+        {
+            var p = popup.GetComponent<Popup>();
+            Btn(popup, "Close", () => zui.ClosePopup(p));
         }
 
         /// <summary>A buy button with its price label (the store's price of the product).</summary>
@@ -162,13 +172,14 @@ namespace Scenes
             shop.StarReceived = Label(shop.PopUpNotificationDoiGem.transform, "Stars");
             Btn(shop.PopUpNotificationDoiGem.transform, "Close", () => shop.PopUpNotificationDoiGem.SetActive(false));
             shop.PopUpNotificationPay = pay;
-            Btn(popup, "Close", zui.ClosePopup);
+            CloseButton(popup);
 
             // The IAP book, opened by the menu's IAP button, which also shows the gem sale's dot.
             var notes = PopupNamed("Notes");
+            var iapBook = notes.GetComponent<Popup>();
             var handler = SceneKit.Make<UiIAPHandler>("Book", notes);
-            notes.GetComponent<Popup>().OnShow.AddListener(handler.ShowNotes);
-            notes.GetComponent<Popup>().OnHide.AddListener(handler.OnHide);
+            iapBook.OnShow.AddListener(handler.ShowNotes);
+            iapBook.OnHide.AddListener(handler.OnHide);
             var bookOffers = handler.GetComponent<IAPManager>();
             var pages = Obj(handler.transform, "Pages").transform;
             bookOffers.listIAP.Add(Offer(pages, "StarterPack", "packagecombo_starterpack", "packagecombo_starterpacksaleoff", IAPType.Other, AirCraftKind.GrummanF4FWildcat));
@@ -190,12 +201,12 @@ namespace Scenes
             }
             handler.previousBtn = Btn(handler.transform, "Previous", null);
             handler.nextBtn = Btn(handler.transform, "Next", null);
-            handler.exitBtn = Btn(handler.transform, "Exit", zui.ClosePopup);
+            handler.exitBtn = Btn(handler.transform, "Exit", () => zui.ClosePopup(iapBook));
             handler.gameObject.SetActive(true);
 
             var iap = SceneKit.Make<IAPComponent>("BtnNotes", main);
             iap.iapButton = SceneKit.Add<Button>(iap.gameObject);
-            iap.Notes = notes.GetComponent<Popup>();
+            iap.Notes = iapBook;
             iap.gemIAP = gemSale;
             iap.dotShopNotify = Obj(iap.transform, "Dot", false);
             iap.gameObject.SetActive(true);
@@ -222,7 +233,7 @@ namespace Scenes
                 offer.Pack[i] = Obj(popup, "Pack" + i, false);
                 Buy(offer.Pack[i].transform, "Buy", products[i], () => buy.BuyStarterPack(pack));
             }
-            Btn(popup, "Close", zui.ClosePopup);
+            CloseButton(popup);
             offer.gameObject.SetActive(true);
         }
 
@@ -279,7 +290,7 @@ namespace Scenes
                 reward.listUI.Add(slot);
             }
             reward.btnClaim = Btn(reward.transform, "Claim", reward.OnClickClaimReward);
-            Btn(popup, "Close", zui.ClosePopup);
+            CloseButton(popup);
             holder.SetActive(true);
         }
 
@@ -349,7 +360,7 @@ namespace Scenes
             Set(reward, "textDoneClaim", done);
             Set(reward, "isClaimed", new bool[4]);
             Set(reward, "timeToReward", new[] { 300, 900, 1800, 3600 });
-            Btn(popup, "Close", zui.ClosePopup);
+            CloseButton(popup);
             reward.gameObject.SetActive(true);
         }
     }
