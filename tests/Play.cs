@@ -33,6 +33,7 @@ namespace Game.Tests
         public static void Restart()
         {
             Engine.Quit();
+            LanleFen.NetManager.Destroy();
             Engine.ClearQuit();
             Engine.Errors.Clear();
             Time.timeScale = 1;

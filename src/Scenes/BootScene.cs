@@ -35,6 +35,12 @@ namespace Scenes
             Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
             Persistent<SoundBase>();
+            var net = Persistent<LanleFenMain>();
+            if (net != null)
+            {
+                net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/";
+            }
+            Persistent<CacheAvatarManager>();
             var music = Persistent<MusicBase>();
             if (music != null)
             {

@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity), a sign-in service: one local account,
-// its id and name from the settings FB_USER_ID and FB_USER_NAME, with no friends. Signing in keeps
+// its id and name from the settings FB_USER_ID and FB_USER_NAME, its friends' ids from FB_FRIEND_IDS
+// (comma-separated; none by default). Signing in keeps
 // a token under Application.persistentDataPath (as the SDK keeps it on the device); Graph calls on
 // "/me" are answered from that account on the next frame; shares and app events write one log line.
 // No network.
@@ -56,6 +57,7 @@ namespace Facebook.Unity
 
         internal static string UserId => Setting("FB_USER_ID", "100000000000001");
         static string UserName => Setting("FB_USER_NAME", "Local Player");
+        static string[] FriendIds => Setting("FB_FRIEND_IDS", "").Split(',', StringSplitOptions.RemoveEmptyEntries);
         static string Setting(string name, string fallback)
         {
             var value = Environment.GetEnvironmentVariable(name);
@@ -89,7 +91,7 @@ namespace Facebook.Unity
                 {
                     if (field == "name") reply["name"] = UserName;
                     if (field == "picture") reply["picture"] = new JObject { ["data"] = new JObject { ["is_silhouette"] = true } };
-                    if (field == "friends") reply["friends"] = new JObject { ["data"] = new JArray(), ["summary"] = new JObject { ["total_count"] = 0 } };
+                    if (field == "friends") reply["friends"] = new JObject { ["data"] = new JArray(FriendIds.Select(id => new JObject { ["id"] = id })), ["summary"] = new JObject { ["total_count"] = FriendIds.Length } };
                 }
                 result.RawResult = reply.ToString(Formatting.None);
             }

@@ -1,7 +1,8 @@
 // Stand-in for the SuperScrollView asset's list view (LoopListView2, LoopListViewItem2). Every item
 // from the first index to the count is shown (there is no viewport here): each row comes from the
 // list's callback, which takes it from NewListViewItem, made from the item prefabs the list holds,
-// under the ScrollRect's content (or the list itself); rows no longer shown are kept for reuse.
+// under the ScrollRect's content (or the list itself), each named after its prefab and index;
+// rows no longer shown are kept for reuse, hidden after the shown ones.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -89,9 +90,14 @@ namespace SuperScrollView
             {
                 var item = onGetItemByIndex(this, i);
                 if (item == null) break;
+                item.name = item.prefabName + i;
                 shown.Add(item);
             }
-            foreach (var item in spare) item.gameObject.SetActive(false);
+            foreach (var item in spare)
+            {
+                item.gameObject.SetActive(false);
+                item.transform.SetAsLastSibling();
+            }
         }
     }
 }
