@@ -26,6 +26,7 @@ namespace Scenes
             }
             Persistent<GameUnit>();
             Persistent<GameStatistic>();
+            Persistent<CacheAvatarManager>();
             Persistent<SettingHandler>();
             Persistent<AchievementHandler>();
             Persistent<DailyQuestHandler>();
@@ -34,13 +35,12 @@ namespace Scenes
             Persistent<SocialInteractiveHandler>();
             Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
-            Persistent<SoundBase>();
             var net = Persistent<LanleFenMain>();
             if (net != null)
             {
                 net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/";
             }
-            Persistent<CacheAvatarManager>();
+            Persistent<SoundBase>();
             var music = Persistent<MusicBase>();
             if (music != null)
             {
