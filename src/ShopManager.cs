@@ -135,8 +135,7 @@ public class ShopManager : MonoBehaviour
         else if (productID == "packagebuygem6")
         {
             PoolAnimGem(5);
-            // Unlike the other gem packs, this one is logged under "Sao" rather than "Gem".
-            FirebaseLogger.LogCoinChange("Sao", 10000, GameUnit.Instance.GemNumber, "Product_packagebuygem6");
+            FirebaseLogger.LogCoinChange("Gem", 10000, GameUnit.Instance.GemNumber, "Product_packagebuygem6");
             FirebaseLogger.LogIAP("Product_packagebuygem6", 50, ShowPopUpChoose.openLevel);
         }
         else if (productID == "packagecombo_removeads")

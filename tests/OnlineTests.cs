@@ -226,6 +226,13 @@ namespace Game.Tests
             Assert.Contains("Canvas/UIFightEndLess/Mission/Claim: [button, not interactable]", Shown());
         }
 
+        [Fact]
+        public void NewEndlessBestComesBackFirstInTheEndlessLeaderboard()
+        {
+            Play.Run("call GameUnit.AddMedal 10", "call OnlineCache.Name Ace", "call OnlineCache.Score 1234", "call CSEndlessScore.Send 1234", "click Canvas/MainMenu/BtnEndLess");
+            Until(() => Rows(EndlessList, "id", "score").FirstOrDefault() == "Ace|endgame_score:1234|framed", "the best score first");
+        }
+
         // ---------------- the profile screen and the community ----------------
 
         [Fact]
@@ -274,6 +281,21 @@ namespace Game.Tests
                 "click Canvas/UIProfile/Community/shareFB/Button", "wait 0.1", "click Canvas/UIProfile/Community/shareFB/Button", "wait 0.1");
             Assert.Equal("6500", Play.Call("GameUnit.StarNumber")); // 1000 + 2000 for the 1- and 3-friend tiers, 500 for one share
             Assert.Equal("community_btn_done", Text("Canvas/UIProfile/Community/friends1/Button/txtClaim"));
+        }
+
+        // ---------------- analytics ----------------
+
+        [Fact]
+        public void AnalyticsLogLevelsCoinChangesAndPurchases()
+        {
+            var log = Play.Run("call FirebaseLogger.LogLevelStart 3 1", "wait 2", "call FirebaseLogger.LogLevelComplete 3 1", "call FirebaseLogger.LogLevelFail 4 wave",
+                "call AchievementHandler.PlusAchievement DestroyEnemies 1000", "call AchievementHandler.ClaimAchivement DestroyEnemies",
+                "call LogAppsFlyerAndFacebook.TrackAppflyerPurchase packagebuygem1", "call LogAppsFlyerAndFacebook.TrackFacebookPurchase unknown");
+            Assert.Contains("[Analytics] level_complete_event level=level_0003 level_play_time_param=2 level_game_mode_event=1", log);
+            Assert.Contains("[Analytics] level_fail_event level=level_0004 level_play_time_param=-1 level_fail_position_param=wave level_game_mode_event=0", log);
+            Assert.Contains("[Analytics] coin_change_event coin_name_param=Star coin_change_amount_param=150 coin_total_after_change_param=150 coin_change_type_param=COIN_CHANGE_CLAIM_ACHIEVEMENT", log);
+            Assert.Contains("[AppsFlyer] packagebuygem1 af_revenue=0.99 af_content_id=packagebuygem1 af_currency=USD", log);
+            Assert.Contains("[Facebook] purchase 0 USD mygame_packagename=unknown", log);
         }
 
         // ---------------- avatars ----------------

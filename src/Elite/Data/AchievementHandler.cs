@@ -159,8 +159,8 @@ namespace Elite.Data
             achievements[(int)kind].level++;
             achievements[(int)kind].flagOfPlusingAchievement = 0;
             
-            // This is logged as a gem change even when stars were paid.
-            FirebaseLogger.LogCoinChange("Gem", amount, PersistentSingleton<GameUnit>.Instance.GemNumber, "COIN_CHANGE_CLAIM_ACHIEVEMENT");
+            bool stars = achievements[(int)kind].rewardStar >= 0;
+            FirebaseLogger.LogCoinChange(stars ? "Star" : "Gem", amount, stars ? PersistentSingleton<GameUnit>.Instance.StarNumber : PersistentSingleton<GameUnit>.Instance.GemNumber, "COIN_CHANGE_CLAIM_ACHIEVEMENT");
             if (AchievementClaim != null)
             {
                 AchievementClaim();
