@@ -9,6 +9,13 @@ namespace Scenes
         {
             Engine.RegisterScene(BootScene.Name, BootScene.Build);
             Engine.RegisterScene("Menu", MenuScene.Build);
+            Engine.RegisterScene("Loading", PlayScene.Loading);
+            for (int n = 1; n <= 20; n++)
+            {
+                Engine.RegisterScene("Level" + n, PlayScene.Build);
+            }
+            Engine.RegisterScene("Win", PlayScene.Plain);
+            Engine.RegisterScene("Lose", PlayScene.Plain);
         }
     }
 }
