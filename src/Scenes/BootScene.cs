@@ -32,7 +32,6 @@ namespace Scenes
             Persistent<EndlessQuestHandler>();
             Persistent<PowerUpHandler>();
             Persistent<SocialInteractiveHandler>();
-            Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
             Persistent<SoundBase>();
             var music = Persistent<MusicBase>();

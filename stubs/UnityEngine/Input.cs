@@ -59,6 +59,7 @@ namespace UnityEngine
         {
             if (!mouseHeld) return;
             mouseHeld = false; mouseUp = true;
+            if (mouseDown) { releaseNext = true; return; } // a tap: its one frame is the touch's Began
             touchList.Clear();
             touchList.Add(new Touch { position = lastTouch, phase = TouchPhase.Ended });
             releaseNext = true;
