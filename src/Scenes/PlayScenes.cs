@@ -209,7 +209,6 @@ namespace Scenes
             wing.spritesData.ListSprites = new Sprite[0];
             foreach (var b in new SgkBullet[] { bullet, bullet3, wing })
             {
-                b.explosionPrefab = Explosion;
                 b.gameObject.AddComponent<SpriteRenderer>();
             }
             var planes = new GameObject[AirCraftHandler.NUMBER_OF_AIRCRAFT];

@@ -147,6 +147,13 @@ namespace ZenveZa
         {
             if (won) return;
             won = true;
+            StartCoroutine(Victory());
+        }
+
+        /// <summary>Victory comes at the end of the frame, once the kill that ended the last wave is fully counted.</summary>
+        IEnumerator Victory()
+        {
+            yield return new WaitForEndOfFrame();
             OnGameStateChange?.Invoke(GameStateType.Victory);
         }
 

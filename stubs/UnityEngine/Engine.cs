@@ -225,7 +225,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 var all = go.transform.SelfAndDescendants().ToList();
-                if (go.activeInHierarchy) DeactivateTree(go.transform);
+                if (go.activeInHierarchy) { go.activeSelfFlag = false; DeactivateTree(go.transform); } // children too get OnDisable
                 foreach (var t in all)
                     foreach (var c in t.gameObject.components.ToList())
                         if (c.awoken && !c.destroyed) Send(c, "OnDestroy");
