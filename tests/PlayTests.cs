@@ -28,6 +28,11 @@ namespace Game.Tests
             Play.Run("call ZUIManager.OpenMenu GroupUpgrade", "click Canvas/GroupUpgrade/Hangar/BtnPlay", "wait 0.1");
         }
 
+        /// <summary>StartLevel with the plane unlocked and picked in the hangar.</summary>
+        static void StartLevelWith(AirCraftKind plane, params string[] inMenu) =>
+            StartLevel(inMenu.Concat(new[] { "call AirCraftHandler.UnlockAirCraft " + plane, "call ZUIManager.OpenMenu GroupUpgrade",
+                "call StepBarSelectPlane.OpenSelectPlane " + (int)plane }).ToArray());
+
         /// <summary>What `show` prints for the UI object at the path, or null when it is not shown.</summary>
         static string Shown(string path) =>
             Play.Run("show").Where(l => l.StartsWith(path + ": ")).Select(l => l.Substring(path.Length + 2)).FirstOrDefault();
@@ -42,8 +47,7 @@ namespace Game.Tests
         [Fact]
         public void TheHangarStartsTheChosenLevelWithTheChosenPlane()
         {
-            StartLevel("call AirCraftHandler.UnlockAirCraft GrummanF6FHellcat", "call AirCraftHandler.ChooseAirCraft GrummanF6FHellcat",
-                "call ShowPopUpChoose.modePlay 1", "call ShowPopUpChoose.openLevel 4");
+            StartLevelWith(AirCraftKind.GrummanF6FHellcat, "call ShowPopUpChoose.modePlay 1", "call ShowPopUpChoose.openLevel 4");
             Assert.Equal("Level4", Play.Scene);
             Assert.Equal(4, ClientDataCache.OpenLevelHard);
             Assert.Equal("PlaneGrummanF6FHellcat(Clone)", Player.transform.name);
@@ -224,13 +228,12 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("F38Lighting", 0, 10)]
-        [InlineData("F38Lighting", 2, 12)]
-        [InlineData("GrummanF4FWildcat", 2, 15)]
-        public void BulletDamageFollowsThePlaneAndTheUpgrade(string plane, int upgrades, int damage)
+        [InlineData(AirCraftKind.F38Lighting, 0, 10)]
+        [InlineData(AirCraftKind.F38Lighting, 2, 12)]
+        [InlineData(AirCraftKind.GrummanF4FWildcat, 2, 15)]
+        public void BulletDamageFollowsThePlaneAndTheUpgrade(AirCraftKind plane, int upgrades, int damage)
         {
-            StartLevel(Enumerable.Repeat("call UpgradePlayer.Upgrade BulletDamage", upgrades)
-                .Concat(new[] { "call AirCraftHandler.UnlockAirCraft " + plane, "call AirCraftHandler.ChooseAirCraft " + plane }).ToArray());
+            StartLevelWith(plane, Enumerable.Repeat("call UpgradePlayer.Upgrade BulletDamage", upgrades).ToArray());
             var first = LevelManager.aliveEnemy[0];
             for (int frame = 0; frame < 60 && first.currentHP == 30; frame++) Engine.Step();
             Assert.Equal(30 - damage, first.currentHP);
@@ -264,8 +267,7 @@ namespace Game.Tests
         [Fact]
         public void TheBoosterSetsTheBulletLevelByPlaneForTheItemTime()
         {
-            StartLevel("call AirCraftHandler.UnlockAirCraft GrummanF4FWildcat", "call AirCraftHandler.ChooseAirCraft GrummanF4FWildcat",
-                "call PowerUpHandler.AddPowerUpNumber Booters 1", "call PowerUpHandler.ChoosePowerUp Booters");
+            StartLevelWith(AirCraftKind.GrummanF4FWildcat, "call PowerUpHandler.AddPowerUpNumber Booters 1", "call PowerUpHandler.ChoosePowerUp Booters");
             Play.Run("click " + Hud + "Booster");
             Assert.Equal(2, Player.Attack.BulletLevel);
             Assert.True(((PlayerAttack)Player.Attack).weaponSystem[1].autoFire);
