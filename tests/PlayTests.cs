@@ -8,7 +8,7 @@ using Player = ZenveZa.QuickAccess.Player;
 namespace Game.Tests
 {
     /// <summary>Playing a level, from the hangar's play button to "Win" or "Lose".</summary>
-    public class PlayTests
+    public class PlayTests : System.IDisposable
     {
         public PlayTests()
         {
@@ -16,6 +16,9 @@ namespace Game.Tests
             ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = false;
             Play.Fresh();
         }
+
+        /// <summary>No play ends with an exception logged.</summary>
+        public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
 
         const string Hud = "UI/ScreenManager/HUD/";
         const string Refill = "UI/ScreenManager/LoadWave/Khung/";
@@ -60,7 +63,7 @@ namespace Game.Tests
         {
             StartLevel("call SettingHandler.ChangeControlType Touch");
             Play.Run("touch 810 480", "wait 0.1");
-            Assert.Equal(new Vector3(1.41f, -3.5f, 0), Player.transform.position, new Vec(0.01f));
+            Assert.Equal("(1.41, -3.50, 0.00)", Player.transform.position.ToString());
             Play.Run("release", "call SettingHandler.ChangeControlType Relative");
             DragBy(-120);
             Assert.Equal(1.41f - 120 / 540f * 2.8125f * 1.25f, Player.transform.position.x, 2);
@@ -259,8 +262,9 @@ namespace Game.Tests
             Assert.Equal((100, gemsLeft), (Player.Health.CurrentHP, GameUnit.Instance.GemNumber));
             Play.Run("wait 3");
             Assert.Equal("Level1", Play.Scene);
-            Play.Run("call PlayerHealth.CurrentHP 0", "wait 2.5");
-            Assert.Null(Shown(ExtraLife + "Time"));
+            Play.Run("call PlayerHealth.CurrentHP 0", "wait 1.5");
+            Assert.Equal(1, Time.timeScale);
+            Play.Run("wait 1");
             Assert.Equal("Lose", Play.Scene);
         }
 
@@ -276,14 +280,5 @@ namespace Game.Tests
             Assert.Equal(0, Player.Attack.BulletLevel);
             Assert.Null(Shown(Hud + "ItemIcon/Time"));
         }
-    }
-
-    /// <summary>Compares vectors within a tolerance.</summary>
-    class Vec : System.Collections.Generic.IEqualityComparer<Vector3>
-    {
-        readonly float eps;
-        public Vec(float eps) { this.eps = eps; }
-        public bool Equals(Vector3 a, Vector3 b) => (a - b).magnitude <= eps;
-        public int GetHashCode(Vector3 v) => 0;
     }
 }
