@@ -33,7 +33,6 @@ namespace Scenes
             Persistent<EndlessQuestHandler>();
             Persistent<PowerUpHandler>();
             Persistent<SocialInteractiveHandler>();
-            Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
             var net = Persistent<LanleFenMain>();
             if (net != null)
