@@ -26,17 +26,22 @@ namespace Scenes
             }
             Persistent<GameUnit>();
             Persistent<GameStatistic>();
+            Persistent<CacheAvatarManager>();
             Persistent<SettingHandler>();
             Persistent<AchievementHandler>();
             Persistent<DailyQuestHandler>();
             Persistent<EndlessQuestHandler>();
             Persistent<PowerUpHandler>();
             Persistent<SocialInteractiveHandler>();
-            Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
             Persistent<IAPController>();
             Persistent<TimerHoldOnUI>();
             Persistent<OnlineReWardControl>();
+            var net = Persistent<LanleFenMain>();
+            if (net != null)
+            {
+                net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/";
+            }
             Persistent<SoundBase>();
             var music = Persistent<MusicBase>();
             if (music != null)
