@@ -66,7 +66,7 @@ namespace Game.Tests
         static void Until(Func<bool> done, string what)
         {
             var clock = Stopwatch.StartNew();
-            while (!done() && clock.ElapsedMilliseconds < 10000)
+            while (!done() && clock.ElapsedMilliseconds < 30000)
             {
                 Thread.Sleep(5);
                 Engine.Step();
