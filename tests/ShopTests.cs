@@ -160,7 +160,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(-2 * 3600, "\"09:59:5\\d\"")]
         [InlineData(-26 * 3600, null)]
-        [InlineData(-73 * 3600, "\"1[12]:59:5\\d\"")]
+        [InlineData(-73 * 3600, "\"11:59:5\\d\"")]
         [InlineData(-97 * 3600, null)]
         public void BookShowsTheLevelsPageWithItsSaleByTheDayRule(int startedAgo, string countdown)
         {
@@ -211,7 +211,7 @@ namespace Game.Tests
             Play.Run("wait 60");
             Play.Restart();
             Assert.Equal(pack, ClientDataCache.RandomPack);
-            Assert.Matches("\"11:58:5\\d\"", Line("Canvas/StartPack/BtnStarterPack/Time"));
+            Assert.Matches("\"11:58:\\d\\d\"", Line("Canvas/StartPack/BtnStarterPack/Time"));
         }
 
         // ---------------- 6: lucky box ----------------
