@@ -320,6 +320,7 @@ public class ShowPopUpChoose : MonoBehaviour
         // The static flag tells the scene loaded after GroupUpgrade to start endless mode, and
         // Start uses it to reopen the endless popup on return.
         isFightEndLess = true;
+        isFightBoss = false;
         ZUIManager.Instance.ClosePopup();
         ZUIManager.Instance.OpenMenu("GroupUpgrade");
         SoundBase._instance.PlayOne(SoundBase._instance.Click, 1f);

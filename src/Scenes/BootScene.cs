@@ -34,6 +34,11 @@ namespace Scenes
             Persistent<SocialInteractiveHandler>();
             Persistent<AirCraftHandler>();
             Persistent<IronSourceManager>();
+            var net = Persistent<LanleFenMain>();
+            if (net != null)
+            {
+                net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/";
+            }
             Persistent<SoundBase>();
             var music = Persistent<MusicBase>();
             if (music != null)

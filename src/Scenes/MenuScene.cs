@@ -50,14 +50,14 @@ namespace Scenes
         static partial void BuildOnline();
 
         // ---------------- helpers ----------------
-        static Text Label(Transform parent, string name, string text = "")
+        internal static Text Label(Transform parent, string name, string text = "")
         {
             var t = SceneKit.Child<Text>(parent, name);
             t.text = text;
             return t;
         }
 
-        static Button Btn(Transform parent, string name, UnityAction onClick)
+        internal static Button Btn(Transform parent, string name, UnityAction onClick)
         {
             var b = SceneKit.Child<Button>(parent, name);
             b.targetGraphic = SceneKit.Add<Image>(b.gameObject);

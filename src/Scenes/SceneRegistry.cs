@@ -9,6 +9,7 @@ namespace Scenes
         {
             Engine.RegisterScene(BootScene.Name, BootScene.Build);
             Engine.RegisterScene("Menu", MenuScene.Build);
+            ResultScenes.Register();
         }
     }
 }

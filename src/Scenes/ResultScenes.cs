@@ -1,0 +1,117 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Scenes
+{
+    /// <summary>
+    /// The result screens: "Win" and "Lose" (EndGameUI), "EndBoss" (EndBoss) and "End EndLess"
+    /// (EndEndLess). They read the result statics the level's UIManager sets before loading them.
+    /// </summary>
+    public static class ResultScenes
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene("Win", BuildLevelResult);
+            Engine.RegisterScene("Lose", BuildLevelResult);
+            Engine.RegisterScene("EndBoss", BuildEndBoss);
+            Engine.RegisterScene("End EndLess", BuildEndEndLess);
+        }
+
+        /// <summary>The level result: counters, the three objective rows (Win only), x2, next, restart and the rating prompt.</summary>
+        static void BuildLevelResult()
+        {
+            var ui = SceneKit.Make<EndGameUI>("EndGameUI", Canvas());
+            var t = ui.transform;
+            ui.bl = SceneKit.Add<bl_SceneLoader>(ui.gameObject);
+            ui.level = MenuScene.Label(t, "Level");
+            ui.star = MenuScene.Label(t, "Stars");
+            ui.total = MenuScene.Label(t, "Score");
+            ui.totalStar = MenuScene.Label(t, "BestScore");
+            ui.newScore = SceneKit.Child<Image>(t, "NewScore");
+            MenuScene.Label(ui.newScore.transform, "Text", "NEW");
+            ui.newScore.gameObject.SetActive(false);
+
+            ui.starsGameObject = SceneKit.Make("Objectives", t);
+            string[] rows = { "Cleared", "Hp80", "Kills95" }, goals = { "Clear the level", "Keep 80% HP", "Kill 95% of the enemies" };
+            ui.TextstarMission = new Text[3];
+            ui.checkMission = new Transform[3];
+            ui.allStars = new Image[3];
+            ui.AnimStar = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var row = MenuScene.Label(ui.starsGameObject.transform, rows[i], goals[i]).transform;
+                ui.TextstarMission[i] = MenuScene.Label(row, "Reward");
+                ui.checkMission[i] = MenuScene.Label(row, "Check", "done").transform;
+                ui.AnimStar[i] = MenuScene.Label(row, "NewMedal", "+1 medal").gameObject;
+                ui.allStars[i] = SceneKit.Child<Image>(row, "Medal");
+                ui.allStars[i].type = Image.Type.Filled;
+                ui.allStars[i].enabled = false;
+                foreach (var hidden in new[] { ui.TextstarMission[i].gameObject, ui.checkMission[i].gameObject, ui.AnimStar[i] })
+                {
+                    hidden.SetActive(false);
+                }
+            }
+
+            ui.x2Star = MenuScene.Btn(t, "X2Star", ui.WatchAds);
+            ui.scorex2Star = MenuScene.Label(ui.x2Star.transform, "Stars");
+            ui.x2Star.gameObject.SetActive(false);
+            MenuScene.Btn(t, "Next", ui.NextLevel);
+            MenuScene.Btn(t, "Restart", ui.ReStart);
+
+            ui.Rating = SceneKit.Make("Rating", t);
+            ui.textChangeRate = MenuScene.Label(ui.Rating.transform, "Text", "Do you like the game?");
+            ui.buttonRate = new[] { MenuScene.Btn(ui.Rating.transform, "RateNow", ui.RateNow).gameObject, MenuScene.Btn(ui.Rating.transform, "RateLow", ui.CloseRating).gameObject };
+            MenuScene.Btn(ui.Rating.transform, "Close", ui.CanceRating);
+            SceneKit.On(ui);
+        }
+
+        /// <summary>The boss result: damage, stars and gems counters and the way back.</summary>
+        static void BuildEndBoss()
+        {
+            var end = SceneKit.Make<EndBoss>("EndBoss", Canvas());
+            end.bl = SceneKit.Add<bl_SceneLoader>(end.gameObject);
+            end.texttotal = Counters(end.transform, "Damage", "Stars", "Gems");
+            MenuScene.Btn(end.transform, "Menu", end.ButtonMenu);
+            SceneKit.On(end);
+        }
+
+        /// <summary>The endless result: kills, stars and score counters, the endless mission's progress and the NEW badge.</summary>
+        static void BuildEndEndLess()
+        {
+            var end = SceneKit.Make<EndEndLess>("EndEndLess", Canvas());
+            var t = end.transform;
+            end.bl = SceneKit.Add<bl_SceneLoader>(end.gameObject);
+            end.texttotal = Counters(t, "Kills", "Stars", "Score");
+            end.nameMission = MenuScene.Label(t, "Mission");
+            end.txtProgess = MenuScene.Label(t, "Progress");
+            end.imgProgess = SceneKit.Child<Image>(t, "ProgressBar");
+            end.imgProgess.type = Image.Type.Filled;
+            end.imgProgess.fillAmount = 0;
+            end.NewScore = SceneKit.Child<Image>(t, "NewScore");
+            MenuScene.Label(end.NewScore.transform, "Text", "NEW");
+            end.NewScore.gameObject.SetActive(false);
+            MenuScene.Btn(t, "Menu", end.ButtonMenu);
+            SceneKit.On(end);
+        }
+
+        /// <summary>The screen's active canvas, with the event system.</summary>
+        static Transform Canvas()
+        {
+            SceneKit.On(SceneKit.Make<EventSystem>("EventSystem"));
+            var canvas = SceneKit.Make<Canvas>("Canvas");
+            canvas.gameObject.SetActive(true);
+            return canvas.transform;
+        }
+
+        static Text[] Counters(Transform parent, params string[] names)
+        {
+            var list = new Text[names.Length];
+            for (int i = 0; i < names.Length; i++)
+            {
+                list[i] = MenuScene.Label(parent, names[i], "0");
+            }
+            return list;
+        }
+    }
+}
