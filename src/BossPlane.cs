@@ -106,8 +106,9 @@ public class BossPlane : BattleShip
             PoolManager.Pools["ItemPool"].Spawn(Star[Random.Range(0, Star.Length)], thisTrans.position, Quaternion.identity);
         }
     }
-    void OnTriggerEnter2D(Collider2D col)
+    protected override void OnTriggerEnter2D(Collider2D col)
     {
+        base.OnTriggerEnter2D(col);
         if (col.tag == "PlayerBullet")
         {
             DescreaseHealth();

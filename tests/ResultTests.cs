@@ -8,13 +8,20 @@ using ZenveZa;
 namespace Game.Tests
 {
     /// <summary>Level results, boss fights, endless mode and the trial plane.</summary>
-    public class ResultTests
+    public class ResultTests : System.IDisposable
     {
         public ResultTests()
         {
             Play.Fresh();
+            Dispose();
+        }
+
+        /// <summary>The menu's mode flags outlive a scene; no other test should start from them.</summary>
+        public void Dispose()
+        {
             UIManager.coutAds = 0;
             ShowPopUpChoose.modePlay = 0;
+            ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = false;
         }
 
         /// <summary>What a finished level hands on (HP of 60, kills of 20 spawned), then its result screen.</summary>
@@ -153,6 +160,75 @@ namespace Game.Tests
             Assert.Equal(900, OnlineCache.Score);
             Assert.Null(Shown("Canvas/EndEndLess/NewScore/Text"));
             Assert.Equal("\"50/100\"", Shown("Canvas/EndEndLess/Progress"));
+        }
+
+        // ---------------- the modes, from the menu ----------------
+        const string Play_ = "click Canvas/GroupUpgrade/Hangar/BtnPlay";
+        const string Aside = "touch 540 480|drag 1040 480|release";
+
+        /// <summary>Runs until the scene changes (at most the given seconds).</summary>
+        static void Until(string scene, float seconds)
+        {
+            for (float t = 0; t < seconds && Play.Scene != scene; t += 0.5f) Play.Run("wait 0.5");
+            Assert.Equal(scene, Play.Scene);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void BossFightShowsItsBarTakesDamageAndEndsInEndBossWonOrLost(bool flyAside)
+        {
+            Play.Run("call GameUnit.AddMedal 15", "click Canvas/MainMenu/BtnFightBoss", "click Canvas/PanelPlayFightBoss/Play", Play_, "wait 0.5");
+            Assert.Equal("Boss", Play.Scene);
+            Assert.Equal(2, ClientDataCache.NumberFightBoss);
+            if (flyAside) Play.Run(Aside.Split('|'));
+            Play.Run("wait 1");
+            Assert.Equal(1, PathologicalGames.PoolManager.Pools["ItemPool"].Count);
+            Play.Run("wait 3");
+            var boss = Object.FindObjectOfType<BossPlane>();
+            Assert.Equal(flyAside ? "fill 0.90" : "fill 0.20", Shown("UI/ScreenManager/HUD/BossBar/Hp"));
+            Until("EndBoss", 12);
+            Assert.Equal(flyAside, boss.currentHP > 0);
+            Play.Run("click Canvas/EndBoss/Menu", "wait 0.5");
+            Assert.Equal("Menu", Play.Scene);
+        }
+
+        [Fact]
+        public void EndlessAfterABossEntryGeneratesScaledWavesAndEndsInItsResult()
+        {
+            Play.Run("call GameUnit.AddMedal 15", "call OnlineCache.Name Pilot", "click Canvas/MainMenu/BtnFightBoss", "click Canvas/PanelPlayFightBoss/Play",
+                "call ZUIManager.Back", "click Canvas/MainMenu/BtnEndLess", "call ShowPopUpChoose.FightEndLess", Play_, "wait 0.5");
+            Assert.Equal("EndLess", Play.Scene);
+            var hp = new HashSet<int>();
+            System.Action seen = () => hp.UnionWith(LevelManager.aliveEnemy.Select(e => e.maxHP));
+            Engine.Updating += seen;
+            Play.Run("wait 20");
+            Engine.Updating -= seen;
+            Assert.Equal(new[] { 30, 45 }, hp.OrderBy(h => h));
+            Assert.True(SgkSingleton<Bg>.Instance.BG2.activeSelf);
+            Play.Run(Aside.Split('|'));
+            Until("End EndLess", 20);
+                        Assert.Equal(LevelManagerCore.Score, OnlineCache.Score);
+            Assert.Equal(EndEndLess.numberEnemyDestroy, EndlessQuestHandler.Instance.CurrentEnemy);
+            Play.Run("click Canvas/EndEndLess/Menu", "wait 2");
+            Assert.Contains(ZUIManager.Instance.OpenPopups, p => p.name == "UIFightEndLess");
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TrialFliesTheLockedPlaneAndUnlocksNothing(bool flyAside)
+        {
+            Play.Run("call LevelsMap.ClickLevel 1", "click Canvas/GroupUpgrade/Hangar/Next", Play_, "wait 0.5");
+            Assert.Equal("Choithu", Play.Scene);
+            Assert.Equal("PlaneGrummanF4FWildcat(Clone)", ZenveZa.QuickAccess.Player.transform.name);
+            if (flyAside) Play.Run(Aside.Split('|'));
+            Play.Run("wait 4");
+            Assert.Equal(flyAside, ZenveZa.QuickAccess.Player.Health.CurrentHP < 110);
+            Until("Menu", 15);
+            Assert.False(AirCraftHandler.Instance.GetAirCraft(AirCraftKind.GrummanF4FWildcat).isUnlocked);
+            Assert.True(ShowPopUpChoose.checkOpenUpgrade);
+            Assert.Equal((0, 0), (Stars, LevelsMap.GetLevelCode(1, 0)));
         }
     }
 }

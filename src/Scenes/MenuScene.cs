@@ -153,7 +153,7 @@ namespace Scenes
         }
 
         /// <summary>Sets a serialized private field, as the inspector does.</summary>
-        static void Set(object target, string field, object value)
+        internal static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
                 .SetValue(target, value);

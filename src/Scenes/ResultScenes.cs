@@ -7,6 +7,7 @@ namespace Scenes
     /// <summary>
     /// The result screens: "Win" and "Lose" (EndGameUI), "EndBoss" (EndBoss) and "End EndLess"
     /// (EndEndLess). They read the result statics the level's UIManager sets before loading them.
+    /// Register also names the other modes' play scenes (PlayScenes.Modes.cs).
     /// </summary>
     public static class ResultScenes
     {
@@ -16,6 +17,9 @@ namespace Scenes
             Engine.RegisterScene("Lose", BuildLevelResult);
             Engine.RegisterScene("EndBoss", BuildEndBoss);
             Engine.RegisterScene("End EndLess", BuildEndEndLess);
+            Engine.RegisterScene("Boss", PlayScene.Boss);
+            Engine.RegisterScene("EndLess", PlayScene.EndLess);
+            Engine.RegisterScene("Choithu", PlayScene.Trial);
         }
 
         /// <summary>The level result: counters, the three objective rows (Win only), x2, next, restart and the rating prompt.</summary>
