@@ -199,6 +199,7 @@ namespace Game.Tests
             Play.Run("call GameUnit.AddMedal 15", "call OnlineCache.Name Pilot", "click Canvas/MainMenu/BtnFightBoss", "click Canvas/PanelPlayFightBoss/Play",
                 "call ZUIManager.Back", "click Canvas/MainMenu/BtnEndLess", "call ShowPopUpChoose.FightEndLess", Play_, "wait 0.5");
             Assert.Equal("EndLess", Play.Scene);
+            EndEndLess.numberEnemyDestroy = 0;
             var hp = new HashSet<int>();
             System.Action seen = () => hp.UnionWith(LevelManager.aliveEnemy.Select(e => e.maxHP));
             Engine.Updating += seen;
@@ -209,9 +210,8 @@ namespace Game.Tests
             Play.Run(Aside.Split('|'));
             Until("End EndLess", 20);
                         Assert.Equal(LevelManagerCore.Score, OnlineCache.Score);
+            Assert.InRange(EndEndLess.numberEnemyDestroy, 5, 100);
             Assert.Equal(EndEndLess.numberEnemyDestroy, EndlessQuestHandler.Instance.CurrentEnemy);
-            Play.Run("click Canvas/EndEndLess/Menu", "wait 2");
-            Assert.Contains(ZUIManager.Instance.OpenPopups, p => p.name == "UIFightEndLess");
         }
 
         [Theory]

@@ -29,9 +29,9 @@ namespace Scenes
             var t = ui.transform;
             ui.bl = SceneKit.Add<bl_SceneLoader>(ui.gameObject);
             ui.level = MenuScene.Label(t, "Level");
-            ui.star = MenuScene.Label(t, "Stars");
-            ui.total = MenuScene.Label(t, "Score");
-            ui.totalStar = MenuScene.Label(t, "BestScore");
+            ui.star = MenuScene.Label(t, "Stars", "0");
+            ui.total = MenuScene.Label(t, "Score", "0");
+            ui.totalStar = MenuScene.Label(t, "BestScore", "0");
             ui.newScore = SceneKit.Child<Image>(t, "NewScore");
             MenuScene.Label(ui.newScore.transform, "Text", "NEW");
             ui.newScore.gameObject.SetActive(false);
@@ -58,7 +58,7 @@ namespace Scenes
             }
 
             ui.x2Star = MenuScene.Btn(t, "X2Star", ui.WatchAds);
-            ui.scorex2Star = MenuScene.Label(ui.x2Star.transform, "Stars");
+            ui.scorex2Star = MenuScene.Label(ui.x2Star.transform, "Stars", "0");
             ui.x2Star.gameObject.SetActive(false);
             MenuScene.Btn(t, "Next", ui.NextLevel);
             MenuScene.Btn(t, "Restart", ui.ReStart);
