@@ -26,6 +26,7 @@ namespace Scenes
             }
             Persistent<GameUnit>();
             Persistent<GameStatistic>();
+            Persistent<CacheAvatarManager>();
             Persistent<SettingHandler>();
             Persistent<AchievementHandler>();
             Persistent<DailyQuestHandler>();
