@@ -126,13 +126,6 @@ namespace Scenes
             SceneKit.On(loading);
         }
 
-        /// <summary>A scene with only its camera ("Win" and "Lose" until their screens come).</summary>
-        public static void Plain()
-        {
-            Root<Camera>("Main Camera").tag = "MainCamera";
-            Finish();
-        }
-
         // ---------------- parts ----------------
         static T Root<T>(string name) where T : Component
         {
