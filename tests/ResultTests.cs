@@ -163,7 +163,7 @@ namespace Game.Tests
         }
 
         // ---------------- the modes, from the menu ----------------
-        const string Play_ = "click Canvas/GroupUpgrade/Hangar/BtnPlay";
+        const string PlayButton = "click Canvas/GroupUpgrade/Hangar/BtnPlay";
         const string Aside = "touch 540 480|drag 1040 480|release";
 
         /// <summary>Runs until the scene changes (at most the given seconds).</summary>
@@ -178,7 +178,7 @@ namespace Game.Tests
         [InlineData(true)]
         public void BossFightShowsItsBarTakesDamageAndEndsInEndBossWonOrLost(bool flyAside)
         {
-            Play.Run("call GameUnit.AddMedal 15", "click Canvas/MainMenu/BtnFightBoss", "click Canvas/PanelPlayFightBoss/Play", Play_, "wait 0.5");
+            Play.Run("call GameUnit.AddMedal 15", "click Canvas/MainMenu/BtnFightBoss", "click Canvas/PanelPlayFightBoss/Play", PlayButton, "wait 0.5");
             Assert.Equal("Boss", Play.Scene);
             Assert.Equal(2, ClientDataCache.NumberFightBoss);
             if (flyAside) Play.Run(Aside.Split('|'));
@@ -197,7 +197,7 @@ namespace Game.Tests
         public void EndlessAfterABossEntryGeneratesScaledWavesAndEndsInItsResult()
         {
             Play.Run("call GameUnit.AddMedal 15", "call OnlineCache.Name Pilot", "click Canvas/MainMenu/BtnFightBoss", "click Canvas/PanelPlayFightBoss/Play",
-                "call ZUIManager.Back", "click Canvas/MainMenu/BtnEndLess", "call ShowPopUpChoose.FightEndLess", Play_, "wait 0.5");
+                "call ZUIManager.Back", "click Canvas/MainMenu/BtnEndLess", "call ShowPopUpChoose.FightEndLess", PlayButton, "wait 0.5");
             Assert.Equal("EndLess", Play.Scene);
             EndEndLess.numberEnemyDestroy = 0;
             var hp = new HashSet<int>();
@@ -209,7 +209,7 @@ namespace Game.Tests
             Assert.True(SgkSingleton<Bg>.Instance.BG2.activeSelf);
             Play.Run(Aside.Split('|'));
             Until("End EndLess", 20);
-                        Assert.Equal(LevelManagerCore.Score, OnlineCache.Score);
+            Assert.Equal(LevelManagerCore.Score, OnlineCache.Score);
             Assert.InRange(EndEndLess.numberEnemyDestroy, 5, 100);
             Assert.Equal(EndEndLess.numberEnemyDestroy, EndlessQuestHandler.Instance.CurrentEnemy);
         }
@@ -219,7 +219,7 @@ namespace Game.Tests
         [InlineData(true)]
         public void TrialFliesTheLockedPlaneAndUnlocksNothing(bool flyAside)
         {
-            Play.Run("call LevelsMap.ClickLevel 1", "click Canvas/GroupUpgrade/Hangar/Next", Play_, "wait 0.5");
+            Play.Run("call LevelsMap.ClickLevel 1", "click Canvas/GroupUpgrade/Hangar/Next", PlayButton, "wait 0.5");
             Assert.Equal("Choithu", Play.Scene);
             Assert.Equal("PlaneGrummanF4FWildcat(Clone)", ZenveZa.QuickAccess.Player.transform.name);
             if (flyAside) Play.Run(Aside.Split('|'));
