@@ -56,14 +56,14 @@ namespace Scenes
         static partial void BuildOnline();
 
         // ---------------- helpers ----------------
-        static Text Label(Transform parent, string name, string text = "")
+        internal static Text Label(Transform parent, string name, string text = "")
         {
             var t = SceneKit.Child<Text>(parent, name);
             t.text = text;
             return t;
         }
 
-        static Button Btn(Transform parent, string name, UnityAction onClick)
+        internal static Button Btn(Transform parent, string name, UnityAction onClick)
         {
             var b = SceneKit.Child<Button>(parent, name);
             b.targetGraphic = SceneKit.Add<Image>(b.gameObject);
@@ -166,7 +166,7 @@ namespace Scenes
         }
 
         /// <summary>Sets a serialized private field, as the inspector does.</summary>
-        static void Set(object target, string field, object value)
+        internal static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
                 .SetValue(target, value);

@@ -14,8 +14,7 @@ namespace Scenes
             {
                 Engine.RegisterScene("Level" + n, PlayScene.Build);
             }
-            Engine.RegisterScene("Win", PlayScene.Plain);
-            Engine.RegisterScene("Lose", PlayScene.Plain);
+            ResultScenes.Register();
         }
     }
 }
