@@ -75,7 +75,7 @@ public class BossPlane : BattleShip
             {
                 UbhSingletonMonoBehavior<UbhObjectPool>.instance.ReleaseBullet(SgkBullet.onScreenBulletList[i].GetComponent<UbhBullet>(), false);
             }
-            if (SceneManager.GetActiveScene().name.Contains("Level"))
+            if (SceneManager.GetActiveScene().name.Contains("Level") || SceneManager.GetActiveScene().name == "Boss")
             {
                 DailyQuestHandler.Instance.PlusQuest(1, DailyQuestType.DestroyBosses);
                 AchievementHandler.Instance.PlusAchievement(AchievementType.DestroyBosses, 1);

@@ -88,6 +88,11 @@ public class ShowPopUpChoose : MonoBehaviour
             isFightEndLess = false;
             StartCoroutine(DelayOpenPopUpEndLess());
         }
+        // A trial or a restart comes back to the hangar.
+        if (checkOpenUpgrade)
+        {
+            ZUIManager.Instance.OpenMenu("GroupUpgrade");
+        }
         StartCoroutine(WaitOpenPopUpEnoughMedal());
         StartCoroutine(DelayCheckPlayFightBoss());
         SetMoveCharacter();

@@ -7,16 +7,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The menu: wallet texts, modes, level map, hangar, boosters, entries, achievements, tutorial, badges.</summary>
-    public class MenuTests : IDisposable
+    public class MenuTests
     {
-        public MenuTests() { Dispose(); Play.Fresh(); }
-
-        /// <summary>The menu's statics live for the process, as in the game; each test starts from a new game's.</summary>
-        public void Dispose()
-        {
-            ShowPopUpChoose.modePlay = 0;
-            ShowPopUpChoose.isWin = ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = false;
-        }
+        public MenuTests() { Play.Fresh(); }
 
         /// <summary>What `show` prints for the path, or null when it is not shown.</summary>
         static string Shown(string path) => Play.Run("show").FirstOrDefault(l => l.StartsWith(path + ": "))?.Substring(path.Length + 2).Trim('"');

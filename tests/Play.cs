@@ -23,6 +23,9 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
             Engine.DestroyAll();
+            // The game's statics live for the process; a new game starts from their first values.
+            ShowPopUpChoose.modePlay = ShowPopUpChoose.openLevel = UIManager.coutAds = 0;
+            ShowPopUpChoose.isWin = ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = ShowPopUpChoose.checkOpenUpgrade = false;
             EasyMobile.InAppPurchasing.TestPays = null;
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
             PlayerPrefs.Reload();

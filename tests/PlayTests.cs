@@ -12,8 +12,6 @@ namespace Game.Tests
     {
         public PlayTests()
         {
-            ShowPopUpChoose.modePlay = 0;
-            ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = false;
             Play.Fresh();
         }
 

@@ -8,20 +8,11 @@ using ZenveZa;
 namespace Game.Tests
 {
     /// <summary>Level results, boss fights, endless mode and the trial plane.</summary>
-    public class ResultTests : System.IDisposable
+    public class ResultTests
     {
         public ResultTests()
         {
             Play.Fresh();
-            Dispose();
-        }
-
-        /// <summary>The menu's mode flags outlive a scene; no other test should start from them.</summary>
-        public void Dispose()
-        {
-            UIManager.coutAds = 0;
-            ShowPopUpChoose.modePlay = 0;
-            ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = false;
         }
 
         /// <summary>What a finished level hands on (HP of 60, kills of 20 spawned), then its result screen.</summary>
@@ -189,6 +180,7 @@ namespace Game.Tests
             Assert.Equal(flyAside ? "fill 0.90" : "fill 0.20", Shown("UI/ScreenManager/HUD/BossBar/Hp"));
             Until("EndBoss", 12);
             Assert.Equal(flyAside, boss.currentHP > 0);
+            Assert.Equal(flyAside ? 0 : 1, AchievementHandler.Instance.achievements[(int)AchievementType.DestroyBosses].numberCurrentOfAchievement);
             Play.Run("click Canvas/EndBoss/Menu", "wait 0.5");
             Assert.Equal("Menu", Play.Scene);
         }
@@ -227,7 +219,8 @@ namespace Game.Tests
             Assert.Equal(flyAside, ZenveZa.QuickAccess.Player.Health.CurrentHP < 110);
             Until("Menu", 15);
             Assert.False(AirCraftHandler.Instance.GetAirCraft(AirCraftKind.GrummanF4FWildcat).isUnlocked);
-            Assert.True(ShowPopUpChoose.checkOpenUpgrade);
+            Play.Run("wait 0.2");
+            Assert.Equal("GroupUpgrade", ZUIManager.Instance.CurActiveMenu.name);
             Assert.Equal((0, 0), (Stars, LevelsMap.GetLevelCode(1, 0)));
         }
     }

@@ -89,7 +89,8 @@ namespace BestHTTP.SocketIO
         internal Socket(SocketManager manager) { this.manager = manager; }
 
         public string Id => manager.client?.Id;
-        public bool IsOpen => manager.client != null && manager.client.Connected;
+        /// <summary>Open once the connect event has been delivered on the frame loop (until a disconnect is).</summary>
+        public bool IsOpen { get; internal set; }
 
         public void On(string eventName, SocketIOCallback callback)
         {
@@ -107,6 +108,8 @@ namespace BestHTTP.SocketIO
 
         internal void Raise(string eventName, object[] args)
         {
+            if (eventName == "connect" || eventName == "reconnect") IsOpen = true;
+            if (eventName == "disconnect") IsOpen = false;
             if (!handlers.TryGetValue(eventName, out var list)) return;
             var packet = new Packet();
             foreach (var callback in list.ToList())
@@ -179,6 +182,7 @@ namespace BestHTTP.SocketIO
         public void Close()
         {
             if (client == null) return;
+            Socket.IsOpen = false;
             Engine.Updating -= Deliver;
             if (Options.AdditionalQueryParams != null) Options.AdditionalQueryParams.Changed -= ApplyQuery;
             var closing = client;
