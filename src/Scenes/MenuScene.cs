@@ -43,11 +43,6 @@ namespace Scenes
             BuildMenu(map);
             BuildShop();
             BuildOnline();
-            // The header's player card, unless the online part has built it.
-            if (canvas.GetComponentInChildren<ProfileRanking>(true) == null)
-            {
-                Obj(canvas.Find("Header"), "Profile").AddComponent<ProfileRanking>().iDCountryData = ScriptableObject.CreateInstance<IDCountryData>();
-            }
             SceneKit.On(map);
             SceneKit.On(root);
         }
@@ -240,7 +235,6 @@ namespace Scenes
             menu.buttonWatchAds = Btn(boss, "WatchAds", menu.WatchAds);
             Btn(boss, "Close", zui.ClosePopup);
             Btn(PopupNamed("PanelNotInternet"), "Close", zui.ClosePopup);
-            Btn(PopupNamed("UIFightEndLess"), "Play", menu.FightEndLess);
             var quit = PopupNamed("PanelQuit");
             Btn(quit, "Yes", menu.Yes);
             Btn(quit, "No", menu.No);
