@@ -37,30 +37,23 @@ namespace Scenes
             Persistent<IAPController>();
             Persistent<TimerHoldOnUI>();
             Persistent<OnlineReWardControl>();
-            var net = Persistent<LanleFenMain>();
-            if (net != null)
-            {
-                net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/";
-            }
+            Persistent<LanleFenMain>(net => net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/");
             Persistent<SoundBase>();
-            var music = Persistent<MusicBase>();
-            if (music != null)
-            {
-                music.music = SceneKit.Many<AudioClip>("music", 3, music.transform);
-            }
+            Persistent<MusicBase>(music => music.music = SceneKit.Many<AudioClip>("music", 3, music.transform));
             SceneManager.LoadScene("Menu");
         }
 
-        /// <summary>A root object kept across scenes, unless one is already there.</summary>
-        static T Persistent<T>() where T : Component
+        /// <summary>A root object kept across scenes, unless one is already there; its fields set before it wakes.</summary>
+        static void Persistent<T>(System.Action<T> setup = null) where T : Component
         {
             if (Object.FindObjectOfType<T>() != null)
             {
-                return null;
+                return;
             }
             var c = SceneKit.Make<T>(typeof(T).Name);
+            setup?.Invoke(c);
             Object.DontDestroyOnLoad(c.gameObject);
-            return SceneKit.On(c);
+            SceneKit.On(c);
         }
     }
 }
