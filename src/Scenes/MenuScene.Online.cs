@@ -4,6 +4,7 @@ using Elite.Data;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
+using static Scenes.SceneKit;
 
 namespace Scenes
 {

@@ -6,6 +6,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static Scenes.SceneKit;
 
 namespace Scenes
 {

@@ -9,6 +9,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
+using static Scenes.SceneKit;
 
 namespace Scenes
 {
@@ -51,37 +52,10 @@ namespace Scenes
         static partial void BuildOnline();
 
         // ---------------- helpers ----------------
-        internal static Text Label(Transform parent, string name, string text = "")
-        {
-            var t = SceneKit.Child<Text>(parent, name);
-            t.text = text;
-            return t;
-        }
-
-        internal static Button Btn(Transform parent, string name, UnityAction onClick)
-        {
-            var b = SceneKit.Child<Button>(parent, name);
-            b.targetGraphic = SceneKit.Add<Image>(b.gameObject);
-            if (onClick != null)
-            {
-                b.onClick.AddListener(onClick);
-            }
-            return b;
-        }
-
         static GameObject Obj(Transform parent, string name, bool active = true)
         {
             var go = SceneKit.Make(name, parent);
             go.SetActive(active);
-            return go;
-        }
-
-        /// <summary>A full-screen image on the object: while shown it catches the taps on what is drawn before it.</summary>
-        static GameObject Cover(GameObject go)
-        {
-            var back = SceneKit.Add<Image>(go);
-            back.rectTransform.anchorMin = Vector2.zero;
-            back.rectTransform.anchorMax = Vector2.one;
             return go;
         }
 
@@ -94,14 +68,6 @@ namespace Scenes
                 return found;
             }
             return Cover(SceneKit.Make<Popup>(name, canvas).gameObject).transform;
-        }
-
-        static Image Filled(Transform parent, string name)
-        {
-            var i = SceneKit.Child<Image>(parent, name);
-            i.type = Image.Type.Filled;
-            i.fillAmount = 0;
-            return i;
         }
 
         // ---------------- the level map ----------------
@@ -158,13 +124,6 @@ namespace Scenes
             background.sprites = new[] { Sprite.Blank("mapNormal"), Sprite.Blank("mapHard"), Sprite.Blank("mapCrazy") };
             SceneKit.On(background);
             return map;
-        }
-
-        /// <summary>Sets a serialized private field, as the inspector does.</summary>
-        internal static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                .SetValue(target, value);
         }
 
         // ---------------- the menu ----------------

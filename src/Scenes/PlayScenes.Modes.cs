@@ -1,6 +1,7 @@
 using SWS;
 using UnityEngine;
 using ZenveZa;
+using static Scenes.SceneKit;
 
 namespace Scenes
 {
@@ -45,7 +46,7 @@ namespace Scenes
             cache.levelManager = Level;
             cache.zigZags = new[] { new ZigZag { zigzag = "1,2", coeff = 1 }, new ZigZag { zigzag = "3,1,2", coeff = 1.5f } };
             var change = Engine.NewPrefab("WaveChuyenCanh").AddComponent<WaveChuyenCanhEndLess>();
-            MenuScene.Set(change, "typeBgNextWave", 2);
+            Set(change, "typeBgNextWave", 2);
             cache.wavePrefabos = new[]
             {
                 new GOContainer { hardLevel = 1, gos = new[] { WavePrefab("Easy", Enemy("Enemy", 1, Star), 3) } },

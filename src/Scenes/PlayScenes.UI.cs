@@ -2,6 +2,7 @@ using ScreenMgr;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static Scenes.SceneKit;
 
 namespace Scenes
 {
@@ -25,18 +26,18 @@ namespace Scenes
             BuildHud(screens.defaultScreen);
 
             UI.PauseGame = Overlay(screens, "UIPanelSettings");
-            Button(UI.PauseGame, "Resume", UI.Resume);
-            Button(UI.PauseGame, "Menu", UI.Menu);
-            Button(UI.PauseGame, "Restart", UI.Restart);
+            Btn(UI.PauseGame, "Resume", UI.Resume);
+            Btn(UI.PauseGame, "Menu", UI.Menu);
+            Btn(UI.PauseGame, "Restart", UI.Restart);
             UI.ResumeGame = Overlay(screens, "CountDown");
             UI.textCountDownTime = Label(UI.ResumeGame, "Time", "3");
 
             UI.themMangScreen = Overlay(screens, "ThemMang");
             UI.KhungThemMang = SceneKit.Child<Image>(UI.themMangScreen, "Khung");
             UI.textThemMang = Label(UI.KhungThemMang, "Time", "7");
-            UI.ButtonPayGem = Button(UI.KhungThemMang, "PayGem", UI.PayGemThemMang);
-            Button(UI.KhungThemMang, "WatchAd", () => UI.WatchAds(1));
-            Button(UI.KhungThemMang, "Skip", UI.SkipThemMang);
+            UI.ButtonPayGem = Btn(UI.KhungThemMang, "PayGem", UI.PayGemThemMang);
+            Btn(UI.KhungThemMang, "WatchAd", () => UI.WatchAds(1));
+            Btn(UI.KhungThemMang, "Skip", UI.SkipThemMang);
 
             UI.loadWave = Overlay(screens, "LoadWave");
             UI.KhungChuyencanh = SceneKit.Child<Image>(UI.loadWave, "Khung");
@@ -44,10 +45,10 @@ namespace Scenes
             UI.textReFill = Label(UI.KhungChuyencanh, "Refill", "REFILL");
             UI.textChuyenCanh.gameObject.SetActive(false);
             UI.textReFill.gameObject.SetActive(false);
-            Button(UI.KhungChuyencanh, "Continue", UI.Continue);
-            UI.PayLoadWave = Button(UI.KhungChuyencanh, "PayGem", UI.PayStar);
+            Btn(UI.KhungChuyencanh, "Continue", UI.Continue);
+            UI.PayLoadWave = Btn(UI.KhungChuyencanh, "PayGem", UI.PayStar);
             UI.textStars = Label(UI.PayLoadWave, "Price", "");
-            Button(UI.KhungChuyencanh, "WatchAd", () => UI.WatchAds(0));
+            Btn(UI.KhungChuyencanh, "WatchAd", () => UI.WatchAds(0));
 
             var effects = SceneKit.Child<GameEffect>(UI, "Effects");
             effects.giatSet = SceneKit.Make("SkillFlash", effects.transform);
@@ -62,14 +63,14 @@ namespace Scenes
             score.txtHighScore = Label(hud, "HiScore", "");
             Hud.starText = Label(hud, "Stars", "0");
             Hud.gemText = Label(hud, "Gems", "0");
-            Hud.BarHp = Bar(hud, "HpBar", 1);
+            Hud.BarHp = Filled(hud, "HpBar", 1);
             UI.animBarHp = Hud.BarHp.gameObject.AddComponent<Animation>();
-            Button(hud, "Pause", UI.Pause);
-            Hud.skillButton = Button(hud, "Skill", Hud.UseSkill);
+            Btn(hud, "Pause", UI.Pause);
+            Hud.skillButton = Btn(hud, "Skill", Hud.UseSkill);
             Hud.skillButtonRectTransform = (RectTransform)Hud.skillButton.transform;
-            Hud.timeCountDownItemIcon = Bar(Hud.skillButton, "CoolDown", 1);
+            Hud.timeCountDownItemIcon = Filled(Hud.skillButton, "CoolDown", 1);
             Hud.timeCountDownItemIcon.gameObject.SetActive(false);
-            Hud.Bosster = Button(hud, "Booster", Hud.UseBosster);
+            Hud.Bosster = Btn(hud, "Booster", Hud.UseBosster);
             Hud.itemIcon = SceneKit.Child<Image>(hud, "ItemIcon");
             Hud.itemTime = Label(Hud.itemIcon, "Time", "");
             Hud.listIcon = SceneKit.Many<Sprite>("icon", 5, hud.transform);
@@ -89,7 +90,7 @@ namespace Scenes
             Hud.introdemo1 = Label(Hud.ShowStartLevel[1].transform, "Intro1", "");
             Hud.introdemo2 = Label(Hud.ShowStartLevel[1].transform, "Intro2", "");
             UI.BarBoss = SceneKit.Child<Image>(hud, "BossBar");
-            UI.HpBarBoss = Bar(UI.BarBoss, "Hp", 1);
+            UI.HpBarBoss = Filled(UI.BarBoss, "Hp", 1);
             UI.BarBoss.gameObject.SetActive(false);
         }
 
@@ -97,32 +98,8 @@ namespace Scenes
         static BaseScreen Overlay(ScreenManager screens, string name)
         {
             var screen = SceneKit.Make<Dotween>(name, screens.transform);
-            var back = screen.gameObject.AddComponent<Image>();
-            back.rectTransform.anchorMin = Vector2.zero;
-            back.rectTransform.anchorMax = Vector2.one;
+            Cover(screen.gameObject);
             return screen;
-        }
-
-        static Text Label(Component parent, string name, string text)
-        {
-            var label = SceneKit.Child<Text>(parent, name);
-            label.text = text;
-            return label;
-        }
-
-        static Image Bar(Component parent, string name, float fill)
-        {
-            var bar = SceneKit.Child<Image>(parent, name);
-            bar.type = Image.Type.Filled;
-            bar.fillAmount = fill;
-            return bar;
-        }
-
-        static Button Button(Component parent, string name, UnityAction onClick)
-        {
-            var button = SceneKit.Child<Image>(parent, name).gameObject.AddComponent<Button>();
-            button.onClick.AddListener(onClick);
-            return button;
         }
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static Scenes.SceneKit;
 
 namespace Scenes
 {
@@ -28,12 +29,12 @@ namespace Scenes
             var ui = SceneKit.Make<EndGameUI>("EndGameUI", Canvas());
             var t = ui.transform;
             ui.bl = SceneKit.Add<bl_SceneLoader>(ui.gameObject);
-            ui.level = MenuScene.Label(t, "Level");
-            ui.star = MenuScene.Label(t, "Stars", "0");
-            ui.total = MenuScene.Label(t, "Score", "0");
-            ui.totalStar = MenuScene.Label(t, "BestScore", "0");
+            ui.level = Label(t, "Level");
+            ui.star = Label(t, "Stars", "0");
+            ui.total = Label(t, "Score", "0");
+            ui.totalStar = Label(t, "BestScore", "0");
             ui.newScore = SceneKit.Child<Image>(t, "NewScore");
-            MenuScene.Label(ui.newScore.transform, "Text", "NEW");
+            Label(ui.newScore.transform, "Text", "NEW");
             ui.newScore.gameObject.SetActive(false);
 
             ui.starsGameObject = SceneKit.Make("Objectives", t);
@@ -44,10 +45,10 @@ namespace Scenes
             ui.AnimStar = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                var row = MenuScene.Label(ui.starsGameObject.transform, rows[i], goals[i]).transform;
-                ui.TextstarMission[i] = MenuScene.Label(row, "Reward");
-                ui.checkMission[i] = MenuScene.Label(row, "Check", "done").transform;
-                ui.AnimStar[i] = MenuScene.Label(row, "NewMedal", "+1 medal").gameObject;
+                var row = Label(ui.starsGameObject.transform, rows[i], goals[i]).transform;
+                ui.TextstarMission[i] = Label(row, "Reward");
+                ui.checkMission[i] = Label(row, "Check", "done").transform;
+                ui.AnimStar[i] = Label(row, "NewMedal", "+1 medal").gameObject;
                 ui.allStars[i] = SceneKit.Child<Image>(row, "Medal");
                 ui.allStars[i].type = Image.Type.Filled;
                 ui.allStars[i].enabled = false;
@@ -57,16 +58,16 @@ namespace Scenes
                 }
             }
 
-            ui.x2Star = MenuScene.Btn(t, "X2Star", ui.WatchAds);
-            ui.scorex2Star = MenuScene.Label(ui.x2Star.transform, "Stars", "0");
+            ui.x2Star = Btn(t, "X2Star", ui.WatchAds);
+            ui.scorex2Star = Label(ui.x2Star.transform, "Stars", "0");
             ui.x2Star.gameObject.SetActive(false);
-            MenuScene.Btn(t, "Next", ui.NextLevel);
-            MenuScene.Btn(t, "Restart", ui.ReStart);
+            Btn(t, "Next", ui.NextLevel);
+            Btn(t, "Restart", ui.ReStart);
 
             ui.Rating = SceneKit.Make("Rating", t);
-            ui.textChangeRate = MenuScene.Label(ui.Rating.transform, "Text", "Do you like the game?");
-            ui.buttonRate = new[] { MenuScene.Btn(ui.Rating.transform, "RateNow", ui.RateNow).gameObject, MenuScene.Btn(ui.Rating.transform, "RateLow", ui.CloseRating).gameObject };
-            MenuScene.Btn(ui.Rating.transform, "Close", ui.CanceRating);
+            ui.textChangeRate = Label(ui.Rating.transform, "Text", "Do you like the game?");
+            ui.buttonRate = new[] { Btn(ui.Rating.transform, "RateNow", ui.RateNow).gameObject, Btn(ui.Rating.transform, "RateLow", ui.CloseRating).gameObject };
+            Btn(ui.Rating.transform, "Close", ui.CanceRating);
             SceneKit.On(ui);
         }
 
@@ -76,7 +77,7 @@ namespace Scenes
             var end = SceneKit.Make<EndBoss>("EndBoss", Canvas());
             end.bl = SceneKit.Add<bl_SceneLoader>(end.gameObject);
             end.texttotal = Counters(end.transform, "Damage", "Stars", "Gems");
-            MenuScene.Btn(end.transform, "Menu", end.ButtonMenu);
+            Btn(end.transform, "Menu", end.ButtonMenu);
             SceneKit.On(end);
         }
 
@@ -87,15 +88,15 @@ namespace Scenes
             var t = end.transform;
             end.bl = SceneKit.Add<bl_SceneLoader>(end.gameObject);
             end.texttotal = Counters(t, "Kills", "Stars", "Score");
-            end.nameMission = MenuScene.Label(t, "Mission");
-            end.txtProgess = MenuScene.Label(t, "Progress");
+            end.nameMission = Label(t, "Mission");
+            end.txtProgess = Label(t, "Progress");
             end.imgProgess = SceneKit.Child<Image>(t, "ProgressBar");
             end.imgProgess.type = Image.Type.Filled;
             end.imgProgess.fillAmount = 0;
             end.NewScore = SceneKit.Child<Image>(t, "NewScore");
-            MenuScene.Label(end.NewScore.transform, "Text", "NEW");
+            Label(end.NewScore.transform, "Text", "NEW");
             end.NewScore.gameObject.SetActive(false);
-            MenuScene.Btn(t, "Menu", end.ButtonMenu);
+            Btn(t, "Menu", end.ButtonMenu);
             SceneKit.On(end);
         }
 
@@ -113,7 +114,7 @@ namespace Scenes
             var list = new Text[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
-                list[i] = MenuScene.Label(parent, names[i], "0");
+                list[i] = Label(parent, names[i], "0");
             }
             return list;
         }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace Scenes
 {
@@ -135,6 +137,48 @@ namespace Scenes
                 list[i] = (T)Placeholder(typeof(T), name + i, parent);
             }
             return list;
+        }
+        // ---------------- UI parts the builders share ----------------
+        public static Text Label(Component parent, string name, string text = "")
+        {
+            var t = Child<Text>(parent, name);
+            t.text = text;
+            return t;
+        }
+
+        public static Button Btn(Component parent, string name, UnityAction onClick)
+        {
+            var b = Child<Button>(parent, name);
+            b.targetGraphic = Add<Image>(b.gameObject);
+            if (onClick != null)
+            {
+                b.onClick.AddListener(onClick);
+            }
+            return b;
+        }
+
+        public static Image Filled(Component parent, string name, float fill = 0)
+        {
+            var i = Child<Image>(parent, name);
+            i.type = Image.Type.Filled;
+            i.fillAmount = fill;
+            return i;
+        }
+
+        /// <summary>A full-screen image on the object: while shown it catches the taps on what is drawn before it.</summary>
+        public static GameObject Cover(GameObject go)
+        {
+            var back = Add<Image>(go);
+            back.rectTransform.anchorMin = Vector2.zero;
+            back.rectTransform.anchorMax = Vector2.one;
+            return go;
+        }
+
+        /// <summary>Sets a serialized private field, as the inspector does.</summary>
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .SetValue(target, value);
         }
     }
 }
