@@ -11,24 +11,15 @@ namespace DG.Tweening.Core
 {
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
-    {
-        internal TweenerCore() { }
-    }
 }
 namespace DG.Tweening.Plugins.Options
 {
     public struct NoOptions { }
-    public struct FloatOptions { }
-    public struct VectorOptions { }
-    public struct StringOptions { }
-    public struct ColorOptions { }
 }
 
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
     public enum Ease
     {
@@ -41,21 +32,17 @@ namespace DG.Tweening
     public enum UpdateType { Normal, Late, Fixed, Manual }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
     public enum ScrambleMode { None, All, Uppercase, Lowercase, Numerals, Custom }
-    public enum PathType { Linear, CatmullRom }
-    public enum AutoPlay { None, AutoPlaySequences, AutoPlayTweeners, All }
 
     public abstract class Tween
     {
-        internal float duration, delay, elapsed, delayElapsed, speedFactor = 1;
+        internal float duration, delay, elapsed, delayElapsed;
         internal int loops = 1, completedLoops;
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal bool unscaled, autoKill = true, playing = true, started, killed, complete, speedBased, inSequence, backwards;
         internal bool relative, isFrom;
         public object target;
-        public object id;
-        public float timeScale = 1;
-        public TweenCallback onComplete, onStart, onUpdate, onKill, onStepComplete, onPlay, onPause;
+        public TweenCallback onComplete, onStepComplete;
 
         protected Tween() { DOTween.Add(this); }
 
@@ -77,7 +64,6 @@ namespace DG.Tweening
         {
             if (killed) return false;
             if (!playing || complete) return !complete || !autoKill;
-            dt *= timeScale;
             if (delayElapsed < delay)
             {
                 delayElapsed += dt;
@@ -88,8 +74,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                Call(onStart);
-                Call(onPlay);
             }
             float d = FullDuration;
             elapsed += backwards ? -dt : dt;
@@ -98,7 +82,6 @@ namespace DG.Tweening
                 if (backwards && elapsed <= 0)
                 {
                     elapsed = 0; Apply(0, false, completedLoops); complete = true;
-                    Call(onUpdate);
                     return !autoKill;
                 }
                 if (!backwards && elapsed >= d)
@@ -110,7 +93,6 @@ namespace DG.Tweening
                         Apply(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : d, false, completedLoops - 1);
                         if (loopType == LoopType.Yoyo && loops % 2 == 0) Apply(d, true, completedLoops - 1);
                         complete = true;
-                        Call(onUpdate);
                         Call(onStepComplete);
                         Call(onComplete);
                         return !autoKill;
@@ -125,7 +107,6 @@ namespace DG.Tweening
             }
             bool back = loopType == LoopType.Yoyo && completedLoops % 2 == 1;
             Apply(elapsed, back, completedLoops);
-            Call(onUpdate);
             return true;
         }
 
@@ -154,7 +135,6 @@ namespace DG.Tweening
         internal Action<float, bool, int> apply;
         internal override void Startup() => startup?.Invoke();
         internal override void Apply(float position, bool yoyoBack, int loop) => apply?.Invoke(position, yoyoBack, loop);
-        public Tweener ChangeEndValue(object newEndValue, bool snapStartValue = false) => this;
     }
 
     public sealed class Sequence : Tween
@@ -195,7 +175,7 @@ namespace DG.Tweening
                 tw.inSequence = true;
                 float rel = local - tw.delay;
                 if (rel < 0) continue;
-                if (!tw.started) { tw.started = true; tw.Startup(); tw.Call(tw.onStart); }
+                if (!tw.started) { tw.started = true; tw.Startup(); }
                 float d = tw.FullDuration;
                 int total = tw.loops < 0 ? 1 : tw.loops;
                 if (rel >= d * total)
@@ -205,7 +185,6 @@ namespace DG.Tweening
                         tw.completedLoops = total;
                         tw.Apply(tw.loopType == LoopType.Yoyo && total % 2 == 0 ? 0 : d, false, total - 1);
                         tw.complete = true;
-                        tw.Call(tw.onUpdate);
                         tw.Call(tw.onComplete);
                     }
                     continue;
@@ -214,7 +193,6 @@ namespace DG.Tweening
                 float p = rel - loopIndex * d;
                 bool back = tw.loopType == LoopType.Yoyo && loopIndex % 2 == 1;
                 tw.Apply(p, back, loopIndex);
-                tw.Call(tw.onUpdate);
             }
         }
         readonly HashSet<TweenCallback> startedCallbacks = new HashSet<TweenCallback>();
@@ -225,10 +203,6 @@ namespace DG.Tweening
         static readonly List<Tween> tweens = new List<Tween>();
         static bool hooked;
         public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoKill = true;
-        public static LoopType defaultLoopType = LoopType.Restart;
-        public static bool useSafeMode = true;
-        public static float timeScale = 1;
 
         internal static void Add(Tween t)
         {
@@ -243,7 +217,7 @@ namespace DG.Tweening
             {
                 if (t.killed) { tweens.Remove(t); continue; }
                 if (t.inSequence) continue;
-                float dt = (t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime) * timeScale;
+                float dt = t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
                 bool alive;
                 try { alive = t.Advance(dt); }
                 catch (Exception e) { Debug.LogException(e); alive = false; }
@@ -258,22 +232,16 @@ namespace DG.Tweening
             t.killed = true;
             tweens.Remove(t);
             if (t is Sequence s) foreach (var i in s.items) if (i.tween != null) Remove(i.tween, false);
-            t.Call(t.onKill);
         }
 
         public static Sequence Sequence() => new Sequence();
-        public static Sequence Sequence(object target) => new Sequence { target = target };
 
         public static Tweener To<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration) =>
-            Tweens.Make(getter, setter, endValue, duration, null);
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
-            Tweens.Make(getter, setter, endValue, duration, null);
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) =>
             Tweens.Make(getter, setter, endValue, duration, null);
 
         public static int Kill(object targetOrId, bool complete = false)
         {
-            var list = tweens.Where(t => !t.killed && !t.inSequence && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId))).ToList();
+            var list = tweens.Where(t => !t.killed && !t.inSequence && Equals(t.target, targetOrId)).ToList();
             foreach (var t in list) Remove(t, complete);
             return list.Count;
         }
@@ -284,17 +252,7 @@ namespace DG.Tweening
             tweens.Clear();
             return list.Count;
         }
-        public static int Complete(object targetOrId) =>
-            tweens.Where(t => !t.killed && !t.inSequence && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId))).ToList().Count(t => { Remove(t, true); return true; });
-        public static int Pause(object targetOrId) { foreach (var t in Of(targetOrId)) t.playing = false; return 0; }
-        public static int Play(object targetOrId) { foreach (var t in Of(targetOrId)) t.playing = true; return 0; }
-        public static int Restart(object targetOrId) { foreach (var t in Of(targetOrId)) t.Restart(); return 0; }
-        public static bool IsTweening(object targetOrId) => Of(targetOrId).Any(t => t.playing && !t.complete);
-        public static int TotalPlayingTweens() => tweens.Count(t => !t.killed && t.playing && !t.complete && !t.inSequence);
-        public static void Init() { }
-        public static IDisposable Init(bool? recycleAllByDefault, bool? useSafeMode, object logBehaviour) => null;
-        public static void SetTweensCapacity(int tweeners, int sequences) { }
-        internal static IEnumerable<Tween> Of(object o) => tweens.Where(t => !t.killed && (Equals(t.target, o) || Equals(t.id, o))).ToList();
+        internal static IEnumerable<Tween> Of(object o) => tweens.Where(t => !t.killed && Equals(t.target, o)).ToList();
     }
 
     public static class DOVirtual
@@ -304,11 +262,6 @@ namespace DG.Tweening
             var s = DOTween.Sequence();
             s.AppendInterval(delay).OnStepComplete(callback).SetUpdate(UpdateType.Normal, ignoreTimeScale);
             return s;
-        }
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
-        {
-            float v = from;
-            return DOTween.To(() => v, x => { v = x; onVirtualUpdate(x); }, to, duration);
         }
     }
 

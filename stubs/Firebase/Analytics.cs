@@ -16,10 +16,7 @@ namespace Firebase.Analytics
     public static class FirebaseAnalytics
     {
         public const string EventLevelUp = "level_up";
-        public const string EventLevelStart = "level_start";
-        public const string EventLevelEnd = "level_end";
         public const string ParameterLevel = "level";
-        public const string ParameterLevelName = "level_name";
         public static void LogEvent(string name) => Debug.Log($"[Analytics] {name}");
         public static void LogEvent(string name, params Parameter[] parameters) => Debug.Log($"[Analytics] {name} {string.Join(" ", parameters.Select(p => p.ToString()))}");
         public static void LogEvent(string name, string parameterName, string value) => Debug.Log($"[Analytics] {name} {parameterName}={value}");

@@ -5,7 +5,6 @@ namespace I2.Loc
 {
     public static class LocalizationManager
     {
-        public static string CurrentLanguage { get; set; } = "English";
         public static string GetTranslation(string term) => term;
     }
 

@@ -9,17 +9,12 @@ public class IronSourcePlacement
 {
     readonly string name, rewardName; readonly int amount;
     public IronSourcePlacement(string name, string rewardName, int amount) { this.name = name; this.rewardName = rewardName; this.amount = amount; }
-    public string getPlacementName() => name;
-    public string getRewardName() => rewardName;
-    public int getRewardAmount() => amount;
 }
 
 public class IronSourceError
 {
     readonly int code; readonly string description;
     public IronSourceError(int code, string description) { this.code = code; this.description = description; }
-    public int getCode() => code;
-    public string getDescription() => description;
 }
 
 public static class IronSourceEvents
@@ -27,9 +22,6 @@ public static class IronSourceEvents
     public static event Action onRewardedVideoAdOpenedEvent;
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
     public static event Action onRewardedVideoAdClosedEvent;
-    public static event Action<bool> onRewardedVideoAvailabilityChangedEvent;
-    public static event Action onInterstitialAdReadyEvent;
-    public static event Action<IronSourceError> onInterstitialAdLoadFailedEvent;
     public static event Action onInterstitialAdShowSucceededEvent;
     public static event Action onInterstitialAdClosedEvent;
 
@@ -58,10 +50,6 @@ public class IronSource
 
     public void init(string appKey) { }
     public void init(string appKey, params string[] adUnits) { }
-    public void validateIntegration() { }
-    public void shouldTrackNetworkState(bool track) { }
-    public void onApplicationPause(bool paused) { }
-    public void setUserId(string id) { }
 
     public bool isRewardedVideoAvailable() => true;
     public void showRewardedVideo() => showRewardedVideo("DefaultRewardedVideo");

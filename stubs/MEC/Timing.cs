@@ -21,10 +21,7 @@ namespace MEC
         static int nextId = 1;
         static bool hooked;
         public static float WaitForOneFrame => float.NegativeInfinity;
-        public static float LocalTime => Time.time;
-        public static float DeltaTime => Time.deltaTime;
         public static float WaitForSeconds(float seconds) => Time.time + seconds;
-        public static float WaitUntilDone(CoroutineHandle handle) { waitHandle = handle.id; return float.NaN; }
         static int waitHandle;
 
         public static CoroutineHandle RunCoroutine(IEnumerator<float> coroutine) => Start(coroutine, Segment.Update, null);
@@ -37,7 +34,6 @@ namespace MEC
         public static int KillCoroutines() { int n = runs.Count; runs.Clear(); return n; }
         public static int KillCoroutines(CoroutineHandle h) => runs.RemoveAll(r => r.id == h.id);
         public static int KillCoroutines(string tag) => runs.RemoveAll(r => r.tag == tag);
-        public static bool IsRunning(CoroutineHandle h) => runs.Any(r => r.id == h.id);
 
         static CoroutineHandle Start(IEnumerator<float> routine, Segment segment, string tag)
         {

@@ -101,6 +101,5 @@ namespace PathologicalGames
             despawned.Add(entry);
         }
         public void Despawn(Transform instance, float seconds) => Despawn(instance);
-        public void DespawnAll() { foreach (var s in spawned.ToList()) Despawn(s.instance); }
     }
 }

@@ -8,7 +8,6 @@ using UnityEngine;
 
 namespace UniRx
 {
-    public sealed class Unit { public static readonly Unit Default = new Unit(); }
 
     public class CompositeDisposable : IDisposable
     {
@@ -93,11 +92,6 @@ namespace UniRx
             });
         });
 
-        public static IObservable<long> Interval(TimeSpan period) => new AnonymousObservable<long>(o =>
-        {
-            float at = Time.time + (float)period.TotalSeconds; long n = 0;
-            return Ticker.Add(() => { if (Time.time >= at) { at += (float)period.TotalSeconds; o.OnNext(n++); } return true; });
-        });
 
         public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate) =>
             new AnonymousObservable<T>(o => source.Subscribe(new Observer<T>(v => { if (predicate(v)) o.OnNext(v); }, o.OnError, o.OnCompleted)));

@@ -45,7 +45,6 @@ namespace UnityEngine
             sceneBuilders[name] = builder;
         }
         public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
-        internal static int SceneIndex(string name) => sceneOrder.IndexOf(name);
         internal static string SceneAt(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
         internal static void RequestScene(string name)
         {
@@ -56,7 +55,6 @@ namespace UnityEngine
             }
             pendingScene = name;
         }
-        public static string PendingScene => pendingScene;
 
         /// <summary>Loads a scene now (the host's first scene), as LoadScene does at the end of a frame.</summary>
         public static void LoadSceneNow(string name) { RequestScene(name); FlushSceneLoad(); }
@@ -89,7 +87,6 @@ namespace UnityEngine
             var go = new GameObject(name) { isPrefab = true };
             return go;
         }
-        public static bool IsPrefab(GameObject go) => go.transform.root.gameObject.isPrefab;
 
         internal static IEnumerable<GameObject> SceneGameObjects() =>
             objects.Where(g => !g.destroyed && !g.constructing && !g.transform.root.gameObject.isPrefab).ToList();
@@ -136,8 +133,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return go.transform;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && go.GetComponent(req) == null) AddComponent(go, req);
+                if (go.GetComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = go;
             go.components.Add(c);
@@ -298,11 +294,9 @@ namespace UnityEngine
             var m = FindMethod(target.GetType(), message, args.Length);
             if (m == null) return null;
             var result = Call(target, m, args);
-            if (result is IEnumerator e && target is MonoBehaviour mb && message == "Start") StartCoroutine(mb, e, null);
+            if (result is IEnumerator e && target is MonoBehaviour mb && message == "Start") StartCoroutine(mb, e);
             return result;
         }
-        internal static void SendOnce(object target, string message) => Send(target, message);
-        internal static void SendTo(Component target, string message, object arg) => Send(target, message, arg);
 
         internal static object Call(object target, MethodInfo m, object[] args)
         {
@@ -310,15 +304,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             catch (ArgumentException e) { Debug.LogException(e); }
             return null;
-        }
-
-        internal static void SendMessage(GameObject go, string method, object value)
-        {
-            foreach (var c in go.components.ToList())
-            {
-                var m = FindMethod(c.GetType(), method, value == null ? 0 : 1) ?? (value == null ? null : FindMethod(c.GetType(), method, 0));
-                if (m != null) Call(c, m, m.GetParameters().Length == 0 ? new object[0] : new[] { value });
-            }
         }
 
         /// <summary>Sends a message to every active and enabled behaviour (OnApplicationPause, ...).</summary>
@@ -422,8 +407,6 @@ namespace UnityEngine
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
             invokes.RemoveAll(i => i.owner == (object)mb && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            invokes.Any(i => i.owner == (object)mb && (method == null || i.method == method));
 
         static void RunInvokes()
         {
@@ -442,8 +425,6 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public IEnumerator root;
-            public string method;
             public Coroutine handle;
             public bool done, endOfFrame;
             public int readyFrame;
@@ -452,7 +433,7 @@ namespace UnityEngine
             public Func<bool> waiting;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e)
         {
             if (e == null) return null;
             if (!mb.go.activeInHierarchy || mb.destroyed)
@@ -460,7 +441,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{mb.name}' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = mb, root = e, method = method };
+            var r = new Routine { owner = mb };
             r.handle = new Coroutine { routine = r };
             r.stack.Push(e);
             routines.Add(r);
@@ -529,14 +510,6 @@ namespace UnityEngine
         }
 
         internal static void StopCoroutine(MonoBehaviour mb, Coroutine c) { if (c?.routine != null && c.routine.owner == (object)mb) Finish(c.routine); }
-        internal static void StopCoroutine(MonoBehaviour mb, IEnumerator e)
-        {
-            foreach (var r in routines.Where(r => r.owner == (object)mb && r.root == e).ToList()) Finish(r);
-        }
-        internal static void StopCoroutine(MonoBehaviour mb, string method)
-        {
-            foreach (var r in routines.Where(r => r.owner == (object)mb && r.method == method).ToList()) Finish(r);
-        }
         internal static void StopAllCoroutines(MonoBehaviour mb)
         {
             foreach (var r in routines.Where(r => r.owner == (object)mb).ToList()) Finish(r);
@@ -572,7 +545,7 @@ namespace UnityEngine
         static GameObject CloneTree(Transform src, Dictionary<object, object> map)
         {
             var sg = src.gameObject;
-            var go = new GameObject(sg.name) { tag = sg.tag, layer = sg.layer };
+            var go = new GameObject(sg.name) { tag = sg.tag };
             go.activeSelfFlag = sg.activeSelfFlag;
             go.constructing = true;
             go.transform.CopyFrom(src);

@@ -13,10 +13,7 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [SerializeField] internal List<Delegate> listeners = new List<Delegate>();
-        public int GetPersistentEventCount() => 0;
         public void RemoveAllListeners() => listeners.Clear();
-        /// <summary>How many listeners are attached (the stand-in's host reads it).</summary>
-        public int ListenerCount => listeners.Count;
         protected void InvokeAll(params object[] args)
         {
             foreach (var d in listeners.ToArray())

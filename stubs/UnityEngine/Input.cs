@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public Vector2 rawPosition;
@@ -30,8 +29,6 @@ namespace UnityEngine
         static bool mouseHeld, mouseDown, mouseUp;
 
         public static Vector3 mousePosition { get; private set; }
-        public static bool touchSupported => true;
-        public static bool multiTouchEnabled { get; set; }
         public static int touchCount => touchList.Count;
         public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index) => touchList[index];
@@ -39,13 +36,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
         public static bool GetMouseButtonUp(int b) => b == 0 && mouseUp;
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
-        public static bool GetKey(KeyCode k) => keysHeld.Contains(k) || keysDown.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => false;
         public static bool GetButtonDown(string name) => name == "Cancel" && keysDown.Contains(KeyCode.Escape) || name == "Submit" && keysDown.Contains(KeyCode.Return);
-        public static bool GetButton(string name) => GetButtonDown(name);
-        public static float GetAxis(string name) => 0;
-        public static bool anyKeyDown => keysDown.Count > 0 || mouseDown;
-        public static bool anyKey => anyKeyDown || mouseHeld;
         public static Vector3 acceleration => Vector3.zero;
 
         // ---- stand-in input, set for one frame ----

@@ -8,10 +8,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Object
     {
         static int nextId = 1;
@@ -21,7 +17,6 @@ namespace UnityEngine
         string objectName;
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => instanceId;
         public override string ToString() => $"{name} ({GetType().Name})";
         public override bool Equals(object o) => o is Object other ? this == other : o == null && IsNull(this);
@@ -40,21 +35,15 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.KeepOnLoad(target);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent, null, null, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, position, rotation, true);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, position, rotation, true);
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null, null, false);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, position, rotation, true);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.FindObjects(type, false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type, false).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -88,8 +77,6 @@ namespace UnityEngine
         public Transform transform => tf;
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy
         {
@@ -100,7 +87,6 @@ namespace UnityEngine
                 return p == null ? !isPrefab : p.gameObject.activeInHierarchy;
             }
         }
-        public SceneManagement.Scene scene => new SceneManagement.Scene(keepOnLoad ? -1 : sceneHandle);
 
         public void SetActive(bool value)
         {
@@ -120,27 +106,14 @@ namespace UnityEngine
             foreach (var c in components) if (!IsNull(c) && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type) => components.FirstOrDefault(c => !IsNull(c) && c.GetType().Name == type);
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null && !(component is Object o && IsNull(o)); }
         public T[] GetComponents<T>() => components.Where(c => !IsNull(c)).OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => tf.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => tf.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => tf.GetComponentInParent<T>();
 
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => Engine.SendMessage(this, method, value);
-        public void SendMessage(string method, SendMessageOptions options) => Engine.SendMessage(this, method, null);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var t in tf.SelfAndDescendants()) if (t.gameObject.activeInHierarchy) Engine.SendMessage(t.gameObject, method, value);
-        }
-
         /// <summary>Finds an active GameObject by name, or by path ("a/b") from a root.</summary>
         public static GameObject Find(string name) => Engine.FindByName(name);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneGameObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
     }
 
     public class Component : Object
@@ -155,14 +128,10 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -180,28 +149,21 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public bool useGUILayout { get; set; }
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            var m = Engine.FindMethod(GetType(), methodName, 0);
             if (m == null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started!"); return null; }
-            var routine = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
-            return Engine.StartCoroutine(this, routine, methodName);
+            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
         public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -213,8 +175,8 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type);
             so.name = type.Name;
-            Engine.SendOnce(so, "Awake");
-            Engine.SendOnce(so, "OnEnable");
+            Engine.Send(so, "Awake");
+            Engine.Send(so, "OnEnable");
             return so;
         }
     }

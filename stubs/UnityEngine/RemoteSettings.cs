@@ -12,8 +12,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => defaultValue;
         public static bool GetBool(string key, bool defaultValue = false) => defaultValue;
         public static string GetString(string key, string defaultValue = "") => defaultValue;
-        public static long GetLong(string key, long defaultValue = 0) => defaultValue;
         public static bool HasKey(string key) => false;
-        public static void ForceUpdate() => Updated?.Invoke();
     }
 }

@@ -18,11 +18,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
-        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float fixedTime => time;
-        public static float smoothDeltaTime => deltaTime;
-        public static float maximumDeltaTime { get; set; } = 1f / 3;
         public static int frameCount { get; private set; }
         public static float timeScale
         {
@@ -41,7 +36,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
@@ -87,7 +81,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress => isDone ? 1 : 0.9f;
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; completed?.Invoke(this); }
@@ -97,7 +90,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         static void Write(LogType type, string text)
         {
             if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) Engine.Errors.Add(text);
@@ -107,13 +99,10 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString() ?? "Null");
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message?.ToString() ?? "Null");
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e) => Write(LogType.Exception, e.ToString());
         public static void LogException(Exception e, Object context) => LogException(e);
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
@@ -126,7 +115,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { English = 10, Vietnamese = 39, Unknown = 42 }
 
     public static class Application
     {
@@ -146,22 +134,12 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string temporaryCachePath => Path.Combine(persistentDataPath, "cache");
         /// <summary>The platform the game ships on.</summary>
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
         public static bool isPlaying => true;
-        public static bool isFocused => true;
         public static string version => "1.0";
         public static string identifier => "com.example.game";
         public static string productName => "Game";
-        public static string companyName => "Studio";
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
-        public static int targetFrameRate { get; set; } = 60;
-        public static bool runInBackground { get; set; }
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static void Quit() => Engine.RequestQuit();
@@ -171,13 +149,8 @@ namespace UnityEngine
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static float dpi => 420;
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; } = true;
-        public static Rect safeArea => new Rect(0, 0, width, height);
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class PlayerPrefs
     {
@@ -203,7 +176,6 @@ namespace UnityEngine
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data, Formatting.Indented));
         public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
         public static int GetInt(string key, int defaultValue = 0) =>
             Data.TryGetValue(key, out var v) && v.Type == JTokenType.Integer ? v.Value<int>() : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) =>
@@ -231,7 +203,5 @@ namespace UnityEngine
             obj.name = Path.GetFileName(path);
             return obj;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { var one = Load<T>(path); return one == null ? new T[0] : new[] { one }; }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }
 }

@@ -13,15 +13,8 @@ namespace UnityEngine.SceneManagement
         internal int handle;
         internal Scene(int handle) { this.handle = handle; }
         public string name => handle == -1 ? "DontDestroyOnLoad" : Engine.sceneNames.TryGetValue(handle, out var n) ? n : "";
-        public int buildIndex => Engine.SceneIndex(name);
         public bool isLoaded => handle == -1 || handle == Engine.activeScene.handle;
         public bool IsValid() => handle != 0;
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            int h = handle;
-            return Engine.Roots().Where(g => (g.keepOnLoad ? -1 : g.sceneHandle) == h).ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
         public override bool Equals(object o) => o is Scene s && s.handle == handle;
@@ -33,11 +26,8 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => Engine.SceneIndex(null) + 1;
 
         public static Scene GetActiveScene() => Engine.activeScene;
-        public static Scene GetSceneAt(int index) => Engine.activeScene;
         public static void LoadScene(string name) => Engine.RequestScene(name);
         public static void LoadScene(string name, LoadSceneMode mode) => Engine.RequestScene(name);
         public static void LoadScene(int index) => Engine.RequestScene(Engine.SceneAt(index) ?? "");

@@ -35,27 +35,22 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentTf == null ? localScl : Vector3.Scale(parentTf.lossyScale, localScl);
 
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 right => rotation * Vector3.right;
 
         public Transform parent { get => parentTf; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentTf != null) t = t.parentTf; return t; } }
         public int childCount => children.Count;
-        public bool hasChanged { get; set; }
 
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentTf == null ? 0 : parentTf.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentTf == null) return;
             parentTf.children.Remove(this);
             parentTf.children.Insert(Mathf.Clamp(index, 0, parentTf.children.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentTf) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -74,7 +69,6 @@ namespace UnityEngine
             }
             Engine.HierarchyChanged(gameObject, wasActive);
         }
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
         public Transform Find(string path)
         {
@@ -87,31 +81,22 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
 
         public Vector3 TransformPoint(Vector3 p)
         {
             var v = localPos + localRot * Vector3.Scale(localScl, p);
             return parentTf == null ? v : parentTf.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentTf != null) p = parentTf.InverseTransformPoint(p);
             var v = Quaternion.Inverse(localRot) * (p - localPos);
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
         public void Translate(Vector3 t, Space space) => position += space == Space.Self ? rotation * t : t;
-        public void Translate(Vector3 t, Transform relativeTo) => position += relativeTo == null ? t : relativeTo.rotation * t;
-        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
         public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
         public void Rotate(Vector3 euler, Space space)
         {
@@ -119,21 +104,6 @@ namespace UnityEngine
             if (space == Space.Self) localRotation = localRotation * q;
             else rotation = q * rotation;
         }
-        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 p) => rotation = Quaternion.LookRotation(p - position);
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
@@ -177,7 +147,6 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 offsetMin;
         public Vector2 offsetMax;
         public Vector2 anchoredPosition
         {
@@ -185,17 +154,11 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);
-        }
-        public enum Axis { Horizontal, Vertical }
 
         internal void CopyRect(RectTransform o)
         {
             anchorMin = o.anchorMin; anchorMax = o.anchorMax; pivot = o.pivot; sizeDelta = o.sizeDelta;
-            offsetMin = o.offsetMin; offsetMax = o.offsetMax;
+            offsetMax = o.offsetMax;
         }
     }
 }

@@ -54,11 +54,4 @@ namespace UnityEngine
         public static void Populate(string json, object target) => JsonConvert.PopulateObject(json, target, Settings);
     }
 
-    public static class JsonUtility
-    {
-        public static string ToJson(object obj) => UnityJson.ToJson(obj);
-        public static string ToJson(object obj, bool pretty) => UnityJson.ToJson(obj);
-        public static T FromJson<T>(string json) => UnityJson.FromJson<T>(json);
-        public static void FromJsonOverwrite(string json, object target) => UnityJson.Populate(json, target);
-    }
 }

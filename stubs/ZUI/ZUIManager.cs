@@ -21,7 +21,6 @@ public abstract class ZUIElementBase : MonoBehaviour
 }
 public class Menu : ZUIElementBase { }
 public class Popup : ZUIElementBase { }
-public class SideMenu : ZUIElementBase { }
 public class UIElementsGroup : ZUIElementBase { }
 
 public class ZUIManager : MonoBehaviour
@@ -39,6 +38,7 @@ public class ZUIManager : MonoBehaviour
 
     /// <summary>The popups open now, the last opened last.</summary>
     public IReadOnlyList<Popup> OpenPopups => openPopups;
+
 
     void Awake() { instance = this; }
 
