@@ -306,8 +306,8 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Sends a message to every active and enabled behaviour (OnApplicationPause, ...).</summary>
-        public static void Broadcast(string message, params object[] args)
+        /// <summary>Sends a message to every active and enabled behaviour (OnApplicationQuit).</summary>
+        static void Broadcast(string message, params object[] args)
         {
             foreach (var b in behaviours.ToList())
                 if (!b.destroyed && b.awoken && b.isActiveAndEnabled) Send(b, message, args);
@@ -374,13 +374,6 @@ namespace UnityEngine
                     Send(b, "Start");
                 }
             }
-        }
-
-        /// <summary>The application loses or regains focus (Unity's OnApplicationPause/Focus).</summary>
-        public static void Pause(bool paused)
-        {
-            Broadcast("OnApplicationFocus", !paused);
-            Broadcast("OnApplicationPause", paused);
         }
 
         /// <summary>Quits as the player does: OnApplicationQuit, then every object is destroyed.</summary>
@@ -635,7 +628,7 @@ namespace UnityEngine
                 foreach (DictionaryEntry e in dict) nd[CloneValue(e.Key, map, depth + 1)] = CloneValue(e.Value, map, depth + 1);
                 return nd;
             }
-            if (t.IsSerializable && !t.IsGenericType || t.IsDefined(typeof(SerializableAttribute), false))
+            if (t.IsDefined(typeof(SerializableAttribute), false))
             {
                 var copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                     ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
