@@ -41,7 +41,6 @@ namespace EasyMobile
             "packagecombo_epicbox1 1.99 packagecombo_epicbox2 7.99 packagecombo_spinticket1 0.99 packagecombo_spinticket2 2.99";
         static readonly Dictionary<string, IAPProduct> catalog = new Dictionary<string, IAPProduct>();
         static readonly HashSet<string> paid = new HashSet<string>();
-        static readonly List<Action> pending = new List<Action>();
 
         // The store initializes once per run, answering on the frame after the module is first used.
         static InAppPurchasing()
@@ -49,8 +48,7 @@ namespace EasyMobile
             var w = Prices.Split(' ');
             for (int i = 0; i < w.Length; i += 2)
                 catalog[w[i]] = new IAPProduct(w[i], decimal.Parse(w[i + 1], CultureInfo.InvariantCulture));
-            Engine.Updating += Flush;
-            pending.Add(() => InitializeSucceeded?.Invoke());
+            Engine.NextFrame(() => InitializeSucceeded?.Invoke());
         }
 
         public static void Purchase(string productName)
@@ -63,7 +61,7 @@ namespace EasyMobile
             bool pays = TestPays != null && TestPays(productName);
             Debug.Log($"[IAP] purchase {productName}: {(pays ? "paid" : "unpaid")}");
             if (pays) paid.Add(productName);
-            pending.Add(() => (pays ? PurchaseCompleted : PurchaseFailed)?.Invoke(product));
+            Engine.NextFrame(() => (pays ? PurchaseCompleted : PurchaseFailed)?.Invoke(product));
         }
 
         /// <summary>No store account owns anything here, so nothing is restored.</summary>
@@ -78,15 +76,5 @@ namespace EasyMobile
 
         public static AppleInAppPurchaseReceipt GetAppleIAPReceipt(string productName) =>
             paid.Contains(productName) ? new AppleInAppPurchaseReceipt(catalog[productName].Id) : null;
-
-        static void Flush()
-        {
-            var list = pending.ToArray();
-            pending.Clear();
-            foreach (var a in list)
-            {
-                try { a(); } catch (Exception e) { Debug.LogException(e); }
-            }
-        }
     }
 }

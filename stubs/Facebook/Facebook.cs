@@ -52,9 +52,6 @@ namespace Facebook.Unity
             public string RawResult { get; set; }
         }
 
-        static readonly List<Action> pending = new List<Action>();
-        static bool hooked;
-
         internal static string UserId => Setting("FB_USER_ID", "100000000000001");
         static string UserName => Setting("FB_USER_NAME", "Local Player");
         static string[] FriendIds => Setting("FB_FRIEND_IDS", "").Split(',', StringSplitOptions.RemoveEmptyEntries);
@@ -70,7 +67,7 @@ namespace Facebook.Unity
         {
             AccessToken.Save();
             Debug.Log($"[Facebook] signed in {UserId} ({string.Join(",", permissions)})");
-            Later(() => callback?.Invoke(new Result { RawResult = JsonConvert.SerializeObject(new { user_id = UserId, access_token = AccessToken.CurrentAccessToken.TokenString }) }));
+            Engine.NextFrame(() => callback?.Invoke(new Result { RawResult = JsonConvert.SerializeObject(new { user_id = UserId, access_token = AccessToken.CurrentAccessToken.TokenString }) }));
         }
 
         /// <summary>Answers "/me?fields=..." with the fields asked for (id always).</summary>
@@ -95,13 +92,13 @@ namespace Facebook.Unity
                 }
                 result.RawResult = reply.ToString(Formatting.None);
             }
-            Later(() => callback?.Invoke(result));
+            Engine.NextFrame(() => callback?.Invoke(result));
         }
 
         public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
         {
             Debug.Log($"[Facebook] share link {contentURL}");
-            Later(() => callback?.Invoke(new Result { RawResult = "{\"postId\":\"\"}" }));
+            Engine.NextFrame(() => callback?.Invoke(new Result { RawResult = "{\"postId\":\"\"}" }));
         }
 
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource) =>
@@ -115,22 +112,5 @@ namespace Facebook.Unity
 
         static string Describe(Dictionary<string, object> parameters) =>
             parameters == null ? "" : string.Concat(parameters.Select(p => $" {p.Key}={p.Value}"));
-
-        static void Later(Action action)
-        {
-            pending.Add(action);
-            if (hooked) return;
-            hooked = true;
-            Engine.Updating += () =>
-            {
-                var due = pending.ToList();
-                pending.Clear();
-                foreach (var a in due)
-                {
-                    try { a(); }
-                    catch (Exception e) { Debug.LogException(e); }
-                }
-            };
-        }
     }
 }

@@ -41,8 +41,6 @@ public static class IronSourceEvents
 public class IronSource
 {
     public static IronSource Agent { get; } = new IronSource();
-    readonly List<Action> pending = new List<Action>();
-    bool hooked;
 
     /// <summary>How many rewarded videos and interstitials were shown.</summary>
     public int RewardedShown { get; private set; }
@@ -57,7 +55,7 @@ public class IronSource
     {
         RewardedShown++;
         Debug.Log("[Ads] rewarded video " + placement);
-        Later(() => IronSourceEvents.RewardedShown(placement));
+        Engine.NextFrame(() => IronSourceEvents.RewardedShown(placement));
     }
 
     public void loadInterstitial() { }
@@ -67,21 +65,6 @@ public class IronSource
     {
         InterstitialsShown++;
         Debug.Log("[Ads] interstitial " + placement);
-        Later(IronSourceEvents.InterstitialShown);
-    }
-
-    void Later(Action a)
-    {
-        if (!hooked) { hooked = true; Engine.Updating += Flush; }
-        pending.Add(a);
-    }
-    void Flush()
-    {
-        var list = pending.ToArray();
-        pending.Clear();
-        foreach (var a in list)
-        {
-            try { a(); } catch (Exception e) { Debug.LogException(e); }
-        }
+        Engine.NextFrame(IronSourceEvents.InterstitialShown);
     }
 }

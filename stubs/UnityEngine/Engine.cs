@@ -28,6 +28,11 @@ namespace UnityEngine
         internal static Scene activeScene = new Scene(0);
         internal static readonly Dictionary<int, string> sceneNames = new Dictionary<int, string> { [0] = "" };
 
+        static readonly List<Action> nextFrame = new List<Action>();
+
+        /// <summary>Runs the action on the next frame after Update, as a service's answer arrives (ads, billing, sign-in).</summary>
+        public static void NextFrame(Action action) => nextFrame.Add(action);
+
         /// <summary>Raised after the Update messages each frame (tween engines, timers, UniRx).</summary>
         public static event Action Updating;
         /// <summary>Raised before Update each frame, after the fixed step messages (physics).</summary>
@@ -327,6 +332,9 @@ namespace UnityEngine
             RunInvokes();
             RunRoutines(false);
             Safe(Updating);
+            var due = nextFrame.ToArray();
+            nextFrame.Clear();
+            foreach (var a in due) Safe(a);
             foreach (var b in behaviours.ToList()) if (Runnable(b)) Send(b, "LateUpdate");
             RunRoutines(true);
             foreach (var (obj, at) in timedDestroy.ToList())
