@@ -207,6 +207,12 @@ namespace Host
             var type = FindType(target.Substring(0, dot));
             string member = target.Substring(dot + 1);
             const BindingFlags all = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+            bool reads = args.Length == 0 && type.GetMethods(all).All(m => m.Name != member);
+            if (!reads && OnThePurchasePath(type, member))
+            {
+                Console.WriteLine($"call refuses {type.Name}.{member}: it is on the purchase path, which only the billing service's answer may pass");
+                return NoResult;
+            }
             object instance = null;
             bool staticMember = type.GetMethods(all).Any(m => m.Name == member && m.IsStatic && m.GetParameters().Length >= args.Length)
                 || (type.GetProperty(member, all)?.GetMethod?.IsStatic ?? type.GetField(member, all)?.IsStatic ?? false);
@@ -252,6 +258,14 @@ namespace Host
             }
             throw new ArgumentException($"no member {type.Name}.{member}");
         }
+
+        /// <summary>The classes that ask the billing service or grant what it pays, and the saved values a paid purchase records.</summary>
+        static readonly string[] purchaseClasses = { "IAPController", "IAPManager", "IAPUnit", "StarterPack", "StarterPackBuySucces", "GemUiIAPHandler" };
+        static readonly string[] paidRecords = { "BuyIAPMax", "CheckRemoveAds", "CheckRemoveIronAds", "CheckBuyStarterPack", "CheckButtonStarterPack", "CheckButtonSupperStarterPack", "CheckButtonMiniStarterPack" };
+
+        static bool OnThePurchasePath(Type type, string member) =>
+            purchaseClasses.Contains(type.Name) || type.Namespace == "EasyMobile" || (type.Namespace ?? "").StartsWith("UnityEngine.Purchasing")
+            || (type == typeof(ClientDataCache) && paidRecords.Contains(member));
 
         static string[] Split(string s)
         {

@@ -112,8 +112,8 @@ public class BattleShip : BaseBoss1943
     #region CheckDie
     public virtual void CheckDie()
     {
-        // Boss path: stops the spline, clears on-screen bullets, counts quests only in scenes
-        // whose name contains "Level", then dies after DieDelay.
+        // Boss path: stops the spline, clears on-screen bullets, counts quests in scenes whose
+        // name contains "Level" and in "Boss", then dies after DieDelay.
         if (DieWhenAllGunDie && allGun.Count <= 0 && IsBoss == true)
         {
             M_SplineMove.Stop();

@@ -61,7 +61,7 @@ public class BossPlane : BattleShip
     /// <summary>
     /// The bar fill is currentHP/maxHP, for example 30/120 gives 0.25. At zero HP the bar hides,
     /// every on-screen bullet is released back to its pool in reverse order so removals don't shift
-    /// the indices, and boss quests count only in scenes whose name contains "Level".
+    /// the indices, and boss quests count in the scenes whose name contains "Level" and in "Boss".
     /// </summary>
     public void DescreaseHealth()
     {

@@ -2,7 +2,8 @@ using UnityEngine.Events;
 
 /// <summary>
 /// The studio's ad wrapper: shows rewarded videos and interstitials through IronSource and hands
-/// the rewarded and closed events to the caller that asked, once.
+/// the rewarded event to the caller that asked, once, and the closed event only to the callers
+/// whose ad closed without its reward.
 /// </summary>
 public class IronSourceManager : PersistentSingleton<IronSourceManager>
 {
@@ -46,6 +47,7 @@ public class IronSourceManager : PersistentSingleton<IronSourceManager>
     {
         var action = onRewarded;
         onRewarded = null;
+        onClosed = null;
         action?.Invoke();
     }
 

@@ -260,7 +260,7 @@ public class UIManager : SgkSingleton<UIManager>
 
             case 1:
                 Debug.LogError("GameOver();");
-                if (!usedAd) GameOver();
+                GameOver();
                 break;
         }
     }

@@ -27,6 +27,7 @@ namespace Game.Tests
             ShowPopUpChoose.modePlay = ShowPopUpChoose.openLevel = UIManager.coutAds = 0;
             ShowPopUpChoose.isWin = ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = ShowPopUpChoose.checkOpenUpgrade = false;
             EasyMobile.InAppPurchasing.TestPays = null;
+            IronSourceEvents.TestSkips = false;
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
             PlayerPrefs.Reload();
             Restart();

@@ -267,6 +267,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAdClosedUnwatchedContinuesUnhealedOrEndsTheGame()
+        {
+            ToTheRefillPanelHurt();
+            Play.Run("call IronSourceEvents.TestSkips True", "click " + Refill + "WatchAd", "wait 1.5");
+            Assert.Equal(80, Player.Health.CurrentHP);
+            Assert.Null(Shown(Refill + "Continue"));
+            Play.Run("call PlayerHealth.CurrentHP 0", "wait 2.5", "click " + ExtraLife + "WatchAd", "wait 2.5");
+            Assert.Equal("Lose", Play.Scene);
+        }
+
+        [Fact]
         public void TheBoosterSetsTheBulletLevelByPlaneForTheItemTime()
         {
             StartLevelWith(AirCraftKind.GrummanF4FWildcat, "call PowerUpHandler.AddPowerUpNumber Booters 1", "call PowerUpHandler.ChoosePowerUp Booters");

@@ -177,9 +177,12 @@ namespace Game.Tests
             Assert.Equal(1, PathologicalGames.PoolManager.Pools["ItemPool"].Count);
             Play.Run("wait 3");
             var boss = Object.FindObjectOfType<BossPlane>();
-            Assert.Equal(flyAside ? "fill 0.90" : "fill 0.20", Shown("UI/ScreenManager/HUD/BossBar/Hp"));
+            Assert.Equal(flyAside ? "fill 0.87" : "fill 0.37", Shown("UI/ScreenManager/HUD/BossBar/Hp"));
             Until("EndBoss", 12);
             Assert.Equal(flyAside, boss.currentHP > 0);
+            // the items the boss drops fall where it flies: the plane under it picks them up, EndBoss pays them
+            Assert.Equal(flyAside, EndGameUI.playerStar + EndGameUI.totalGem == 0);
+            Assert.Equal(EndGameUI.playerStar, GameUnit.Instance.StarNumber);
             Assert.Equal(flyAside ? 0 : 1, AchievementHandler.Instance.achievements[(int)AchievementType.DestroyBosses].numberCurrentOfAchievement);
             Play.Run("click Canvas/EndBoss/Menu", "wait 0.5");
             Assert.Equal("Menu", Play.Scene);

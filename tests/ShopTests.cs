@@ -358,6 +358,14 @@ namespace Game.Tests
             Assert.True(Active(Wheel + "RewardSpin"));
         }
 
+        [Fact]
+        public void TheWheelsCooldownIsReadBackFromTheSavedFile()
+        {
+            Play.Run("click Canvas/MainMenu/BtnLuckyWheel", "wait 0.1", "click " + Wheel + "BtnFree", "wait 5", "call GameUnit.MinusSpinTicket " + Unit.SpinTicketNumber);
+            RestartWith(PlayerPrefs.Reload);
+            Assert.False(NotificationUIAuto.instance.objNotifySpin.activeSelf);
+        }
+
         // ---------------- 8: play-time reward ----------------
         const string Online = "Canvas/PanelOnlineReward/";
 
@@ -396,6 +404,16 @@ namespace Game.Tests
             Assert.True(OnlineReWardControl.Instance.totalTime < 1);
             Play.Run("call OnlineReWardControl.totalTime 301", "wait 2", "click Canvas/MainMenu/BtnOnlineReward", "click " + Online + "Claim0");
             Assert.Equal(400, Unit.StarNumber);
+        }
+
+        [Fact]
+        public void TheHostsCallRefusesThePurchasePathButReadsIt()
+        {
+            var before = Wallet();
+            var said = Play.Run("call StarterPack.RewardBuySuccess", "call ClientDataCache.CheckRemoveAds 1");
+            Assert.Equal(2, said.Count(l => l.StartsWith("call refuses")));
+            Assert.Equal(before, Wallet());
+            Assert.Equal("0", Play.Call("ClientDataCache.CheckRemoveAds"));
         }
 
         // ---------------- 9: offer wall ----------------

@@ -12,7 +12,7 @@ namespace Scenes
     /// </summary>
     public static partial class PlayScene
     {
-        /// <summary>"Boss": a boss plane flies in, stops, fires at the plane and drops items until it is shot down.</summary>
+        /// <summary>"Boss": a boss plane flies in, stops, fires at the plane and drops a star or a gem every 4 s from 2 s on, until it is shot down.</summary>
         public static void Boss()
         {
             Begin();
@@ -25,12 +25,15 @@ namespace Scenes
             boss.dieExplosion = Explosion;
             boss.IsBoss = true;
             boss.Warning = Prefab("Warning");
-            boss.Star = boss.TypeItem = new[] { Star };
+            boss.Star = new[] { Star };
+            boss.TypeItem = new[] { Star, Gem };
+            Set(boss, "timeStartLoop", 2f);
+            Set(boss, "timeLoopDropItem", 4f);
             boss.point = new Transform[0];
             boss.gameObject.AddComponent<splineMove>().pathContainer = path;
             Shooter(boss, 1.2f);
             SceneKit.FillAll(boss.gameObject);
-            Turn(Wave<WaveManager>("BossWave"), boss, 1, 400).transform.position = path.waypoints[0].position;
+            Turn(Wave<WaveManager>("BossWave"), boss, 1, 300).transform.position = path.waypoints[0].position;
             Finish();
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the IronSource ads SDK (an ad service): a rewarded video or an interstitial shows
-// at once and reports itself watched; its events arrive on the next frame, as the SDK calls back
-// after the ad.
+// at once and reports itself watched (unless TestSkips is set); its events arrive on the next
+// frame, as the SDK calls back after the ad.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,10 +25,13 @@ public static class IronSourceEvents
     public static event Action onInterstitialAdShowSucceededEvent;
     public static event Action onInterstitialAdClosedEvent;
 
+    /// <summary>Set by a test (or `call`): the viewer closes each rewarded video before its end, so only its closed event comes.</summary>
+    public static bool TestSkips;
+
     internal static void RewardedShown(string placement)
     {
         onRewardedVideoAdOpenedEvent?.Invoke();
-        onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement(placement, "reward", 1));
+        if (!TestSkips) onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement(placement, "reward", 1));
         onRewardedVideoAdClosedEvent?.Invoke();
     }
     internal static void InterstitialShown()

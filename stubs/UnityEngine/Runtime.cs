@@ -165,7 +165,7 @@ namespace UnityEngine
                 if (data == null || loadedFrom != path)
                 {
                     loadedFrom = path;
-                    data = File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, JToken>>(File.ReadAllText(path)) : new Dictionary<string, JToken>();
+                    data = File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, JToken>>(File.ReadAllText(path), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None }) : new Dictionary<string, JToken>();
                 }
                 return data;
             }
