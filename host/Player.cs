@@ -55,11 +55,12 @@ namespace Host
                     case "scene": Console.WriteLine(SceneManager.GetActiveScene().name); break;
                     case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                     case "click": Click(rest); break;
+                    case "slide": Slide(rest); break;
                     case "type": TypeText(rest); break;
                     case "call": var result = Call(rest); if (result != NoResult) Console.WriteLine("= " + Format(result)); break;
-                    case "touch": Input.Press(Point(rest)); break;
-                    case "drag": Input.Drag(Point(rest)); break;
-                    case "release": Input.Release(); break;
+                    case "touch": Input.Press(Point(rest)); EventSystem.pointerTarget = Blocker(null); break;
+                    case "drag": Input.Drag(Point(rest)); EventSystem.pointerTarget = Blocker(null); break;
+                    case "release": Input.Release(); EventSystem.pointerTarget = Blocker(null); break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
                     default: Console.WriteLine($"unknown command '{cmd}'"); break;
                 }
@@ -139,26 +140,45 @@ namespace Host
         /// frame, and the button is pressed unless the event system is off or a full-screen UI
         /// overlay drawn above it catches the tap.
         /// </summary>
-        public static void Click(string path)
+        public static void Click(string path) => Reach<Button>(path)?.Press();
+
+        /// <summary>A finger moves the active Slider at the path to the value and lets it go (its EventTrigger's PointerUp).</summary>
+        public static void Slide(string rest)
+        {
+            int sp = rest.LastIndexOf(' ');
+            var slider = Reach<Slider>(rest.Substring(0, sp));
+            if (slider == null) return;
+            slider.value = float.Parse(rest.Substring(sp + 1), CultureInfo.InvariantCulture);
+            foreach (var entry in slider.GetComponent<EventTrigger>()?.triggers ?? new List<EventTrigger.Entry>())
+            {
+                if (entry.eventID == EventTriggerType.PointerUp) entry.callback.Invoke(new PointerEventData(EventSystem.current));
+            }
+        }
+
+        /// <summary>
+        /// The pointer goes down on the active T at the path for the frame; the T, or null (saying why)
+        /// when it is not interactable, the event system is off or an overlay above it catches the touch.
+        /// </summary>
+        static T Reach<T>(string path) where T : Selectable
         {
             var go = Find(path);
-            var button = go.GetComponent<Button>();
-            if (button == null) throw new ArgumentException($"'{path}' has no Button");
+            var target = go.GetComponent<T>();
+            if (target == null) throw new ArgumentException($"'{path}' has no {typeof(T).Name}");
             EventSystem.pointerTarget = go;
             var cam = Camera.main;
             Input.Press(cam != null ? (Vector2)cam.WorldToScreenPoint(go.transform.position) : Vector2.zero);
             Input.Release();
-            if (!button.IsInteractable()) { Console.WriteLine($"'{path}' is not interactable"); return; }
-            if (EventSystem.current != null && !EventSystem.current.enabled) { Console.WriteLine("input is off"); return; }
+            if (!target.IsInteractable()) { Console.WriteLine($"'{path}' is not interactable"); return null; }
+            if (EventSystem.current != null && !EventSystem.current.enabled) { Console.WriteLine("input is off"); return null; }
             var blocker = Blocker(go);
-            if (blocker != null) { Console.WriteLine($"'{path}' is covered by '{Path(blocker.transform)}'"); return; }
-            button.Press();
+            if (blocker != null) { Console.WriteLine($"'{path}' is covered by '{Path(blocker.transform)}'"); return null; }
+            return target;
         }
 
-        /// <summary>An active full-screen raycast target drawn after the object (above it), if any.</summary>
+        /// <summary>An active full-screen raycast target drawn after the object (above it; with no object, anywhere), if any.</summary>
         static GameObject Blocker(GameObject target)
         {
-            bool after = false;
+            bool after = target == null;
             foreach (var root in Engine.Roots())
                 foreach (var g in root.GetComponentsInChildren<Graphic>())
                 {
@@ -166,7 +186,7 @@ namespace Host
                     if (!after || !g.enabled || !g.raycastTarget) continue;
                     var rt = g.rectTransform;
                     if (rt.anchorMin != Vector2.zero || rt.anchorMax != Vector2.one) continue;
-                    if (target.transform.IsChildOf(g.transform) || g.transform.IsChildOf(target.transform)) continue;
+                    if (target != null && (target.transform.IsChildOf(g.transform) || g.transform.IsChildOf(target.transform))) continue;
                     return g.gameObject;
                 }
             return null;

@@ -123,6 +123,14 @@ namespace Game.Tests
 
         // ---------------- 4. hangar ----------------
         [Fact]
+        public void ATapOnTheMapUnderAnOpenPopupPicksNoLevel()
+        {
+            Play.Run("click Canvas/MainMenu/BtnLuckyWheel", "wait 0.5");
+            TapLevel(1);
+            Assert.Equal("MainMenu (Menu)", Play.Call("ZUIManager.CurActiveMenu"));
+        }
+
+        [Fact]
         public void HangarBrowsesPlanesAndBuysOneWithStars()
         {
             TapLevel(1);

@@ -266,14 +266,14 @@ namespace Game.Tests
         [Fact]
         public void FreeNormalBoxComesOnceWhenItsCooldownEnds()
         {
-            // the 4-hour cooldown ended while away, then while playing; a restart after either grants no more
-            Action ended = () => PlayerPrefs.SetString("TimerLuckyBox", Now(-14401));
+            // the half-hour cooldown ended while away, then while playing; a restart after either grants no more
+            Action ended = () => PlayerPrefs.SetString("TimerLuckyBox", Now(-1801));
             RestartWith(() => { PlayerPrefs.SetInt("FirstOpenLuckyBox", 1); ended(); });
             Assert.Equal(2, Unit.NormalBoxTicketNumber);
             RestartWith(ended);
             Assert.Equal(2, Unit.NormalBoxTicketNumber);
 
-            RestartWith(() => { PlayerPrefs.SetString("TimerLuckyBox", Now(-14390)); PlayerPrefs.SetInt("CHECK_TIME_END_LUCKY_BOX", 1); });
+            RestartWith(() => { PlayerPrefs.SetString("TimerLuckyBox", Now(-1790)); PlayerPrefs.SetInt("CHECK_TIME_END_LUCKY_BOX", 1); });
             Play.Run("wait 5");
             Assert.Equal(2, Unit.NormalBoxTicketNumber);
             Play.Run("wait 6");
@@ -351,11 +351,13 @@ namespace Game.Tests
             Assert.Equal(new[] { "-", "-", "-", "-" }, Digits(Wheel + "FreeIn"));
             Assert.Equal("[button]", Line(Wheel + "BtnWatchAds"));
 
-            Play.Run("call Slider.value 0.5", "call TimerLuckyWheelFreeInterface.HandleSliderSwitchLuckyWheelUp", "wait 5");
+            Play.Run("slide " + Wheel + "Lever 0.5", "wait 5");
             Assert.Equal("[button]", Line(Wheel + "BtnFree"));
-            Play.Run("call Slider.value 1", "call TimerLuckyWheelFreeInterface.HandleSliderSwitchLuckyWheelUp", "wait 5");
+            Play.Run("slide " + Wheel + "Lever 1", "wait 5");
             Assert.Null(Line(Wheel + "BtnFree"));
             Assert.True(Active(Wheel + "RewardSpin"));
+            Play.Run("click " + Wheel + "RewardSpin/Close", "call GameUnit.MinusSpinTicket " + Unit.SpinTicketNumber, "call GameUnit.AddSpinTicket 1", "slide " + Wheel + "Lever 1");
+            Assert.Equal(0, Unit.SpinTicketNumber);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using Elite.Data;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Scenes.SceneKit;
 
@@ -323,6 +324,10 @@ namespace Scenes
             spin.txtNumberTicketSpin = Label(popup, "Tickets");
             spin.txtTime = Digits(Obj(popup, "FreeIn").transform);
             spin.uiSliderSwitchLuckyWheel = SceneKit.Child<Slider>(popup, "Lever");
+            spin.uiSliderSwitchLuckyWheel.onValueChanged.AddListener(spin.HandleSliderSwitchLuckyWheel);
+            var letGo = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+            letGo.callback.AddListener(data => spin.HandleSliderSwitchLuckyWheelUp());
+            SceneKit.Add<EventTrigger>(spin.uiSliderSwitchLuckyWheel.gameObject).triggers.Add(letGo);
             spin.lightButton = SceneKit.Many<GameObject>("Light", 3, popup);
             spin.lockNavigationObj = Obj(popup, "LockNavigation", false);
             SceneKit.Add<DOTweenAnimation>(spin.lockNavigationObj);

@@ -6,7 +6,9 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+        /// <summary>True for PNG or JPEG data (by their leading bytes), as the real call fails on other data.</summary>
+        public bool LoadImage(byte[] data) => data != null && (StartsWith(data, 0x89, 0x50, 0x4E, 0x47) || StartsWith(data, 0xFF, 0xD8, 0xFF));
+        static bool StartsWith(byte[] data, params byte[] head) => data.Length >= head.Length && System.Linq.Enumerable.SequenceEqual(System.Linq.Enumerable.Take(data, head.Length), head);
     }
     public class Sprite : Object
     {

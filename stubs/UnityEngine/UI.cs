@@ -115,10 +115,19 @@ namespace UnityEngine.EventSystems
     public class UIBehaviour : MonoBehaviour { }
     public class BaseRaycaster : UIBehaviour { }
 
-    public class PointerEventData
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position;
+    }
+    public enum EventTriggerType { PointerUp = 3 }
+    /// <summary>The calls the inspector gives an object per pointer event; the host's `slide` raises PointerUp as it lets a slider go.</summary>
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+        [Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
     }
     public struct RaycastResult
     {

@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public byte[] bytes => download.IsCompletedSuccessfully ? download.Result : new byte[0];
 
-        /// <summary>The downloaded image, or null when nothing (or nothing but an empty body) came.</summary>
+        /// <summary>The downloaded image, or null when what came is not a PNG or JPEG image.</summary>
         public Texture2D texture
         {
             get
