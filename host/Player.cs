@@ -141,6 +141,8 @@ namespace Host
         /// </summary>
         public static void Click(string path)
         {
+            // `click gui:TEXT`: the immediate-mode GUI button with that text (OnGUI's GUI.Button).
+            if (path.StartsWith("gui:")) { GUI.Click(path.Substring(4)); return; }
             var go = Find(path);
             var button = go.GetComponent<Button>();
             if (button == null) throw new ArgumentException($"'{path}' has no Button");

@@ -40,6 +40,9 @@ namespace Game.Tests
             Engine.ClearQuit();
             Engine.Errors.Clear();
             Time.timeScale = 1;
+            // A new process: the menu's cover skips its first load, a new frame-rate text is the one kept.
+            HideBoxMenu.flagOpen = false;
+            typeof(ShowFPS).GetField("isInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             if (!registered) { registered = true; Scenes.SceneRegistry.RegisterAll(); }
             Engine.LoadSceneNow(Scenes.BootScene.Name);
             Engine.Run(0.1f);

@@ -6,9 +6,9 @@ using UnityEngine.SceneManagement;
 namespace Scenes
 {
     /// <summary>
-    /// The first scene: creates the persistent objects (the data set, the data handlers, sound and
-    /// music) and loads "Menu". The data set is read once per process; the handlers are made when
-    /// they are not there yet.
+    /// The first scene: creates the persistent objects (the first-session timers, the data set, the
+    /// data handlers, sound and music, the frame-rate text) and loads "Menu". The data set is read
+    /// once per process; the handlers are made when they are not there yet.
     /// </summary>
     public static class BootScene
     {
@@ -17,6 +17,12 @@ namespace Scenes
 
         public static void Build()
         {
+            // The timers start before the saved data is first touched (GameUnit writes "Medal" as it
+            // wakes, FirstSessionTimer's sign of an old player), as in a first scene of their own.
+            // On quit the counter's 9999 goes first, then the timer's time played.
+            Persistent<FirstSessionTimeCountByUpdate>();
+            Persistent<FirstSessionTimer>();
+            Engine.RunStarts();
             if (!dataLoaded)
             {
                 dataLoaded = true;
@@ -40,6 +46,11 @@ namespace Scenes
             Persistent<LanleFenMain>(net => net.uri = System.Environment.GetEnvironmentVariable("GAME_SERVER_URI") ?? "http://127.0.0.1:9943/1943/");
             Persistent<SoundBase>();
             Persistent<MusicBase>(music => music.music = SceneKit.Many<AudioClip>("music", 3, music.transform));
+            Persistent<ShowFPS>(fps =>
+            {
+                fps.gameObject.AddComponent<Canvas>();
+                fps.text = SceneKit.Label(fps, "Text");
+            });
             SceneManager.LoadScene("Menu");
         }
 

@@ -44,6 +44,7 @@ namespace Scenes
             BuildMenu(map);
             BuildShop();
             BuildOnline();
+            BuildTools();
             SceneKit.On(map);
             SceneKit.On(root);
         }
@@ -91,7 +92,7 @@ namespace Scenes
                 Label(level.transform, "Lock", "locked");
                 Obj(level.transform, "Medals");
                 Label(level.transform, "Marker", "highest");
-                Obj(level.transform, "MarkerGlow");
+                Obj(level.transform, "MarkerGlow").AddComponent<Animator>();
                 levels[i] = level.transform;
             }
             levelsMap.levels = levels;
@@ -120,6 +121,9 @@ namespace Scenes
 
             var unlock = SceneKit.Add<SetLastLevelUnlock>(levelsRoot);
             unlock.linesController = lines;
+            // After SetLastLevelUnlock has hidden the other markers, the top level's glow is the
+            // only active animator (index 0: KeyTop is never written).
+            SceneKit.Add<RotateLevel>(levelsRoot);
             var background = SceneKit.Make<UpdateHinhAnhModePlay>("Background", map.transform);
             background.sprites = new[] { Sprite.Blank("mapNormal"), Sprite.Blank("mapHard"), Sprite.Blank("mapCrazy") };
             SceneKit.On(background);
@@ -321,6 +325,55 @@ namespace Scenes
             }
             Btn(panel, "Close", zui.ClosePopup);
             SceneKit.On(manager);
+        }
+
+        // ---------------- loose parts and testers' tools ----------------
+        /// <summary>
+        /// The canvas's fit to the screen, the blinking images, the count-up texts, the testers'
+        /// tools (each with the buttons its methods name; Testing draws its own GUI button), and
+        /// last, drawn over all, the cover shown for a second when the menu is entered again.
+        /// </summary>
+        static void BuildTools()
+        {
+            var fit = SceneKit.Add<CheckRatioCanvas>(canvas.gameObject);
+            fit.scaler = canvas.GetComponent<CanvasScaler>();
+            fit.rootUI = (RectTransform)canvas;
+
+            var blink = SceneKit.Make<BlinkImageUIManager>("BlinkImageUIManager", canvas);
+            blink.listImageBlink = new List<Animator>();
+            for (int i = 0; i < 3; i++)
+            {
+                var image = SceneKit.Child<Image>(blink, "Image" + i);
+                blink.listImageBlink.Add(image.gameObject.AddComponent<Animator>());
+            }
+            Btn(blink, "StartBlink", blink.StartBlink);
+            SceneKit.On(blink);
+
+            var anim = SceneKit.Make<AnimText>("AnimText", canvas);
+            anim.textAnim1 = Label(anim, "Text1");
+            anim.textAnim2 = Label(anim, "Text2");
+            anim.textAnim3 = Label(anim, "Text3");
+            anim.textAnim4 = Label(anim, "Text4");
+            anim.textAnim5 = Label(anim, "Text5");
+            anim.textAnim6 = Label(anim, "Text6");
+            Btn(anim, "ButtonAnimText", anim.ButtonAnimText);
+            SceneKit.On(anim);
+
+            var open = SceneKit.Make<OpenAllDataToTest>("OpenAllDataToTest", canvas);
+            Btn(open, "OpenModeNormal", open.OpenModeNormal);
+            Btn(open, "OpenModeHard", open.OpenModeHard);
+            Btn(open, "OpenModeCrazy", open.OpenModeCrazy);
+            Btn(open, "CompleteAllAchiement", open.CompleteAllAchiement);
+            SceneKit.On(open);
+            var crash = SceneKit.Make<ForceCrash>("ForceCrash", canvas);
+            Btn(crash, "GetData", crash.GetData);
+            Btn(crash, "ForceGameCrash", () => crash.ForceGameCrash(0));
+            SceneKit.On(crash);
+            SceneKit.On(SceneKit.Make<Testing>("Testing", canvas));
+
+            var hide = SceneKit.Make<HideBoxMenu>("HideBoxMenu", canvas);
+            hide.groupHide = Cover(Obj(hide.transform, "GroupHide", false));
+            SceneKit.On(hide);
         }
 
         // ---------------- badges and tutorial ----------------

@@ -92,6 +92,12 @@ namespace Scenes
             UI.BarBoss = SceneKit.Child<Image>(hud, "BossBar");
             UI.HpBarBoss = Filled(UI.BarBoss, "Hp", 1);
             UI.BarBoss.gameObject.SetActive(false);
+
+            // The testers' speed tuner: it wires its two buttons itself and finds the plane.
+            var speed = SceneKit.Child<TestSpeedPlayer>(hud, "TestSpeedPlayer");
+            speed.text = Label(speed, "Text");
+            speed.btnIncrease = Btn(speed, "Increase", null);
+            speed.btnDecrease = Btn(speed, "Decrease", null);
         }
 
         /// <summary>An overlay screen, closed, with a full-screen backdrop that catches taps.</summary>

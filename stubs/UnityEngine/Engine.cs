@@ -336,6 +336,7 @@ namespace UnityEngine
             nextFrame.Clear();
             foreach (var a in due) Safe(a);
             foreach (var b in behaviours.ToList()) if (Runnable(b)) Send(b, "LateUpdate");
+            foreach (var b in behaviours.ToList()) if (Runnable(b)) Send(b, "OnGUI");
             RunRoutines(true);
             foreach (var (obj, at) in timedDestroy.ToList())
                 if (Time.time >= at) { timedDestroy.Remove((obj, at)); Destroy(obj, 0); }

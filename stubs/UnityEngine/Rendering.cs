@@ -92,10 +92,17 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-    /// <summary>Immediate-mode GUI: nothing is drawn, so no GUI button is ever pressed.</summary>
+    /// <summary>
+    /// Immediate-mode GUI: nothing is drawn; a button answers true in the frame in which the host
+    /// clicks it by its text.
+    /// </summary>
     public static class GUI
     {
-        public static bool Button(Rect position, string text) => false;
+        static string clicked;
+        static GUI() { Engine.FrameEnded += () => clicked = null; }
+        /// <summary>The host's click on the GUI button with this text, for this frame's OnGUI.</summary>
+        public static void Click(string text) => clicked = text;
+        public static bool Button(Rect position, string text) => text == clicked;
         public static void Label(Rect position, string text) { }
     }
 }
