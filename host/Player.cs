@@ -140,7 +140,12 @@ namespace Host
         /// frame, and the button is pressed unless the event system is off or a full-screen UI
         /// overlay drawn above it catches the tap.
         /// </summary>
-        public static void Click(string path) => Reach<Button>(path)?.Press();
+        public static void Click(string path)
+        {
+            // `click gui:TEXT`: the immediate-mode GUI button with that text (OnGUI's GUI.Button).
+            if (path.StartsWith("gui:")) { GUI.Click(path.Substring(4)); return; }
+            Reach<Button>(path)?.Press();
+        }
 
         /// <summary>A finger moves the active Slider at the path to the value and lets it go (its EventTrigger's PointerUp).</summary>
         public static void Slide(string rest)
