@@ -12,7 +12,7 @@ namespace Scenes
             Engine.RegisterScene("Loading", PlayScene.Loading);
             for (int n = 1; n <= 20; n++)
             {
-                Engine.RegisterScene("Level" + n, PlayScene.Build);
+                Engine.RegisterScene("Level" + n, PlayScene.Levels.TryGetValue(n, out var build) ? build : PlayScene.Build);
             }
             ResultScenes.Register();
         }

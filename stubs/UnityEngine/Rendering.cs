@@ -1,6 +1,7 @@
 // Stand-in for Unity's rendering and animation components: the main camera (orthographic, size 5,
 // 1080x1920 screen) with its screen/viewport/world conversions, renderers, Animator, Animation and
-// ParticleSystem. They keep their state and draw or play nothing.
+// ParticleSystem. They keep their state and draw or play nothing, but for the events of the clips
+// a scene gives an Animator.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,22 +58,81 @@ namespace UnityEngine
     public sealed class MeshRenderer : Renderer { }
     public sealed class LineRenderer : Renderer { }
 
-    /// <summary>Keeps its parameters and the last state played; no clip runs and no event fires.</summary>
+    /// <summary>
+    /// Keeps its parameters and the last state played. It plays only the clips the scene gives it
+    /// (clips), once each, in game time: the first as it is enabled, another as Play or SetTrigger
+    /// names it; as a clip passes an event's time, the event's function is called by name on the
+    /// object's scripts, as Unity's animation events are.
+    /// </summary>
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1;
         public string CurrentState { get; private set; } = "";
         public readonly List<string> Triggers = new List<string>();
-        public void Play(string state) => CurrentState = state;
-        public void Play(string state, int layer) => CurrentState = state;
-        public void Play(string state, int layer, float normalizedTime) => CurrentState = state;
-        public void SetTrigger(string name) { parameters[name] = true; Triggers.Add(name); }
+        public AnimationClip[] clips = new AnimationClip[0];
+        AnimationClip playing;
+        float clipTime;
+        public void Play(string state) { if (state != CurrentState) Enter(state); }
+        public void Play(string state, int layer) => Play(state);
+        public void Play(string state, int layer, float normalizedTime) => Play(state);
+        public void SetTrigger(string name) { parameters[name] = true; Triggers.Add(name); if (Array.Exists(clips, c => c.name == name)) Enter(name); }
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetFloat(string name, float v) => parameters[name] = v;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
         public void Rebind() { parameters.Clear(); CurrentState = ""; }
         public void Update(float dt) { }
+
+        void OnEnable()
+        {
+            if (clips.Length == 0) return;
+            Engine.Updating += Tick;
+            Enter(clips[0].name);
+        }
+        void OnDisable() => Engine.Updating -= Tick;
+
+        void Enter(string state)
+        {
+            CurrentState = state;
+            playing = Array.Find(clips, c => c.name == state);
+            clipTime = 0;
+        }
+
+        void Tick()
+        {
+            var clip = playing;
+            if (clip == null) return;
+            float from = clipTime;
+            clipTime += Time.deltaTime * speed;
+            foreach (var e in clip.events)
+            {
+                if (playing != clip) return;
+                if (e.time >= from && e.time < clipTime) Call(e);
+            }
+            if (playing == clip && clip.events.All(e => e.time < clipTime)) playing = null;
+        }
+
+        /// <summary>The event's function on each script of the object: with no argument, or its object parameter.</summary>
+        void Call(AnimationEvent e)
+        {
+            foreach (var mb in gameObject.GetComponents<MonoBehaviour>())
+            {
+                var m = Engine.FindMethod(mb.GetType(), e.functionName, 0);
+                if (m != null) Engine.Call(mb, m, new object[0]);
+                else if ((m = Engine.FindMethod(mb.GetType(), e.functionName, 1)) != null) Engine.Call(mb, m, new object[] { e.objectReferenceParameter });
+            }
+        }
+    }
+    /// <summary>An animation clip of a scene: the events it calls as it plays.</summary>
+    public sealed class AnimationClip : Object
+    {
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public Object objectReferenceParameter;
     }
     /// <summary>Plays nothing; keeps the last clip it was told to play.</summary>
     public sealed class Animation : Behaviour
