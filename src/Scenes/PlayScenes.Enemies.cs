@@ -113,7 +113,7 @@ namespace Scenes
             rotate.ubhShotCtrl = rotate.GetComponent<UbhShotCtrl>();
             rotate.ubhShotCtrl.enabled = false;
             rotate.ubhShotCtrl.m_startOnAwakeDelay = 0;
-            Add<splineMove>(rotate.gameObject).pathContainer = Route("RotatePath", new Vector2(-2, 6.5f), new Vector2(-2, 2), new Vector2(2, 2), new Vector2(2, -9));
+            Add<splineMove>(rotate.gameObject).pathContainer = Route("RotatePath", new Vector2(-2.5f, 6.5f), new Vector2(-2.5f, 2), new Vector2(2.5f, 2), new Vector2(2.5f, -9));
             At(rotate, 1, rotate.SetChangeAction);
             FillAll(rotate.gameObject);
             Turn(Wave<WaveManager>("Wave1"), rotate, 3, 10);
@@ -140,7 +140,7 @@ namespace Scenes
             gun.isEnemyMain = true;
             gun.ubhShotCtrl = boss.GetComponent<UbhShotCtrl>();
             gun.anim = Clips(boss, Clip("Enter", (1, "SetMiniBossDie", child.gameObject), (2, "SetMiniBossDie", child.gameObject)));
-            Turn(Wave<WaveManager>("Wave1"), boss, 1, 200);
+            Turn(Wave<WaveManager>("Wave1"), boss, 1, 150);
             Finish();
         }
 
@@ -291,11 +291,10 @@ namespace Scenes
             return hull;
         }
 
-        /// <summary>A turret prefab at each offset on the hull, of base HP hp: it faces down, then the plane, fires every 3 s and leaves a fire where it dies.</summary>
+        /// <summary>A turret prefab at each offset on the hull, of base HP hp: it faces down (goc 0), then the plane, fires every 3 s and leaves a fire where it dies.</summary>
         static MiniTurnEx Turret(string name, int hp, params Vector2[] at)
         {
             var gun = Foe<GunShip>(name);
-            gun.goc = 180;
             var fire = Prefab("Fire");
             Add<ParticleSystem>(fire);
             gun.chayPrefab = fire.transform;
