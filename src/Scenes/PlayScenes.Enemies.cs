@@ -122,8 +122,8 @@ namespace Scenes
 
         /// <summary>
         /// "Level11": a mini boss that stops at the top and fires, its gun's shoot animation leading
-        /// each shot; 1 s and 2 s after it appears it lets out a child that flies up to the top,
-        /// then homes on the plane and drops two stars.
+        /// each shot; 1 s and 2 s after it appears it lets out a child beside it, which drops two
+        /// stars and flies up to the top, then homes on the plane.
         /// </summary>
         public static void Level11()
         {
