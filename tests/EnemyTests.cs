@@ -19,10 +19,10 @@ namespace Game.Tests
 
         public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
 
-        /// <summary>Plays the level from the menu's hangar, the plane following the finger; returns before its first wave.</summary>
+        /// <summary>Plays the level from the menu's hangar (once the menu's cover has gone), the plane following the finger; returns before its first wave.</summary>
         static void StartLevel(int level)
         {
-            Play.Run("call SceneManager.LoadScene Menu", "wait 0.1", "call SettingHandler.ChangeControlType Touch",
+            Play.Run("call SceneManager.LoadScene Menu", "wait 1.1", "call SettingHandler.ChangeControlType Touch",
                 "call ShowPopUpChoose.openLevel " + level, "call ZUIManager.OpenMenu GroupUpgrade", "click Canvas/GroupUpgrade/Hangar/BtnPlay");
             for (int frame = 0; frame < 30 && Play.Scene != "Level" + level; frame++) Engine.Step();
             Assert.Equal("Level" + level, Play.Scene);
