@@ -18,19 +18,19 @@ namespace Game.Tests
         /// <summary>No play ends with an exception logged.</summary>
         public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
 
-        const string Hud = "UI/ScreenManager/HUD/";
+        internal const string Hud = "UI/ScreenManager/HUD/";
         const string Refill = "UI/ScreenManager/LoadWave/Khung/";
         const string ExtraLife = "UI/ScreenManager/ThemMang/Khung/";
 
         /// <summary>Runs the commands in the menu, then presses the hangar's play button.</summary>
-        static void StartLevel(params string[] inMenu)
+        internal static void StartLevel(params string[] inMenu)
         {
             Play.Run(inMenu);
             Play.Run("call ZUIManager.OpenMenu GroupUpgrade", "click Canvas/GroupUpgrade/Hangar/BtnPlay", "wait 0.1");
         }
 
         /// <summary>StartLevel with the plane unlocked and picked in the hangar.</summary>
-        static void StartLevelWith(AirCraftKind plane, params string[] inMenu) =>
+        internal static void StartLevelWith(AirCraftKind plane, params string[] inMenu) =>
             StartLevel(inMenu.Concat(new[] { "call AirCraftHandler.UnlockAirCraft " + plane, "call ZUIManager.OpenMenu GroupUpgrade",
                 "call StepBarSelectPlane.OpenSelectPlane " + (int)plane }).ToArray());
 
@@ -39,7 +39,7 @@ namespace Game.Tests
             Play.Run("show").Where(l => l.StartsWith(path + ": ")).Select(l => l.Substring(path.Length + 2)).FirstOrDefault();
 
         /// <summary>The finger goes down mid-screen and drags the plane by dx pixels (relative mode).</summary>
-        static void DragBy(int dx) => Play.Run("release", "touch 540 480", $"drag {540 + dx} 480");
+        internal static void DragBy(int dx) => Play.Run("release", "touch 540 480", $"drag {540 + dx} 480");
 
         static int Quest(DailyQuestType kind) => DailyQuestHandler.Instance.dailyQuestImps[(int)kind].process;
         static int Achievement(AchievementType kind) => AchievementHandler.Instance.achievements[(int)kind].numberCurrentOfAchievement;

@@ -57,6 +57,9 @@ namespace Scenes
             DeadZone(0, -8, 20, 2);
             DeadZone(-5, 0, 2, 20);
             DeadZone(5, 0, 2, 20);
+            // High above the enemies' way in: a homing missile that flies on upward ends there.
+            DeadZone(0, 20, 20, 2);
+            BulletStop();
             Explosion = Prefab("Explosion");
             SceneKit.Add<ParticleSystem>(Explosion);
             EnemyBullet = Body<SgkBullet>("EnemyBullet", TagName.EnemyBullet, 0.3f).gameObject;
@@ -189,53 +192,6 @@ namespace Scenes
                 cloud.bot = -8;
                 cloud.transform.position = new Vector3(2 * i - 2, 6 * i - 6, 0);
             }
-        }
-
-        // ---------------- the plane ----------------
-        /// <summary>One plane prefab per aircraft kind, in the enum's order (SpawnPlayer indexes them so).</summary>
-        static GameObject[] Planes()
-        {
-            var bullet = Body<PlayerBulletBase>("Bullet", TagName.PlayerBullet, 0.3f);
-            var bullet3 = Body<PlayerBulletThree>("Bullet3Way", TagName.PlayerBullet, 0.3f);
-            var wing = Body<PlayerBulletWingman>("BulletWingman", TagName.PlayerBullet, 0.3f);
-            wing.spritesData = ScriptableObject.CreateInstance<BulletPlayerSpritesData>();
-            wing.spritesData.ListSprites = new Sprite[0];
-            foreach (var b in new SgkBullet[] { bullet, bullet3, wing })
-            {
-                b.gameObject.AddComponent<SpriteRenderer>();
-            }
-            var planes = new GameObject[AirCraftHandler.NUMBER_OF_AIRCRAFT];
-            for (int i = 0; i < planes.Length; i++)
-            {
-                var attack = Body<PlayerAttack>("Plane" + (AirCraftKind)i, "Player", 0.8f);
-                var plane = attack.gameObject;
-                plane.AddComponent<PlayerController>();
-                plane.AddComponent<PlayerHealth>();
-                plane.AddComponent<PlayerState>();
-                attack.weaponSystem = new[] { Gun(plane.transform, "Gun", bullet.gameObject, 5, 0), Gun(plane.transform, "Gun3Way", bullet3.gameObject, 1, 0) };
-                if (i == (int)AirCraftKind.F38Lighting)
-                {
-                    var wingman = SceneKit.Child<WingmanBooster>(attack, "Wingman");
-                    wingman.guns = SceneKit.Make("Guns", wingman.transform);
-                    Gun(wingman.guns.transform, "Left", wing.gameObject, 1, -0.8f);
-                    Gun(wingman.guns.transform, "Right", wing.gameObject, 1, 0.8f);
-                }
-                SceneKit.FillAll(plane);
-                planes[i] = plane;
-            }
-            return planes;
-        }
-
-        static WeaponSystem Gun(Transform parent, string name, GameObject bullet, int configs, float x)
-        {
-            var gun = SceneKit.Child<WeaponSystem>(parent, name);
-            gun.transform.localPosition = new Vector3(x, 0.6f, 0);
-            gun.bulletPrefab = bullet;
-            for (int i = 0; i < configs; i++)
-            {
-                gun.weaponConfigs.Add(new WeaponSystem.WeaponConfiguration());
-            }
-            return gun;
         }
     }
 }

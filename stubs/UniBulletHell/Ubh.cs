@@ -1,7 +1,8 @@
 // Stand-in for Uni Bullet Hell (global namespace, as in the asset): UbhShotCtrl fires the shots
 // of its list one after another, each followed by its delay, round after round; a shot sends its
-// bullets at the "Player"-tagged object (straight down without one); UbhObjectPool reuses the
-// bullet objects; a bullet flies on until it leaves the camera's view.
+// bullets at the "Player"-tagged object (straight down without one), a linear shot at its fixed
+// angle; UbhObjectPool reuses the bullet objects; a bullet flies on until it leaves the camera's
+// view.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,14 +78,28 @@ public class UbhBaseShot : MonoBehaviour
     public virtual void Shot()
     {
         if (m_bulletPrefab == null) return;
-        var player = GameObject.FindGameObjectWithTag("Player");
-        Vector3 aim = player != null ? (player.transform.position - transform.position).normalized : Vector3.down;
+        var aim = Aim();
         for (int i = 0; i < m_bulletNum; i++)
         {
             var dir = Quaternion.AngleAxis((i - (m_bulletNum - 1) / 2f) * m_betweenAngle, Vector3.forward) * aim;
             UbhObjectPool.instance.GetBullet(m_bulletPrefab, transform.position).velocity = dir * m_bulletSpeed;
         }
     }
+
+    /// <summary>The middle bullet's direction: at the "Player"-tagged object (straight down without one).</summary>
+    protected virtual Vector3 Aim()
+    {
+        var player = GameObject.FindGameObjectWithTag("Player");
+        return player != null ? (player.transform.position - transform.position).normalized : Vector3.down;
+    }
+}
+
+/// <summary>A shot fanned around a fixed direction: m_angle degrees from straight up, counter-clockwise (180 is down).</summary>
+public class UbhLinearShot : UbhBaseShot
+{
+    public float m_angle = 180;
+
+    protected override Vector3 Aim() => Quaternion.AngleAxis(m_angle, Vector3.forward) * Vector3.up;
 }
 
 public class UbhShotCtrl : MonoBehaviour

@@ -1,7 +1,7 @@
 // Stand-in for the "2D Shooter Bullet & Weapon System" asset (global namespace): a WeaponSystem
-// fires its bullet prefab along its up direction at the equipped configuration's fire rate
-// (shots per second) and bullet speed while autoFire is on; a Bullet flies on until it leaves
-// the camera's view, then waits inactive for reuse.
+// fires the bullet prefab of its equipped configuration along its up direction at that
+// configuration's fire rate (shots per second) and bullet speed while autoFire is on; a Bullet
+// flies on until it leaves the camera's view, then waits inactive for reuse by its prefab.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,12 +13,13 @@ public class WeaponSystem : MonoBehaviour
     {
         public float weaponFireRate = 5;
         public float bulletSpeed = 10;
+        public GameObject bulletPrefab;
     }
 
     public List<WeaponConfiguration> weaponConfigs = new List<WeaponConfiguration>();
-    public GameObject bulletPrefab;
     public bool autoFire = true;
     float fireRate, bulletSpeed, wait;
+    GameObject bulletPrefab;
     readonly List<Bullet> bullets = new List<Bullet>();
 
     void Awake() { if (weaponConfigs.Count > 0) EquipWeaponConfiguration(0); }
@@ -27,6 +28,7 @@ public class WeaponSystem : MonoBehaviour
     {
         fireRate = weaponConfigs[index].weaponFireRate;
         bulletSpeed = weaponConfigs[index].bulletSpeed;
+        bulletPrefab = weaponConfigs[index].bulletPrefab;
     }
 
     void Update()
@@ -34,12 +36,13 @@ public class WeaponSystem : MonoBehaviour
         wait -= Time.deltaTime;
         if (!autoFire || bulletPrefab == null || fireRate <= 0 || wait > 0) return;
         wait = 1 / fireRate;
-        var bullet = bullets.Find(b => b != null && !b.gameObject.activeSelf);
+        var bullet = bullets.Find(b => b != null && b.prefab == bulletPrefab && !b.gameObject.activeSelf);
         if (bullet == null)
         {
             var go = Instantiate(bulletPrefab, transform.position, transform.rotation);
             bullet = go.GetComponent<Bullet>();
             if (bullet == null) bullet = go.AddComponent<Bullet>();
+            bullet.prefab = bulletPrefab;
             bullets.Add(bullet);
         }
         bullet.transform.position = transform.position;
@@ -52,6 +55,7 @@ public class WeaponSystem : MonoBehaviour
 public class Bullet : MonoBehaviour
 {
     internal Vector3 velocity;
+    internal GameObject prefab;
     static Camera cam;
 
     void Update()
