@@ -18,7 +18,8 @@ namespace UnityEngine
         Vector3 localScl = Vector3.one;
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
+        /// <summary>Kept normalized, as Unity does with the rotation it is given.</summary>
+        public Quaternion localRotation { get => localRot; set => localRot = value.normalized; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
@@ -30,7 +31,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => parentTf == null ? localRot : parentTf.rotation * localRot;
-            set => localRot = parentTf == null ? value : Quaternion.Inverse(parentTf.rotation) * value;
+            set => localRotation = parentTf == null ? value : Quaternion.Inverse(parentTf.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentTf == null ? localScl : Vector3.Scale(parentTf.lossyScale, localScl);
