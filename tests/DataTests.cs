@@ -98,7 +98,6 @@ namespace Game.Tests
         [Fact]
         public void PowerUpsAreChargedInPlayScenesAndUnpickedInTheMenu()
         {
-            if (!Engine.HasScene("Level1")) Engine.RegisterScene("Level1", () => { });
             Play.Run("call PowerUpHandler.AddPowerUpNumber HP 3", "call PowerUpHandler.ChoosePowerUp HP");
             Engine.LoadSceneNow("Level1");
             Assert.Equal(2, PowerUpHandler.Instance.GetPowerUp(PowerUpKind.HP).remainNumber);

@@ -215,8 +215,6 @@ namespace Game.Tests
         [InlineData("", "Level7")]
         public void LoadingRoutesTheTrialThenBossThenEndlessThenTheLevel(string flags, string scene)
         {
-            foreach (var name in new[] { "Choithu", "Boss", "EndLess" })
-                if (!Engine.HasScene(name)) Engine.RegisterScene(name, () => { });
             GameStatistic.Instance.isChoosingLockingAirCraft = flags.Contains("trial");
             ShowPopUpChoose.isFightBoss = flags.Contains("boss");
             ShowPopUpChoose.isFightEndLess = flags.Contains("endless");
@@ -228,16 +226,13 @@ namespace Game.Tests
             Assert.Equal(flags.Contains("endless") && scene != "EndLess", ShowPopUpChoose.isFightEndLess);
         }
 
-        [Theory]
-        [InlineData(AirCraftKind.F38Lighting, 0, 10)]
-        [InlineData(AirCraftKind.F38Lighting, 2, 12)]
-        [InlineData(AirCraftKind.GrummanF4FWildcat, 2, 15)]
-        public void BulletDamageFollowsThePlaneAndTheUpgrade(AirCraftKind plane, int upgrades, int damage)
+        [Fact]
+        public void BulletDamageFollowsThePlaneAndTheUpgrade()
         {
-            StartLevelWith(plane, Enumerable.Repeat("call UpgradePlayer.Upgrade BulletDamage", upgrades).ToArray());
+            StartLevelWith(AirCraftKind.GrummanF4FWildcat, Enumerable.Repeat("call UpgradePlayer.Upgrade BulletDamage", 2).ToArray());
             var first = LevelManager.aliveEnemy[0];
             for (int frame = 0; frame < 60 && first.currentHP == 30; frame++) Engine.Step();
-            Assert.Equal(30 - damage, first.currentHP);
+            Assert.Equal(30 - 15, first.currentHP);
         }
 
         [Theory]

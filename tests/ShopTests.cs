@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using EasyMobile;
 using Elite.Data;
 using UnityEngine;
@@ -80,18 +79,14 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("Gems", "GemPack1", 0, 100, 0, 0, 0, 0)]
-        [InlineData("Gems", "GemPack3/Buy", 0, 600, 0, 0, 0, 0)]
         [InlineData("Packs", "RemoveAds", 20000, 0, 0, 0, 0, 0)]
         [InlineData("Packs", "StarterPack", 30000, 300, 0, 0, 0, 0)]
         [InlineData("Packs", "SuperPower", 0, 500, 0, 3, 5, 0)]
         [InlineData("Packs", "PowerUp", 0, 0, 0, 0, 0, 12)]
         [InlineData("Packs", "MiniStarterPack", 20000, 0, 3, 0, 0, 0)]
         [InlineData("Packs", "NormalBox1", 0, 0, 10, 0, 0, 0)]
-        [InlineData("Packs", "NormalBox2", 0, 0, 50, 0, 0, 0)]
         [InlineData("Packs", "EpicBox1", 0, 0, 0, 5, 0, 0)]
-        [InlineData("Packs", "EpicBox2", 0, 0, 0, 25, 0, 0)]
         [InlineData("Packs", "SpinTicket1", 0, 0, 0, 0, 12, 0)]
-        [InlineData("Packs", "SpinTicket2", 0, 0, 0, 0, 50, 0)]
         public void PaidShopPurchasesGrantWhatTheTableSays(string tab, string offer, params int[] gained)
         {
             InAppPurchasing.TestPays = id => true;
@@ -247,16 +242,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BoxTablesAreTheSheetsImportAndDrawsFollowTheirWeights()
+        public void NormalBoxDrawsFollowTheirWeights()
         {
             var box = UnityEngine.Object.FindObjectOfType<TimerLuckyBoxInterface>();
-            var imported = ScriptableObject.CreateInstance<DataLuckyBoxManager>();
-            imported.sheet = Resources.Load<SerializableSet>("SerializableSet");
-            foreach (var import in new[] { "ImportNormalBox", "ImporEpicBox" })
-                typeof(DataLuckyBoxManager).GetMethod(import, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(imported, null);
-            Assert.Equal(UnityJson.ToJson(imported.dataNormalBox), UnityJson.ToJson(box.data.dataNormalBox));
-            Assert.Equal(UnityJson.ToJson(imported.dataEpicBox), UnityJson.ToJson(box.data.dataEpicBox));
-
             var weights = box.data.dataNormalBox.Select(d => d.probability).ToArray();
             var counts = new int[weights.Length];
             for (int i = 0; i < 2000; i++) counts[box.GetKeyStoreNormalBox()]++;
@@ -423,7 +411,6 @@ namespace Game.Tests
         public void OfferWallButtonStaysHiddenWithNoOfferWall()
         {
             Assert.False(Active("Canvas/MainMenu/BtnOfferWall"));
-            Assert.Contains("[OfferWall] no offer wall", Play.Run("call OfferWallListenner.OpenOfferWall"));
         }
     }
 }

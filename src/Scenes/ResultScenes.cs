@@ -33,9 +33,7 @@ namespace Scenes
             ui.star = Label(t, "Stars", "0");
             ui.total = Label(t, "Score", "0");
             ui.totalStar = Label(t, "BestScore", "0");
-            ui.newScore = SceneKit.Child<Image>(t, "NewScore");
-            Label(ui.newScore.transform, "Text", "NEW");
-            ui.newScore.gameObject.SetActive(false);
+            ui.newScore = NewScore(t);
 
             ui.starsGameObject = SceneKit.Make("Objectives", t);
             string[] rows = { "Cleared", "Hp80", "Kills95" }, goals = { "Clear the level", "Keep 80% HP", "Kill 95% of the enemies" };
@@ -49,8 +47,7 @@ namespace Scenes
                 ui.TextstarMission[i] = Label(row, "Reward");
                 ui.checkMission[i] = Label(row, "Check", "done").transform;
                 ui.AnimStar[i] = Label(row, "NewMedal", "+1 medal").gameObject;
-                ui.allStars[i] = SceneKit.Child<Image>(row, "Medal");
-                ui.allStars[i].type = Image.Type.Filled;
+                ui.allStars[i] = Filled(row, "Medal", 1);
                 ui.allStars[i].enabled = false;
                 foreach (var hidden in new[] { ui.TextstarMission[i].gameObject, ui.checkMission[i].gameObject, ui.AnimStar[i] })
                 {
@@ -90,12 +87,8 @@ namespace Scenes
             end.texttotal = Counters(t, "Kills", "Stars", "Score");
             end.nameMission = Label(t, "Mission");
             end.txtProgess = Label(t, "Progress");
-            end.imgProgess = SceneKit.Child<Image>(t, "ProgressBar");
-            end.imgProgess.type = Image.Type.Filled;
-            end.imgProgess.fillAmount = 0;
-            end.NewScore = SceneKit.Child<Image>(t, "NewScore");
-            Label(end.NewScore.transform, "Text", "NEW");
-            end.NewScore.gameObject.SetActive(false);
+            end.imgProgess = Filled(t, "ProgressBar");
+            end.NewScore = NewScore(t);
             Btn(t, "Menu", end.ButtonMenu);
             SceneKit.On(end);
         }
@@ -107,6 +100,15 @@ namespace Scenes
             var canvas = SceneKit.Make<Canvas>("Canvas");
             canvas.gameObject.SetActive(true);
             return canvas.transform;
+        }
+
+        /// <summary>The NEW badge of a best score, hidden.</summary>
+        static Image NewScore(Transform parent)
+        {
+            var badge = SceneKit.Child<Image>(parent, "NewScore");
+            Label(badge, "Text", "NEW");
+            badge.gameObject.SetActive(false);
+            return badge;
         }
 
         static Text[] Counters(Transform parent, params string[] names)

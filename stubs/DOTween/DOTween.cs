@@ -331,55 +331,20 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>DOTween's standard easing curves.</summary>
+    /// <summary>DOTween's easing curves of the eases the scripts use (the default OutQuad, InQuad, OutExpo, InBack); any other runs linear.</summary>
     internal static class Easing
     {
-        const float c1 = 1.70158f, c2 = c1 * 1.525f, c3 = c1 + 1, c4 = 2 * Mathf.PI / 3, c5 = 2 * Mathf.PI / 4.5f;
+        const float c1 = 1.70158f, c3 = c1 + 1;
         internal static float Evaluate(Ease e, float t)
         {
             switch (e)
             {
-                case Ease.Linear: case Ease.Unset: return t;
-                case Ease.InSine: return 1 - Mathf.Cos(t * Mathf.PI / 2);
-                case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2);
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1) / 2;
                 case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return 1 - (1 - t) * (1 - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - Mathf.Pow(-2 * t + 2, 2) / 2;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - Mathf.Pow(1 - t, 3);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - Mathf.Pow(-2 * t + 2, 3) / 2;
-                case Ease.InQuart: return t * t * t * t;
-                case Ease.OutQuart: return 1 - Mathf.Pow(1 - t, 4);
-                case Ease.InOutQuart: return t < 0.5f ? 8 * t * t * t * t : 1 - Mathf.Pow(-2 * t + 2, 4) / 2;
-                case Ease.InQuint: return t * t * t * t * t;
-                case Ease.OutQuint: return 1 - Mathf.Pow(1 - t, 5);
-                case Ease.InOutQuint: return t < 0.5f ? 16 * t * t * t * t * t : 1 - Mathf.Pow(-2 * t + 2, 5) / 2;
-                case Ease.InExpo: return t == 0 ? 0 : Mathf.Pow(2, 10 * t - 10);
                 case Ease.OutExpo: return t == 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
-                case Ease.InOutExpo: return t == 0 ? 0 : t == 1 ? 1 : t < 0.5f ? Mathf.Pow(2, 20 * t - 10) / 2 : (2 - Mathf.Pow(2, -20 * t + 10)) / 2;
-                case Ease.InCirc: return 1 - Mathf.Sqrt(1 - t * t);
-                case Ease.OutCirc: return Mathf.Sqrt(1 - (t - 1) * (t - 1));
-                case Ease.InOutCirc: return t < 0.5f ? (1 - Mathf.Sqrt(1 - 4 * t * t)) / 2 : (Mathf.Sqrt(1 - Mathf.Pow(-2 * t + 2, 2)) + 1) / 2;
                 case Ease.InBack: return c3 * t * t * t - c1 * t * t;
-                case Ease.OutBack: return 1 + c3 * Mathf.Pow(t - 1, 3) + c1 * Mathf.Pow(t - 1, 2);
-                case Ease.InOutBack: return t < 0.5f ? Mathf.Pow(2 * t, 2) * ((c2 + 1) * 2 * t - c2) / 2 : (Mathf.Pow(2 * t - 2, 2) * ((c2 + 1) * (t * 2 - 2) + c2) + 2) / 2;
-                case Ease.InElastic: return t == 0 ? 0 : t == 1 ? 1 : -Mathf.Pow(2, 10 * t - 10) * Mathf.Sin((t * 10 - 10.75f) * c4);
-                case Ease.OutElastic: return t == 0 ? 0 : t == 1 ? 1 : Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - 0.75f) * c4) + 1;
-                case Ease.InOutElastic: return t == 0 ? 0 : t == 1 ? 1 : t < 0.5f ? -(Mathf.Pow(2, 20 * t - 10) * Mathf.Sin((20 * t - 11.125f) * c5)) / 2 : Mathf.Pow(2, -20 * t + 10) * Mathf.Sin((20 * t - 11.125f) * c5) / 2 + 1;
-                case Ease.InBounce: return 1 - Bounce(1 - t);
-                case Ease.OutBounce: return Bounce(t);
-                case Ease.InOutBounce: return t < 0.5f ? (1 - Bounce(1 - 2 * t)) / 2 : (1 + Bounce(2 * t - 1)) / 2;
                 default: return t;
             }
-        }
-        static float Bounce(float t)
-        {
-            const float n1 = 7.5625f, d1 = 2.75f;
-            if (t < 1 / d1) return n1 * t * t;
-            if (t < 2 / d1) { t -= 1.5f / d1; return n1 * t * t + 0.75f; }
-            if (t < 2.5 / d1) { t -= 2.25f / d1; return n1 * t * t + 0.9375f; }
-            t -= 2.625f / d1; return n1 * t * t + 0.984375f;
         }
     }
 }

@@ -55,7 +55,6 @@ namespace DG.Tweening
             if (t.started) t.Apply(0, false, 0);
         }
         public static void PlayBackwards(this Tween t) { if (t != null) { if (t.complete) t.elapsed = t.FullDuration; t.backwards = true; t.playing = true; t.complete = false; } }
-        public static bool IsPlaying(this Tween t) => t != null && !t.killed && t.playing && !t.complete;
     }
 
     /// <summary>DOTween's shortcuts on Unity components.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the IronSource ads SDK (an ad service): a rewarded video or an interstitial shows
-// at once and reports itself watched (unless TestSkips is set); its events arrive on the next
-// frame, as the SDK calls back after the ad.
+// at once; a rewarded video reports itself watched (unless TestSkips is set) and closed on the
+// next frame, as the SDK calls back after the ad.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,25 +19,16 @@ public class IronSourceError
 
 public static class IronSourceEvents
 {
-    public static event Action onRewardedVideoAdOpenedEvent;
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
     public static event Action onRewardedVideoAdClosedEvent;
-    public static event Action onInterstitialAdShowSucceededEvent;
-    public static event Action onInterstitialAdClosedEvent;
 
     /// <summary>Set by a test (or `call`): the viewer closes each rewarded video before its end, so only its closed event comes.</summary>
     public static bool TestSkips;
 
     internal static void RewardedShown(string placement)
     {
-        onRewardedVideoAdOpenedEvent?.Invoke();
         if (!TestSkips) onRewardedVideoAdRewardedEvent?.Invoke(new IronSourcePlacement(placement, "reward", 1));
         onRewardedVideoAdClosedEvent?.Invoke();
-    }
-    internal static void InterstitialShown()
-    {
-        onInterstitialAdShowSucceededEvent?.Invoke();
-        onInterstitialAdClosedEvent?.Invoke();
     }
 }
 
@@ -45,18 +36,13 @@ public class IronSource
 {
     public static IronSource Agent { get; } = new IronSource();
 
-    /// <summary>How many rewarded videos and interstitials were shown.</summary>
-    public int RewardedShown { get; private set; }
+    /// <summary>How many interstitials were shown.</summary>
     public int InterstitialsShown { get; private set; }
-
-    public void init(string appKey) { }
-    public void init(string appKey, params string[] adUnits) { }
 
     public bool isRewardedVideoAvailable() => true;
     public void showRewardedVideo() => showRewardedVideo("DefaultRewardedVideo");
     public void showRewardedVideo(string placement)
     {
-        RewardedShown++;
         Debug.Log("[Ads] rewarded video " + placement);
         Engine.NextFrame(() => IronSourceEvents.RewardedShown(placement));
     }
@@ -68,6 +54,5 @@ public class IronSource
     {
         InterstitialsShown++;
         Debug.Log("[Ads] interstitial " + placement);
-        Engine.NextFrame(IronSourceEvents.InterstitialShown);
     }
 }

@@ -31,9 +31,6 @@ namespace MEC
         public static CoroutineHandle CallDelayed(float delay, Action action) => RunCoroutine(Delayed(delay, action));
         public static CoroutineHandle CallDelayed(float delay, Action action, GameObject cancelWith) => RunCoroutine(Delayed(delay, action).CancelWith(cancelWith));
         static IEnumerator<float> Delayed(float delay, Action action) { yield return WaitForSeconds(delay); action(); }
-        public static int KillCoroutines() { int n = runs.Count; runs.Clear(); return n; }
-        public static int KillCoroutines(CoroutineHandle h) => runs.RemoveAll(r => r.id == h.id);
-        public static int KillCoroutines(string tag) => runs.RemoveAll(r => r.tag == tag);
 
         static CoroutineHandle Start(IEnumerator<float> routine, Segment segment, string tag)
         {

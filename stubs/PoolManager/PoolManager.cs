@@ -39,7 +39,6 @@ namespace PathologicalGames
     public class SpawnPool : MonoBehaviour
     {
         public string poolName = "";
-        public bool dontDestroyOnLoad;
         readonly List<(Transform prefab, Transform instance)> spawned = new List<(Transform, Transform)>();
         readonly List<(Transform prefab, Transform instance)> despawned = new List<(Transform, Transform)>();
 
@@ -48,7 +47,6 @@ namespace PathologicalGames
 
         void Awake()
         {
-            if (dontDestroyOnLoad) DontDestroyOnLoad(gameObject);
             PoolManager.Pools.Add(this);
         }
         void OnDestroy() => PoolManager.Pools.Remove(this);

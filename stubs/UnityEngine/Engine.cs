@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop. Not part of Unity's API: the host, the scene builders and
-// the tests drive the engine through this class (frames, scenes, prefabs, pause and quit).
+// the tests drive the engine through this class (frames, scenes, prefabs and quit).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<Object> pendingDestroy = new List<Object>();
-        static readonly List<(Object obj, float at)> timedDestroy = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static readonly List<string> sceneOrder = new List<string>();
@@ -49,7 +48,6 @@ namespace UnityEngine
             if (!sceneBuilders.ContainsKey(name)) sceneOrder.Add(name);
             sceneBuilders[name] = builder;
         }
-        public static bool HasScene(string name) => sceneBuilders.ContainsKey(name);
         internal static string SceneAt(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
         internal static void RequestScene(string name)
         {
@@ -76,7 +74,6 @@ namespace UnityEngine
                         DestroyNow(go);
                 activeScene = new Scene(nextSceneHandle++);
                 sceneNames[activeScene.handle] = name;
-                SceneManager.RaiseUnloaded(old);
                 try { sceneBuilders[name](); }
                 catch (Exception e) { Debug.LogException(e); }
                 SceneManager.RaiseLoaded(activeScene, old);
@@ -211,10 +208,9 @@ namespace UnityEngine
         }
 
         // ---------------- destruction ----------------
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
             if (Object.IsNull(obj)) return;
-            if (delay > 0) { timedDestroy.Add((obj, Time.time + delay)); return; }
             if (obj.destroyQueued) return;
             obj.destroyQueued = true;
             pendingDestroy.Add(obj);
@@ -271,7 +267,6 @@ namespace UnityEngine
             foreach (var go in objects.ToList())
                 if (!go.destroyed && go.transform.parentTf == null) DestroyNow(go);
             pendingDestroy.Clear();
-            timedDestroy.Clear();
             pendingScene = null;
         }
 
@@ -338,8 +333,6 @@ namespace UnityEngine
             foreach (var b in behaviours.ToList()) if (Runnable(b)) Send(b, "LateUpdate");
             foreach (var b in behaviours.ToList()) if (Runnable(b)) Send(b, "OnGUI");
             RunRoutines(true);
-            foreach (var (obj, at) in timedDestroy.ToList())
-                if (Time.time >= at) { timedDestroy.Remove((obj, at)); Destroy(obj, 0); }
             while (pendingDestroy.Count > 0)
             {
                 var list = pendingDestroy.ToList();
@@ -393,7 +386,8 @@ namespace UnityEngine
             QuitRequested = true;
         }
         internal static void RequestQuit() => QuitRequested = true;
-        public static void ClearQuit() => QuitRequested = false;
+        /// <summary>A new run after a quit (a test's restart), as a new process: its clocks start at 0.</summary>
+        public static void ClearQuit() { QuitRequested = false; Time.Restart(); }
 
         // ---------------- invoke ----------------
         class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float repeat; }
@@ -486,7 +480,6 @@ namespace UnityEngine
                 case WaitForEndOfFrame _: r.endOfFrame = true; r.readyFrame = inEndOfFrame ? Time.frameCount + 1 : Time.frameCount; break;
                 case CustomYieldInstruction c: r.waiting = () => c.keepWaiting; break;
                 case Coroutine c: var other = c.routine; r.waiting = () => other != null && !other.done; break;
-                case AsyncOperation op: r.waiting = () => !op.isDone; break;
             }
         }
 

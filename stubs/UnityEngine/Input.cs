@@ -9,9 +9,7 @@ namespace UnityEngine
     {
         public Vector2 position;
         public Vector2 deltaPosition;
-        public Vector2 rawPosition;
         public float deltaTime;
-        public int tapCount;
         public TouchPhase phase;
     }
     public enum KeyCode
@@ -63,7 +61,7 @@ namespace UnityEngine
             mouseHeld = true;
             mousePosition = screen;
             touchList.Clear();
-            touchList.Add(new Touch { position = screen, rawPosition = screen, deltaPosition = delta, phase = phase, tapCount = 1, deltaTime = Time.unscaledDeltaTime });
+            touchList.Add(new Touch { position = screen, deltaPosition = delta, phase = phase, deltaTime = Time.unscaledDeltaTime });
             lastTouch = screen;
         }
         public static void PressKey(KeyCode k) => keysDown.Add(k);

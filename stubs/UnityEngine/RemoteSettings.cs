@@ -11,7 +11,5 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => defaultValue;
         public static bool GetBool(string key, bool defaultValue = false) => defaultValue;
-        public static string GetString(string key, string defaultValue = "") => defaultValue;
-        public static bool HasKey(string key) => false;
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public float nearClipPlane = 0.3f, farClipPlane = 1000;
         public float depth;
@@ -36,8 +35,6 @@ namespace UnityEngine
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z));
         public Vector3 WorldToScreenPoint(Vector3 w) { var v = WorldToViewportPoint(w); return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z); }
-        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
     }
 
     public class Renderer : Component
@@ -134,11 +131,10 @@ namespace UnityEngine
         public string functionName;
         public Object objectReferenceParameter;
     }
-    /// <summary>Plays nothing; keeps the last clip it was told to play.</summary>
+    /// <summary>Plays nothing.</summary>
     public sealed class Animation : Behaviour
     {
-        public string LastPlayed { get; private set; }
-        public bool Play(string name) { LastPlayed = name; return true; }
+        public bool Play(string name) => true;
     }
 
     /// <summary>Plays nothing; keeps whether it was told to play.</summary>
@@ -169,11 +165,10 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-    /// <summary>Unity's bridge to Android's Java classes: there is no Java runtime here, so an object only holds its class name.</summary>
+    /// <summary>Unity's bridge to Android's Java classes: there is no Java runtime here, so an object does nothing.</summary>
     public class AndroidJavaObject : System.IDisposable
     {
-        public string ClassName { get; }
-        public AndroidJavaObject(string className, params object[] args) { ClassName = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject

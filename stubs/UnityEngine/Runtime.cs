@@ -24,6 +24,7 @@ namespace UnityEngine
             get => scale;
             set { if (value < 0) throw new ArgumentException("Time.timeScale is out of range."); scale = value; }
         }
+        internal static void Restart() => time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
         internal static void Advance(float frame)
         {
             frameCount++;
@@ -65,26 +66,6 @@ namespace UnityEngine
             }
         }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0.9f;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
-    }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
@@ -92,10 +73,9 @@ namespace UnityEngine
     {
         static void Write(LogType type, string text)
         {
-            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) Engine.Errors.Add(text);
+            if (type == LogType.Error || type == LogType.Exception) Engine.Errors.Add(text);
             string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
             Console.Out.WriteLine(prefix + text);
-            Application.RaiseLog(text, type);
         }
         public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");
         public static void Log(object message, Object context) => Log(message);
@@ -105,12 +85,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Write(LogType.Exception, e.ToString());
         public static void LogException(Exception e, Object context) => LogException(e);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message?.ToString()); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float d = 0) { }
-        public static void DrawRay(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c, float d = 0) { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -118,10 +92,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public static event LogCallback logMessageReceived;
-        internal static void RaiseLog(string text, LogType type) => logMessageReceived?.Invoke(text, "", type);
-
         /// <summary>From the setting GAME_DATA_DIR, else a folder in the user's home.</summary>
         public static string persistentDataPath
         {
@@ -137,9 +107,6 @@ namespace UnityEngine
         /// <summary>The platform the game ships on.</summary>
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isPlaying => true;
-        public static string version => "1.0";
-        public static string identifier => "com.example.game";
-        public static string productName => "Game";
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static void Quit() => Engine.RequestQuit();

@@ -23,36 +23,16 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
         public static event Action<Scene, Scene> activeSceneChanged;
 
         public static Scene GetActiveScene() => Engine.activeScene;
         public static void LoadScene(string name) => Engine.RequestScene(name);
         public static void LoadScene(string name, LoadSceneMode mode) => Engine.RequestScene(name);
         public static void LoadScene(int index) => Engine.RequestScene(Engine.SceneAt(index) ?? "");
-        public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(name, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
-        {
-            var op = new AsyncOperation();
-            Engine.RequestScene(name);
-            pending.Add(op);
-            return op;
-        }
-        public static AsyncOperation LoadSceneAsync(int index) => LoadSceneAsync(Engine.SceneAt(index) ?? "");
 
-        static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
-        internal static void RaiseUnloaded(Scene old) { if (old.handle != 0) sceneUnloaded?.Invoke(old); }
         internal static void RaiseLoaded(Scene scene, Scene old)
         {
-            foreach (var op in pending.ToList()) op.Complete();
-            pending.Clear();
-            Invoke(() => sceneLoaded?.Invoke(scene, LoadSceneMode.Single));
-            Invoke(() => activeSceneChanged?.Invoke(old, scene));
-        }
-        static void Invoke(Action a)
-        {
-            try { a(); } catch (Exception e) { Debug.LogException(e); }
+            try { activeSceneChanged?.Invoke(old, scene); } catch (Exception e) { Debug.LogException(e); }
         }
     }
 }

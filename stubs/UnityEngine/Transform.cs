@@ -33,7 +33,6 @@ namespace UnityEngine
             get => parentTf == null ? localRot : parentTf.rotation * localRot;
             set => localRotation = parentTf == null ? value : Quaternion.Inverse(parentTf.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentTf == null ? localScl : Vector3.Scale(parentTf.lossyScale, localScl);
 
         public Vector3 up => rotation * Vector3.up;
@@ -141,12 +140,11 @@ namespace UnityEngine
         internal void CopyFrom(Transform o) { localPos = o.localPos; localRot = o.localRot; localScl = o.localScl; }
     }
 
-    /// <summary>UI transform: anchors, pivot and size are plain values; anchoredPosition is the local x/y.</summary>
+    /// <summary>UI transform: anchors and size are plain values; anchoredPosition is the local x/y.</summary>
     public class RectTransform : Transform
     {
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 offsetMax;
         public Vector2 anchoredPosition
@@ -158,7 +156,7 @@ namespace UnityEngine
 
         internal void CopyRect(RectTransform o)
         {
-            anchorMin = o.anchorMin; anchorMax = o.anchorMax; pivot = o.pivot; sizeDelta = o.sizeDelta;
+            anchorMin = o.anchorMin; anchorMax = o.anchorMax; sizeDelta = o.sizeDelta;
             offsetMax = o.offsetMax;
         }
     }
