@@ -10,15 +10,8 @@ using Player = ZenveZa.QuickAccess.Player;
 namespace Game.Tests
 {
     /// <summary>The levels that fly the scripts' other enemies, spawners and bosses.</summary>
-    public class EnemyTests : System.IDisposable
+    public class EnemyTests : PlayingTests
     {
-        public EnemyTests()
-        {
-            Play.Fresh();
-        }
-
-        public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
-
         /// <summary>Plays the level from the menu's hangar (once the menu's cover has gone), the plane following the finger; returns before its first wave.</summary>
         static void StartLevel(int level)
         {

@@ -65,4 +65,12 @@ namespace Game.Tests
 
         public static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     }
+
+    /// <summary>Tests that play a level: each starts as a new player, and no play ends with an exception logged.</summary>
+    public abstract class PlayingTests : IDisposable
+    {
+        protected PlayingTests() { Play.Fresh(); }
+
+        public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
+    }
 }

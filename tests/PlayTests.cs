@@ -8,16 +8,8 @@ using Player = ZenveZa.QuickAccess.Player;
 namespace Game.Tests
 {
     /// <summary>Playing a level, from the hangar's play button to "Win" or "Lose".</summary>
-    public class PlayTests : System.IDisposable
+    public class PlayTests : PlayingTests
     {
-        public PlayTests()
-        {
-            Play.Fresh();
-        }
-
-        /// <summary>No play ends with an exception logged.</summary>
-        public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
-
         internal const string Hud = "UI/ScreenManager/HUD/";
         const string Refill = "UI/ScreenManager/LoadWave/Khung/";
         const string ExtraLife = "UI/ScreenManager/ThemMang/Khung/";

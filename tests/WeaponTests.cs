@@ -9,15 +9,8 @@ using Player = ZenveZa.QuickAccess.Player;
 namespace Game.Tests
 {
     /// <summary>The planes' weapons in play: the booster's bullet levels, the laser plane, the homing missile.</summary>
-    public class WeaponTests : System.IDisposable
+    public class WeaponTests : PlayingTests
     {
-        public WeaponTests()
-        {
-            Play.Fresh();
-        }
-
-        public void Dispose() => Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
-
         const string Booster = "call PowerUpHandler.AddPowerUpNumber Booters 1";
         const string ChooseBooster = "call PowerUpHandler.ChoosePowerUp Booters";
 
