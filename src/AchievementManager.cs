@@ -32,7 +32,8 @@ public class AchievementManager : MonoBehaviour
     }
     private void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
     private void OnEnable()
     {

@@ -30,6 +30,8 @@ public class AnimText : MonoBehaviour
     {
         if (!check)
         {
+            // Made at the press: the one made in Start has already played out empty by then.
+            mySequence = DOTween.Sequence();
             mySequence.Append(textAnim1.DOTextInt(0, 5000, 1, (i) => "+" + i));
             mySequence.Append(textAnim2.DOTextInt(0, 10000, 1, (i) => "+" + i));
             mySequence.Append(textAnim3.DOTextInt(0, 25000, 1, (i) => "+" + i));

@@ -31,8 +31,9 @@ public class BarItemsPlane : MonoBehaviour
         // The info is fetched once in Start, so later reads of remainNumber rely on the handler
         // handing back the same object it updates.
         powerInfo = PersistentSingleton<PowerUpHandler>.Instance.GetPowerUp(typePowerUp);
-        CheckNumberItems();
+        // The pick's look first, then the stock decides between the count and the buy entry.
         ChangeColorStatus();
+        CheckNumberItems();
     }
 
     private void OnDestroy()

@@ -41,8 +41,9 @@ public class CacheAvatarManager : MonoBehaviour
 		{
 			return;
 		}
-		// The first instance to wake is kept and any later duplicate destroys itself.
-		if (_instance == null)
+		// The first instance to wake (or the one Instance found before it woke) is kept and any
+		// later duplicate destroys itself.
+		if (_instance == null || _instance == this)
 		{
 			_instance = this;
 			UnityEngine.Object.DontDestroyOnLoad(base.transform.gameObject);

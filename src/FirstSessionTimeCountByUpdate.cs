@@ -25,9 +25,10 @@ public class FirstSessionTimeCountByUpdate : PersistentSingleton<FirstSessionTim
 
 	IEnumerator CoroutineSave ()
 	{
-		yield return new WaitForSeconds (1);
-		ClientDataCache.FirstSessionTime = timer;
-		yield return CoroutineSave ();
+		while (true) {
+			yield return new WaitForSeconds (1);
+			ClientDataCache.FirstSessionTime = Time.unscaledTime - timer;
+		}
 	}
 
 	void OnApplicationQuit ()

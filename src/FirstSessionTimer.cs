@@ -34,6 +34,7 @@ public class FirstSessionTimer : PersistentSingleton<FirstSessionTimer> {
 			lastTimer = Time.realtimeSinceStartup;
 			offset += lastTimer - firstTimer;
 			ClientDataCache.FirstSessionTime = offset;
+			firstTimer = lastTimer;
 		}
 	}
 

@@ -26,9 +26,9 @@ public class PersistentSingleton<T> : MonoBehaviour where T : Component
 
     protected virtual void Awake()
     {
-        // The first instance to wake claims the slot and survives scene loads; later copies
-        // destroy their whole GameObject.
-        if (_instance == null)
+        // The first instance to wake claims the slot (or keeps it, when Instance found it before
+        // it woke) and survives scene loads; later copies destroy their whole GameObject.
+        if (_instance == null || _instance == this)
         {
             _instance = this as T;
             DontDestroyOnLoad(transform.gameObject);

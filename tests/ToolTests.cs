@@ -17,6 +17,7 @@ namespace Game.Tests
         {
             Play.Run("wait 2");
             Assert.Equal("60", Shown("ShowFPS/Text"));
+            Assert.InRange(ClientDataCache.FirstSessionTime, 1.5f, 2.1f);
             Engine.Quit();
             Assert.InRange(ClientDataCache.FirstSessionTime, 2f, 2.5f);
             Play.Restart();
@@ -44,6 +45,12 @@ namespace Game.Tests
             Play.Run("call GameUnit.AddGem 25");
             var log = Play.Run("click Canvas/ForceCrash/GetData", "click gui:FC-v2");
             Assert.Equal(new[] { "GetData: 25", "Crash", "[Crashlytics] non-fatal test report" }, log);
+
+            const string anim = "Canvas/AnimText/";
+            Play.Run("click " + anim + "ButtonAnimText", "wait 1.5");
+            Assert.Equal(("+5000", ""), (Shown(anim + "Text1"), Shown(anim + "Text6")));
+            Play.Run("wait 5");
+            Assert.Equal("+25000", Shown(anim + "Text6"));
 
             Play.Run("click Canvas/OpenAllDataToTest/OpenModeNormal", "call LevelsMap.ClickLevel 1", "click Canvas/GroupUpgrade/Hangar/BtnPlay", "wait 1");
             const string speed = "UI/ScreenManager/HUD/TestSpeedPlayer/";

@@ -211,13 +211,14 @@ namespace Elite.Data
 
         public void UnlockAirCraft(AirCraftKind kind)
         {
-            // The counter is bumped on every call, even for a plane that is already unlocked.
-            _counterUnlockAirCaft++;
+            // Loads (and counts) the records first, then counts the plane only if it was locked.
+            CreateAircraftWhenInit();
+            if (!airCraftsInfo[(int)kind].isUnlocked)
+                _counterUnlockAirCaft++;
             if (_counterUnlockAirCaft >= NUMBER_OF_AIRCRAFT)
             {
                 _counterUnlockAirCaft = NUMBER_OF_AIRCRAFT;
             }
-            CreateAircraftWhenInit();
             airCraftsInfo[(int)kind].isUnlocked = true;
             UnlockAirCraftSuccess(kind);
             // Choosing runs before the save, so listeners of both events see the plane as unlocked
@@ -344,6 +345,9 @@ namespace Elite.Data
 
         void OnDestroy()
         {
+            // Never read this session: the saved choice stands.
+            if (currentAirCraft < 0)
+                return;
             if (currentAirCraft < 0 || currentAirCraft >= Enum.GetNames(typeof(AirCraftKind)).Length)
             {
                 currentAirCraft = 0;
@@ -394,7 +398,8 @@ namespace Elite.Data
                         continue;
                     SaveGame.Save<AirCraftInfo>(keys[i], airCraftsInfo[i]);
                 }
-                SaveGame.Save<int>("CurrentAirCraftChosen", currentAirCraft);
+                if (currentAirCraft >= 0)
+                    SaveGame.Save<int>("CurrentAirCraftChosen", currentAirCraft);
             }
         }
 

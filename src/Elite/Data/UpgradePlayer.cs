@@ -84,8 +84,8 @@ namespace Elite.Data
         /// </summary>
         public void Upgrade()
         {
-            // Returns early only when rank is 5 or more and subRank is above 0.
-            if (this.upgradePlayerIndex.rank >= 5 && this.upgradePlayerIndex.subRank > 0)
+            // Returns early at rank 5 subRank 0 (level 30, the top) or beyond.
+            if (this.upgradePlayerIndex.rank >= 5)
             {
                 return;
             }
