@@ -76,7 +76,11 @@ public class ItemRankingLocal : MonoBehaviour
 		else
 		{
 			// Ranks 1 to 3 light their badge, e.g. rank 2 enables ImgRanking[1].
-			this.ImgRanking[player.ranking - 1].enabled = true;
+			this.txtRanking.text = string.Empty;
+			for (int i = 0; i < 3; i++)
+			{
+				this.ImgRanking[i].enabled = i == player.ranking - 1;
+			}
 		}
 		this.idFB = player.facebookId;
 		this.isLoaded = true;
@@ -107,7 +111,7 @@ public class ItemRankingLocal : MonoBehaviour
 	/// </summary>
 	public void Update()
 	{
-		if (CacheAvatarManager.Instance.dictImageDownloaded.ContainsKey(this.idFB) && this.isLoaded && this.idFB.Length > 0)
+		if (this.isLoaded && !string.IsNullOrEmpty(this.idFB) && CacheAvatarManager.Instance.dictImageDownloaded.ContainsKey(this.idFB))
 		{
 			this.ImgAvatar.sprite = CacheAvatarManager.Instance.dictImageDownloaded[this.idFB];
 			this.isLoaded = false;

@@ -51,7 +51,7 @@ public class Ranking : MonoBehaviour
         }
         ShowAvatar(mPlayerData.facebookId);
         // Ranks 1 to 3 use a medal image instead of the number text; rank 2, for example, enables
-        // ImgRanking[1]. A rank of zero or less would index out of range.
+        // ImgRanking[1].
         if (mPlayerData.ranking > 3)
         {
             txtRanking.text = mPlayerData.ranking.ToString();
@@ -62,7 +62,11 @@ public class Ranking : MonoBehaviour
         }
         else
         {
-            ImgRanking[mPlayerData.ranking - 1].enabled = true;
+            txtRanking.text = string.Empty;
+            for (int i = 0; i < 3; i++)
+            {
+                ImgRanking[i].enabled = i == mPlayerData.ranking - 1;
+            }
         }
         idFB = mPlayerData.facebookId;
         // Flags Update to swap in the avatar once the download for idFB lands in the cache.

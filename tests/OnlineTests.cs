@@ -92,6 +92,26 @@ namespace Game.Tests
             return rows;
         }
 
+        /// <summary>
+        /// The row of the first entry, set again as that entry's rank changes (a reused row): it shows only
+        /// the new rank's badge or number; a player without a Facebook id logs nothing as frames run.
+        /// </summary>
+        static void RowFollowsItsRank(System.Action<int> set, UnityEngine.UI.Image[] badges, UnityEngine.UI.Text rank)
+        {
+            var first = DataLeaderboardSrc.leaderboardEndlessData.topRanking[0];
+            foreach (var (ranking, shown) in new[] { (2, "|False,True,False"), (4, "4|False,False,False"), (3, "|False,False,True") })
+            {
+                first.ranking = ranking;
+                set(0);
+                Assert.Equal(shown, rank.text + "|" + string.Join(",", badges.Select(b => b.enabled)));
+            }
+            first.facebookId = null;
+            Engine.Errors.Clear();
+            set(0);
+            Play.Run("wait 0.1");
+            Assert.DoesNotContain(Engine.Errors, e => e.Contains("Exception"));
+        }
+
         static void Register(string name)
         {
             Play.Run("click Canvas/MainMenu/BtnRanking", "type Canvas/UIRegister/Register/inputField " + name, "click Canvas/UIRegister/Register/BtnGo");
@@ -186,6 +206,8 @@ namespace Game.Tests
             Assert.Contains("Canvas/PlayerProfile/LockGrummanF4FWildcat: \"\"", Shown());
             Play.Run("click Canvas/UILocalRanking/LocalRanking/TabFriends");
             Until(() => Rows(LocalList, "txtName", "txtHI").SequenceEqual(new[] { "Bravo|Total Hi-Score: 0|framed" }), "only the player among friends");
+            var row = UnityEngine.Object.FindObjectOfType<ItemRankingLocal>();
+            RowFollowsItsRank(row.SetItemData, row.ImgRanking, row.txtRanking);
         }
 
         [Fact]
@@ -230,6 +252,8 @@ namespace Game.Tests
         {
             Play.Run("call GameUnit.AddMedal 10", "call OnlineCache.Name Ace", "call OnlineCache.Score 1234", "call CSEndlessScore.Send 1234", "click Canvas/MainMenu/BtnEndLess");
             Until(() => Rows(EndlessList, "id", "score").FirstOrDefault() == "Ace|endgame_score:1234|framed", "the best score first");
+            var row = UnityEngine.Object.FindObjectOfType<Ranking>();
+            RowFollowsItsRank(row.SetItemData, row.ImgRanking, row.txtRanking);
         }
 
         // ---------------- the profile screen and the community ----------------
