@@ -130,6 +130,8 @@ namespace Game.Tests
             Until(() => OnlineCache.Country == "us", "the player record answered after the token was validated");
             Assert.Equal(token, OnlineCache.Token);
             Assert.Equal(code, OnlineCache.Code);
+            // A message's enum field is sent as its value.
+            Assert.Equal(Elite.Data.UpgradeKind.Fuel, LanleFen.DictionaryUtils.encode(new Elite.Data.UpgradePlayerIndex("Fuel", Elite.Data.UpgradeKind.Fuel, 1, 0, ""))["kind"]);
         }
 
         [Fact]

@@ -99,7 +99,7 @@ namespace LanleFen
 					string name = fieldInfo.Name;
 					Type fieldType = fieldInfo.FieldType;
 
-					if (fieldType.IsPrimitive || fieldType.Equals(typeof(string))) {
+					if (fieldType.IsPrimitive || fieldType.IsEnum || fieldType.Equals(typeof(string))) {
 						dictionary.Add(name, fieldInfo.GetValue(obj));
 					} else if(fieldType.IsArray) {
 						Array array = (Array)fieldInfo.GetValue(obj);
