@@ -64,6 +64,10 @@ public class Register : MonoBehaviour
             {
                 string url = "/me?fields=name,picture.width(135).height(135).type(normal)";
                 FB.API(url, HttpMethod.GET,delegate (IGraphResult result) {
+                    if (!string.IsNullOrEmpty(result.Error))
+                    {
+                        return;
+                    }
                     FBUser tempResponse = JsonReader.Deserialize<FBUser>(result.RawResult);
                     var aToken = AccessToken.CurrentAccessToken;
                     OnlineCache.Name = tempResponse.name;
