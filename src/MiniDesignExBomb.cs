@@ -35,10 +35,13 @@ public class MiniDesignExBomb : TurnManager
 
     protected override void BeginTurn()
     {
-        // i is never advanced here, so every spawn reads listMiniTurn[0].
-        int i = 0;
+        // Spawns go through the turns in order, each turn giving its number of them; i is this
+        // spawn's turn, kept for its enemy.
+        int spawned = 0;
         this.DoActionEveryTime(timeToNextEnemy, totalEnemy, () =>
         {
+            int i = 0, left = spawned++;
+            while (left >= listMiniTurn[i].number) left -= listMiniTurn[i++].number;
             var myInstanceWarning = PoolManager.Pools["ItemPool"].Spawn(Warning, posWarning, Quaternion.identity);
             // The enemy appears timeDelay seconds after its warning, so spawns overlap when
             // timeToNextEnemy is shorter than timeDelay.

@@ -159,7 +159,14 @@ namespace Game.Tests
             StartLevel(15);
             var jets = new List<(float time, string at)>();
             float start = Time.time;
-            Find<MiniDesignExBomb>().OnInitEnemy += e => jets.Add((Time.time - start, e.transform.position.ToString()));
+            var bomb = Find<MiniDesignExBomb>();
+            bomb.OnInitEnemy += e => jets.Add((Time.time - start, e.transform.position.ToString()));
+            // Two turns of one jet each: the second jet is the second turn's.
+            var turn = bomb.listMiniTurn[0];
+            turn.number = 1;
+            bomb.listMiniTurn = new[] { turn, new MiniTurnExBomb { enemyPrefab = turn.enemyPrefab, number = 1, ParamEx1 = new ParamTurnEx1 { speedTurn = 5, hpTurn = 30 } } };
+            var kinds = new List<string>();
+            bomb.OnInitEnemy += e => kinds.Add(e.M_SplineMove.speed + " " + e.maxHP);
             Play.Run("wait 0.1");
             Assert.Equal("(0.00, 7.13, 0.00)", Find<WarningBomb>().transform.position.ToString());
             Play.Run("wait 4.8");
@@ -168,6 +175,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "(0.00, 5.00, 0.00)", "(0.00, 5.00, 0.00)" }, jets.Select(j => j.at));
             Assert.InRange(jets[0].time, 5, 5.1f);
             Assert.InRange(jets[1].time - jets[0].time, 1.95f, 2.05f);
+            Assert.Equal(new[] { "3 20", "5 30" }, kinds);
         }
 
         [Fact]
