@@ -18,14 +18,17 @@ public class BossPlane : BattleShip
     public int SoSao = 15;
     public GameObject[] TypeItem;
     /// <summary>
-    /// Runs on each enable, so a pooled reuse restores full HP and shows the warning and the health
-    /// bar again.
+    /// Runs on each enable, so a pooled reuse restores full HP, shows the warning and the health
+    /// bar again and drops items again.
     /// </summary>
     private void OnEnable()
     {
         StartCoroutine(WaitWarning());
         StartCoroutine(Wait());
         currentHP = maxHP;
+        // Items drop every timeLoopDropItem seconds starting after timeStartLoop; the defaults
+        // give 10s, then every 15s. OnDisable cancels it.
+        InvokeRepeating("DropItem", timeStartLoop, timeLoopDropItem);
     }
 
     private void OnDisable()
@@ -44,10 +47,6 @@ public class BossPlane : BattleShip
     void Start()
     {
 
-        // Items drop every timeLoopDropItem seconds starting after timeStartLoop; the defaults
-        // give 10s, then every 15s. OnDisable cancels it, but Start runs only once, so a reused
-        // boss gets no new schedule.
-        InvokeRepeating("DropItem", timeStartLoop, timeLoopDropItem);
         thisTrans = transform;
         SgkSingleton<PoolCloud>.Instance.onStop = true;
     }

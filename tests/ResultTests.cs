@@ -178,6 +178,15 @@ namespace Game.Tests
             Play.Run("wait 3");
             var boss = Object.FindObjectOfType<BossPlane>();
             Assert.Equal(flyAside ? "fill 0.87" : "fill 0.37", Shown("UI/ScreenManager/HUD/BossBar/Hp"));
+            if (flyAside)
+            {
+                // Disabled and enabled again, as a pool reuses it: its warning, and a drop timeStartLoop (2 s) later.
+                boss.gameObject.SetActive(false);
+                boss.gameObject.SetActive(true);
+                int items = PathologicalGames.PoolManager.Pools["ItemPool"].Count;
+                Play.Run("wait 2.1");
+                Assert.Equal(items + 2, PathologicalGames.PoolManager.Pools["ItemPool"].Count);
+            }
             Until("EndBoss", 12);
             Assert.Equal(flyAside, boss.currentHP > 0);
             // the items the boss drops fall where it flies: the plane under it picks them up, EndBoss pays them
