@@ -74,9 +74,11 @@ public class MissileHommingCtrl : MonoBehaviour
     private void Moving()
     {
         var dt = Time.deltaTime;
-        // Without a target, speed grows by acceleration per second along local down.
+        // Without a target, speed grows by acceleration per second along local down, and the
+        // homing velocity stops.
         if (m_target == null)
         {
+            rg.velocity = Vector2.zero;
             CurrentVelocity += acceleration * dt;
             thisTrans.Translate(direction * CurrentVelocity * dt);
         }

@@ -109,6 +109,7 @@ namespace Game.Tests
                 Engine.Step();
             }
             Assert.Null(missile.m_target);
+            Assert.Equal(Vector2.zero, missile.GetComponent<Rigidbody2D>().velocity);
             Assert.True(path[^1].y > path[^60].y + 3);
             var box = missile.GetComponent<Collider2D>().bounds;
             Assert.Contains(Object.FindObjectsOfType<BoxCollider2D>(), z => z.CompareTag(TagName.DeadZone) && z.bounds.Intersects(box));
