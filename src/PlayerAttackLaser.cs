@@ -45,7 +45,8 @@ public class PlayerAttackLaser : APlayerAttack
     private void Start()
     {
         BulletLevel = 0;
-        // After a 3 s delay, weapons 1 and 3 are enabled and all others disabled.
+        // After a 3 s delay, unless the bullet level has risen by then, weapons 1 and 3 are enabled
+        // and all others disabled.
         StartCoroutine(Wait());
         if (SceneManager.GetActiveScene().name == "Demo")
         {
@@ -62,6 +63,10 @@ public class PlayerAttackLaser : APlayerAttack
     IEnumerator Wait()
     {
         yield return new WaitForSeconds(3f);
+        if (BulletLevel != 0)
+        {
+            yield break;
+        }
         for (int i = 0; i < weaponSystem.Length; i++)
         {
             weaponSystem[i].SetActive(i == 1 || i == 3);

@@ -81,8 +81,8 @@ public class PlayerController : APlayerMove
 
     private void OnDestroy()
     {
-        // SensivityChanged is not unsubscribed here.
         SettingHandler.ControlTypeChanged -= TypeMove;
+        SettingHandler.SensivityChanged -= OnSensitiveChanged;
     }
 
     void Update()

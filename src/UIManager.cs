@@ -297,11 +297,11 @@ public class UIManager : SgkSingleton<UIManager>
             {
                 Resume();
             }
-            else if (!pause && extraLifePanel.activeSelf)
+            else if (extraLifePanel.activeSelf)
             {
                 SkipThemMang();
             }
-            else if (!pause && refusePanel.activeSelf)
+            else if (refusePanel.activeSelf)
             {
                 Continue();
             }
