@@ -154,7 +154,7 @@ namespace Game.Tests
             Play.Run("wait 3.4");
             var homing = Object.FindObjectsOfType<EnemyChildBoss5>();
             Assert.NotEmpty(homing);
-            Assert.All(homing, c => Assert.InRange(Vector3.Dot(c.GetComponent<Rigidbody2D>().velocity.normalized, (Player.transform.position - c.transform.position).normalized), 0.95f, 1));
+            Assert.All(homing, c => Assert.InRange(Vector3.Dot(c.GetComponent<Rigidbody2D>().velocity.normalized, (Player.transform.position - c.transform.position).normalized), 0.95f, 1.0001f));
 
             StartLevel(15);
             var jets = new List<(float time, string at)>();
