@@ -169,6 +169,7 @@ public class IAPTimeManager : MonoBehaviour
         {
             if (!low)
             {
+                timeIsOut = false;
                 Debug.Log("Invoke begin 3");
                 timeText.gameObject.SetActive(true);
                 if (TimeBeginRun != null)
@@ -319,6 +320,7 @@ public class IAPTimeManager : MonoBehaviour
 
         if (!low)
         {
+            timeIsOut = false;
             Debug.Log("Invoke begin 3 OTHER");
             timeText.gameObject.SetActive(true);
             if (TimeBeginRun != null)
@@ -449,10 +451,10 @@ public class IAPTimeManager : MonoBehaviour
                 return;
             }
 
-            // Converts the remaining time back into a start stamp, now - (maxTime - timer), so the
-            // next load computes the same end time.
+            // Converts the remaining time back into a start stamp, DateTime.Now - (maxTime - timer),
+            // so the next load computes the same end time.
             string sDateTime =
-                now.Add(timer - TimeSpan.FromSeconds(maxTime))
+                DateTime.Now.Add(timer - TimeSpan.FromSeconds(maxTime))
                 .ToString("O");
             ClientDataCache.SetLastTimeWithId(uniqueID, sDateTime);
         }
@@ -475,7 +477,7 @@ public class IAPTimeManager : MonoBehaviour
                 }
 
                 string sDateTime =
-                    now.Add(timer - TimeSpan.FromSeconds(maxTime))
+                    DateTime.Now.Add(timer - TimeSpan.FromSeconds(maxTime))
                     .ToString("O");
                 ClientDataCache.SetLastTimeWithId(uniqueID, sDateTime);
             }
@@ -497,7 +499,7 @@ public class IAPTimeManager : MonoBehaviour
             }
 
             string sDateTime =
-                now.Add(timer - TimeSpan.FromSeconds(maxTime))
+                DateTime.Now.Add(timer - TimeSpan.FromSeconds(maxTime))
                 .ToString("O");
             ClientDataCache.SetLastTimeWithId(uniqueID, sDateTime);
         }

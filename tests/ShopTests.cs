@@ -139,6 +139,14 @@ namespace Game.Tests
             Assert.True(Active("Canvas/MainMenu/BtnNotes/Dot"));
             Play.Run("click Canvas/Header/AddGem", "wait 0.2");
             Assert.Matches("\"11:59:\\d\\d\"", Line(sale));
+
+            // a close saves the sale's start: counting down in step with the clock leaves it where it was
+            Play.Run("click Canvas/ShopGame/Close");
+            var start = DateTime.Parse(ClientDataCache.GetLastTimeWithId("SaleGemPack4"));
+            Play.Run("click Canvas/Header/AddGem", "wait 0.1");
+            System.Threading.Thread.Sleep(2000);
+            Play.Run("wait 2", "click Canvas/ShopGame/Close");
+            Assert.True(DateTime.Parse(ClientDataCache.GetLastTimeWithId("SaleGemPack4")) > start.AddSeconds(-1));
         }
 
         [Fact]
