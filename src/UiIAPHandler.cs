@@ -232,7 +232,7 @@ public class UiIAPHandler : MonoBehaviour
         // timeWaitChangePage, e.g. 0.5 + 5 = 5.5 s.
         _disposable = this.Delay(timeWaitChangePage, () =>
         {
-            var seq = DOTween.Sequence();
+            var seq = DOTween.Sequence().SetTarget(this);
             seq.AppendCallback(() =>
             {
                 if (!_flagStopChange)
@@ -499,6 +499,7 @@ public class UiIAPHandler : MonoBehaviour
             // The map camera is paused while the shop is open; OnHide re-enables it.
             _mapCam.enabled = false;
         }
+        _flagStopChange = false;
         AutomaticChange();
     }
 

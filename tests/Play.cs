@@ -28,6 +28,7 @@ namespace Game.Tests
             ShowPopUpChoose.isWin = ShowPopUpChoose.isFightBoss = ShowPopUpChoose.isFightEndLess = ShowPopUpChoose.checkOpenUpgrade = false;
             EasyMobile.InAppPurchasing.TestPays = null;
             IronSourceEvents.TestSkips = false;
+            UiIAPHandler.AutoChangePage = false;
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
             PlayerPrefs.Reload();
             Restart();

@@ -163,9 +163,9 @@ namespace Game.Tests
         [Theory]
         [InlineData(-2 * 3600, "\"09:59:5\\d\"")]
         [InlineData(-26 * 3600, null)]
-        [InlineData(-73 * 3600, "\"11:59:5\\d\"")]
+        [InlineData(-73 * 3600, "\"11:59:5\\d\"", true)]
         [InlineData(-97 * 3600, null)]
-        public void BookShowsTheLevelsPageWithItsSaleByTheDayRule(int startedAgo, string countdown)
+        public void BookShowsTheLevelsPageWithItsSaleByTheDayRule(int startedAgo, string countdown, bool turnsPagesWhenAsked = false)
         {
             ClientDataCache.LevelHighestNormalMode = 15;
             ClientDataCache.SetLastTimeWithId("SaleF100", Now(startedAgo));
@@ -174,6 +174,17 @@ namespace Game.Tests
             Assert.Equal(countdown == null ? "[button]" : null, Line("Canvas/Notes/Book/Pages/F100/Buy"));
             if (countdown != null) Assert.Matches(countdown, Line("Canvas/Notes/Book/Pages/F100/SaleTime"));
             Assert.Null(Line("Canvas/Notes/Book/Pages/StarterPack/SaleTime"));
+            if (!turnsPagesWhenAsked) return;
+
+            // reopened with automatic turning after a page turned by hand, the book turns by itself;
+            // closed while turning, the old turns stop and do not turn the reopened book back at their end
+            string[] reopenTurning = { "click Canvas/Notes/Book/Exit", "call UiIAPHandler.AutoChangePage true", "click Canvas/MainMenu/BtnNotes" };
+            var book = UnityEngine.Object.FindObjectOfType<Book>();
+            Play.Run(reopenTurning.Prepend("click Canvas/Notes/Book/PageTabs/Page3").Append("wait 6").ToArray());
+            Assert.Equal(1, book.CurrentPaper);
+            Play.Run(reopenTurning.Append("wait 22").ToArray());
+            Assert.Equal(1, book.CurrentPaper);
+            Play.Run("click Canvas/Notes/Book/Exit");
         }
 
         // ---------------- 5: starter pack ----------------
