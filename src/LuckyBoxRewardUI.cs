@@ -180,7 +180,6 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 
 	private void ReceivedRewardToDataUnit(LuckyBoxRewardData input)
 	{
-		// EpicBox has no case here, so drawing it credits nothing.
 		switch (input.typeReward)
 		{
 			case LuckyBoxRewardData.SpinReward.Stars:
@@ -204,6 +203,9 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 				break;
 			case LuckyBoxRewardData.SpinReward.NormalBox:
 				GameUnit.Instance.AddNormalBox(input.values);
+				break;
+			case LuckyBoxRewardData.SpinReward.EpicBox:
+				GameUnit.Instance.AddEpicBox(input.values);
 				break;
 		}
 	}

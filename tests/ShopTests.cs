@@ -258,6 +258,12 @@ namespace Game.Tests
             Assert.Equal(6, Slots().Length);
             Assert.Equal(Slots().Sum() - 200, Drawn(before));
             Assert.False(Active(Box + "PanelNotEnoughMoney"));
+
+            // a draw of the table's epic-box reward adds epic boxes
+            foreach (var row in TimerLuckyBoxInterface.Instance.data.dataNormalBox) row.typeReward = DataLuckyBoxManager.LuckyBoxRewardData.SpinReward.EpicBox;
+            before = Wallet();
+            Play.Run("click " + Box + "PanelReward/Claim", "call GameUnit.AddNormalBox 1", "click " + Box + "Normal/Open", "wait 2");
+            Assert.Equal(Slots().Sum(), Gained(before)[3]);
         }
 
         [Fact]
