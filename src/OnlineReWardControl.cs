@@ -25,8 +25,8 @@ public class OnlineReWardControl : PersistentSingleton<OnlineReWardControl>
 			LastDateTimeInGame = DateTime.Parse(ClientDataCache.LastDateTimeInGame);
 		}
 		DateTime now = DateTime.Now;
-		// Only the day of the month is compared, so a day in another month can match.
-		if (now.AddDays(-1.0).Day == LastDateTimeInGame.Day)
+		// Whole dates are compared, so the same day of another month is another day.
+		if (now.AddDays(-1.0).Date == LastDateTimeInGame.Date)
 		{
 			ChangeDay();
 			isNewDay = true;
@@ -38,12 +38,12 @@ public class OnlineReWardControl : PersistentSingleton<OnlineReWardControl>
 			}
 			ClientDataCache.OnlineReward = 0f;
 			ClientDataCache.NumberFightBoss = 3;
-			if (ClientDataCache.AutoOpenOnlineReward == 0)
+			if (ClientDataCache.AutoOpenOnlineReward != 0)
 			{
-				ClientDataCache.AutoOpenOnlineReward = 1;
+				ClientDataCache.AutoOpenOnlineReward = 0;
 			}
 		}
-		else if (now.Day == LastDateTimeInGame.Day)
+		else if (now.Date == LastDateTimeInGame.Date)
 		{
 			isNewDay = false;
 		}

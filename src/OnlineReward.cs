@@ -67,8 +67,8 @@ public class OnlineReward : MonoBehaviour
 				continue;
 			}
 			textDoneClaim[i].text = ScriptLocalization.comunity_btn_claim;
-			// Any unclaimed slot unlocks once an hour has been played, whatever its own threshold.
-			if (OnlineReWardControl.Instance.totalTime >= 3600f)
+			// An unclaimed slot unlocks once its own threshold has been played.
+			if (OnlineReWardControl.Instance.totalTime >= (float)timeToReward[i])
 			{
 				buttonClaim[i].interactable = true;
 				notifine.gameObject.SetActive(true);

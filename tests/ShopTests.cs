@@ -419,6 +419,12 @@ namespace Game.Tests
             Assert.True(OnlineReWardControl.Instance.totalTime < 1);
             Play.Run("call OnlineReWardControl.totalTime 301", "wait 2", "click Canvas/MainMenu/BtnOnlineReward", "click " + Online + "Claim0");
             Assert.Equal(400, Unit.StarNumber);
+
+            // the same day of the month, a year later, is a new day too
+            ClientDataCache.LastDateTimeInGame = DateTime.Now.AddYears(-1).ToLongDateString();
+            Play.Restart();
+            Play.Run("call OnlineReWardControl.totalTime 301", "wait 2", "click Canvas/MainMenu/BtnOnlineReward", "click " + Online + "Claim0");
+            Assert.Equal(600, Unit.StarNumber);
         }
 
         [Fact]
