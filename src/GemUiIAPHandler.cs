@@ -274,6 +274,12 @@ public class GemUiIAPHandler : MonoBehaviour
             _currentItemIndex = 0;
         }
 
+        // The last sale's pack stops reporting its timeout, so the new pack subscribes below.
+        if (_currentIAPSaleOff && _subCount == 1)
+        {
+            _currentIAPSaleOff.TimedOutSaleOff -= TimedOutSaleOffEvent;
+            _subCount = 0;
+        }
         _currentIAPSaleOff = _manager.listIAP[_currentItemIndex];
         if (_currentIAPSaleOff)
         {

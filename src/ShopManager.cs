@@ -521,6 +521,7 @@ public class ShopManager : MonoBehaviour
         {
             FirebaseLogger.LogVideoCancel(ShowPopUpChoose.openLevel, "Admod", "Shop", "Nhan_gem_free");
         }
+        checkVideoCance = false;
     }
     // Hien Quang Cao
     private void ShowVideoAds()

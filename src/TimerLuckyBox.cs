@@ -133,11 +133,9 @@ public class TimerLuckyBox : DailyRewardsCore<TimerLuckyBox>
     }
     public void ClaimReward(int rewardIdx)
     {
-        // Saves before the timer is refilled, so the stored claim time reflects the state right up
-        // to this claim.
-        TrySaveTime();
-
         timer = TimeSpan.FromSeconds(maxTime);
+        // Saves after the timer is refilled, so the stored claim time is this claim.
+        TrySaveTime();
         canClaim = false;
 
         if (onClaimPrize != null)

@@ -103,10 +103,10 @@ public class TimerLuckyWheelFree : DailyRewardsCore<TimerLuckyWheelFree>
 
 	public void ClaimReward(int rewardIdx)
 	{
-		PlayerPrefs.SetString(TIMED_REWARDS_TIME, now.Add(timer - TimeSpan.FromSeconds(maxTime)).ToString(FMT));
-		// With timer back at maxTime, the next save on pause or destroy stores the current moment
-		// as the cooldown start.
+		// With timer back at maxTime, this save (and the next on pause or destroy) stores the
+		// current moment as the cooldown start.
 		timer = TimeSpan.FromSeconds(maxTime);
+		PlayerPrefs.SetString(TIMED_REWARDS_TIME, now.Add(timer - TimeSpan.FromSeconds(maxTime)).ToString(FMT));
 		canClaim = false;
 		if (onClaimPrize != null)
 			onClaimPrize(rewardIdx);
