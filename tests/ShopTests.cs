@@ -139,6 +139,14 @@ namespace Game.Tests
             Assert.True(Active("Canvas/MainMenu/BtnNotes/Dot"));
             Play.Run("click Canvas/Header/AddGem", "wait 0.2");
             Assert.Matches("\"11:59:\\d\\d\"", Line(sale));
+
+            // a close saves the sale's start: counting down in step with the clock leaves it where it was
+            Play.Run("click Canvas/ShopGame/Close");
+            var start = DateTime.Parse(ClientDataCache.GetLastTimeWithId("SaleGemPack4"));
+            Play.Run("click Canvas/Header/AddGem", "wait 0.1");
+            System.Threading.Thread.Sleep(2000);
+            Play.Run("wait 2", "click Canvas/ShopGame/Close");
+            Assert.True(DateTime.Parse(ClientDataCache.GetLastTimeWithId("SaleGemPack4")) > start.AddSeconds(-1));
         }
 
         [Fact]
@@ -155,9 +163,9 @@ namespace Game.Tests
         [Theory]
         [InlineData(-2 * 3600, "\"09:59:5\\d\"")]
         [InlineData(-26 * 3600, null)]
-        [InlineData(-73 * 3600, "\"11:59:5\\d\"")]
+        [InlineData(-73 * 3600, "\"11:59:5\\d\"", true)]
         [InlineData(-97 * 3600, null)]
-        public void BookShowsTheLevelsPageWithItsSaleByTheDayRule(int startedAgo, string countdown)
+        public void BookShowsTheLevelsPageWithItsSaleByTheDayRule(int startedAgo, string countdown, bool turnsPagesWhenAsked = false)
         {
             ClientDataCache.LevelHighestNormalMode = 15;
             ClientDataCache.SetLastTimeWithId("SaleF100", Now(startedAgo));
@@ -166,6 +174,17 @@ namespace Game.Tests
             Assert.Equal(countdown == null ? "[button]" : null, Line("Canvas/Notes/Book/Pages/F100/Buy"));
             if (countdown != null) Assert.Matches(countdown, Line("Canvas/Notes/Book/Pages/F100/SaleTime"));
             Assert.Null(Line("Canvas/Notes/Book/Pages/StarterPack/SaleTime"));
+            if (!turnsPagesWhenAsked) return;
+
+            // reopened with automatic turning after a page turned by hand, the book turns by itself;
+            // closed while turning, the old turns stop and do not turn the reopened book back at their end
+            string[] reopenTurning = { "click Canvas/Notes/Book/Exit", "call UiIAPHandler.AutoChangePage true", "click Canvas/MainMenu/BtnNotes" };
+            var book = UnityEngine.Object.FindObjectOfType<Book>();
+            Play.Run(reopenTurning.Prepend("click Canvas/Notes/Book/PageTabs/Page3").Append("wait 6").ToArray());
+            Assert.Equal(1, book.CurrentPaper);
+            Play.Run(reopenTurning.Append("wait 22").ToArray());
+            Assert.Equal(1, book.CurrentPaper);
+            Play.Run("click Canvas/Notes/Book/Exit");
         }
 
         // ---------------- 5: starter pack ----------------
@@ -239,6 +258,12 @@ namespace Game.Tests
             Assert.Equal(6, Slots().Length);
             Assert.Equal(Slots().Sum() - 200, Drawn(before));
             Assert.False(Active(Box + "PanelNotEnoughMoney"));
+
+            // a draw of the table's epic-box reward adds epic boxes
+            foreach (var row in TimerLuckyBoxInterface.Instance.data.dataNormalBox) row.typeReward = DataLuckyBoxManager.LuckyBoxRewardData.SpinReward.EpicBox;
+            before = Wallet();
+            Play.Run("click " + Box + "PanelReward/Claim", "call GameUnit.AddNormalBox 1", "click " + Box + "Normal/Open", "wait 2");
+            Assert.Equal(Slots().Sum(), Gained(before)[3]);
         }
 
         [Fact]
@@ -394,6 +419,12 @@ namespace Game.Tests
             Assert.True(OnlineReWardControl.Instance.totalTime < 1);
             Play.Run("call OnlineReWardControl.totalTime 301", "wait 2", "click Canvas/MainMenu/BtnOnlineReward", "click " + Online + "Claim0");
             Assert.Equal(400, Unit.StarNumber);
+
+            // the same day of the month, a year later, is a new day too
+            ClientDataCache.LastDateTimeInGame = DateTime.Now.AddYears(-1).ToLongDateString();
+            Play.Restart();
+            Play.Run("call OnlineReWardControl.totalTime 301", "wait 2", "click Canvas/MainMenu/BtnOnlineReward", "click " + Online + "Claim0");
+            Assert.Equal(600, Unit.StarNumber);
         }
 
         [Fact]
