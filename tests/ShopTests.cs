@@ -177,13 +177,14 @@ namespace Game.Tests
             if (!turnsPagesWhenAsked) return;
 
             // reopened with automatic turning after a page turned by hand, the book turns by itself;
-            // closed while turning, the old turns stop and do not turn the reopened book back at their end
+            // closed while turning, the old turns stop: the reopened book turns a page each 5.5 s up
+            // to the last (5, 10.5 and 16 s) and rests there until its way back starts (26.5 s)
             string[] reopenTurning = { "click Canvas/Notes/Book/Exit", "call UiIAPHandler.AutoChangePage true", "click Canvas/MainMenu/BtnNotes" };
             var book = UnityEngine.Object.FindObjectOfType<Book>();
             Play.Run(reopenTurning.Prepend("click Canvas/Notes/Book/PageTabs/Page3").Append("wait 6").ToArray());
             Assert.Equal(1, book.CurrentPaper);
             Play.Run(reopenTurning.Append("wait 22").ToArray());
-            Assert.Equal(1, book.CurrentPaper);
+            Assert.Equal(3, book.CurrentPaper);
             Play.Run("click Canvas/Notes/Book/Exit");
         }
 

@@ -142,6 +142,7 @@ namespace DG.Tweening
         internal readonly List<(float at, Tween tween, TweenCallback cb)> items = new List<(float, Tween, TweenCallback)>();
         internal float lastStart;
         float position;
+        int currentLoop;
         internal Sequence() { ease = Ease.Linear; }
         internal override float FullDuration => duration;
         internal void Add(float at, Tween t)
@@ -156,7 +157,9 @@ namespace DG.Tweening
         internal override void Apply(float pos, bool yoyoBack, int loop)
         {
             float target = yoyoBack ? duration - pos : pos;
-            float from = position;
+            // A new loop starts again before its first callback.
+            float from = loop != currentLoop ? -1 : position;
+            currentLoop = loop;
             position = target;
             foreach (var (at, tw, cb) in items.ToList())
             {
