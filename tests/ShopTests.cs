@@ -377,7 +377,9 @@ namespace Game.Tests
         [Fact]
         public void TheWheelsCooldownIsReadBackFromTheSavedFile()
         {
-            Play.Run("click Canvas/MainMenu/BtnLuckyWheel", "wait 0.1", "click " + Wheel + "BtnFree", "wait 5", "call GameUnit.MinusSpinTicket " + Unit.SpinTicketNumber);
+            Play.Run("click Canvas/MainMenu/BtnLuckyWheel", "wait 0.1", "click " + Wheel + "BtnFree", "wait 5");
+            // the spin may have won a ticket, which would light the badge
+            Play.Run("call GameUnit.MinusSpinTicket " + Unit.SpinTicketNumber);
             RestartWith(PlayerPrefs.Reload);
             Assert.False(NotificationUIAuto.instance.objNotifySpin.activeSelf);
         }
