@@ -348,7 +348,7 @@ namespace Elite.Data
             // Never read this session: the saved choice stands.
             if (currentAirCraft < 0)
                 return;
-            if (currentAirCraft < 0 || currentAirCraft >= Enum.GetNames(typeof(AirCraftKind)).Length)
+            if (currentAirCraft >= Enum.GetNames(typeof(AirCraftKind)).Length)
             {
                 currentAirCraft = 0;
             }
