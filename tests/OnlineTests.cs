@@ -39,7 +39,7 @@ namespace Game.Tests
     }
 
     /// <summary>
-    /// Issue 7: the connection, register and profile, rankings, community rewards, avatars and
+    /// The connection, register and profile, rankings, community rewards, avatars and
     /// analytics, against the server stand-in. Answers come over the network, so the tests run
     /// frames with real pauses until they are there.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The menu's shop and reward screens (issue 6). Purchases pay only where a test says so.</summary>
+    /// <summary>The menu's shop and reward screens. Purchases pay only where a test says so.</summary>
     public class ShopTests
     {
         public ShopTests() { Play.Fresh(); }
