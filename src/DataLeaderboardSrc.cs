@@ -32,18 +32,18 @@ public class DataLeaderboardSrc : MonoBehaviour
 		setup = false;
 		// Ceiling division for the row count, e.g. 40 items at 1 per row gives 40 rows, and 41 at
 		// 2 per row gives 21.
-		int num = this.mListItemTotalCount / this.mItemCountPerRow;
+		int rowCount = this.mListItemTotalCount / this.mItemCountPerRow;
 		if (this.mListItemTotalCount % this.mItemCountPerRow > 0)
 		{
-			num++;
+			rowCount++;
 		}
 		if (i == 0)
 		{
-			this.mLoopListView.InitListView(num, new Func<LoopListView2, int, LoopListViewItem2>(this.OnGetItemByIndex), null);
+			this.mLoopListView.InitListView(rowCount, this.OnGetItemByIndex, null);
 		}
 		else
 		{
-			this.mLoopListView.InitListView(num, new Func<LoopListView2, int, LoopListViewItem2>(this.OnGetItemByIndex2), null);
+			this.mLoopListView.InitListView(rowCount, this.OnGetItemByIndex2, null);
 		}
 	}
 
@@ -54,7 +54,7 @@ public class DataLeaderboardSrc : MonoBehaviour
 			return null;
 		}
 		LoopListViewItem2 loopListViewItem = listView.NewListViewItem("ItemRank");
-		ItemRow component = loopListViewItem.GetComponent<ItemRow>();
+		ItemRow itemRow = loopListViewItem.GetComponent<ItemRow>();
 		if (!loopListViewItem.IsInitHandlerCalled)
 		{
 			loopListViewItem.IsInitHandlerCalled = true;
@@ -63,14 +63,14 @@ public class DataLeaderboardSrc : MonoBehaviour
 		{
 			// Flat item index, e.g. row 3 with 1 per row is item 3; slots past the total are
 			// hidden instead of filled.
-			int num = index * this.mItemCountPerRow + i;
-			if (num >= this.mListItemTotalCount)
+			int itemIndex = index * this.mItemCountPerRow + i;
+			if (itemIndex >= this.mListItemTotalCount)
 			{
-				component.mItemList[i].gameObject.SetActive(false);
+				itemRow.mItemList[i].gameObject.SetActive(false);
 				continue;
 			}
-			component.mItemList[i].gameObject.SetActive(true);
-			component.mItemList[i].SetItemData(num);
+			itemRow.mItemList[i].gameObject.SetActive(true);
+			itemRow.mItemList[i].SetItemData(itemIndex);
 		}
 		return loopListViewItem;
 	}
@@ -85,21 +85,21 @@ public class DataLeaderboardSrc : MonoBehaviour
 			return null;
 		}
 		LoopListViewItem2 loopListViewItem = listView.NewListViewItem("ItemRank");
-		ItemRow2 component = loopListViewItem.GetComponent<ItemRow2>();
+		ItemRow2 itemRow = loopListViewItem.GetComponent<ItemRow2>();
 		if (!loopListViewItem.IsInitHandlerCalled)
 		{
 			loopListViewItem.IsInitHandlerCalled = true;
 		}
 		for (int i = 0; i < this.mItemCountPerRow; i++)
 		{
-			int num = index * this.mItemCountPerRow + i;
-			if (num >= this.mListItemTotalCount)
+			int itemIndex = index * this.mItemCountPerRow + i;
+			if (itemIndex >= this.mListItemTotalCount)
 			{
-				component.mItemList[i].gameObject.SetActive(false);
+				itemRow.mItemList[i].gameObject.SetActive(false);
 				continue;
 			}
-			component.mItemList[i].gameObject.SetActive(true);
-			component.mItemList[i].SetItemData(num);
+			itemRow.mItemList[i].gameObject.SetActive(true);
+			itemRow.mItemList[i].SetItemData(itemIndex);
 		}
 		return loopListViewItem;
 	}
