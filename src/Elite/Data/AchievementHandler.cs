@@ -90,17 +90,17 @@ namespace Elite.Data
                 achievements[i].amountOfNextReward = AchievementSheet.Get(i).amountOfNextReward;
             }        
         }
-        void OnActiveSceneChanged(Scene arg0, Scene arg1)
+        void OnActiveSceneChanged(Scene previousScene, Scene newScene)
         {
             // Loading scenes stop every tween without completing it and force a collection before
             // the next scene.
-            if (arg1.name.Contains("Loading"))
+            if (newScene.name.Contains("Loading"))
             {
                 DOTween.KillAll(false);
                 GC.Collect();
             }
             // Reaching a menu with a claimable achievement raises the completion event again.
-            if (arg1.name.Contains("Menu") && CheckCanClaim())
+            if (newScene.name.Contains("Menu") && CheckCanClaim())
             {
                 if(AchievementComplete != null)
                 {
@@ -168,19 +168,19 @@ namespace Elite.Data
         }
         public bool CheckCanClaim()
         {
-            bool flag = false;
+            bool canClaim = false;
             for (int i = 0; i < achievements.Length; i++)
             {
                 // Target = start + level * step. Example: start 1000, step 1000, level 2 gives
                 // 3000.
-                int temp = achievements[i].startNumberOfMissionToAchieve + achievements[i].level * achievements[i].amountOfNextMission;
-                if (achievements[i].numberCurrentOfAchievement >= temp)
+                int target = achievements[i].startNumberOfMissionToAchieve + achievements[i].level * achievements[i].amountOfNextMission;
+                if (achievements[i].numberCurrentOfAchievement >= target)
                 {
-                    flag = true;
+                    canClaim = true;
                     break;
                 }
             }
-            return flag;
+            return canClaim;
         }
 
         public int GetNumberOfMission(AchievementType kind)
@@ -192,17 +192,17 @@ namespace Elite.Data
         public int GetNumberOfReward(AchievementType kind)
         {
             int sum = 0;
-            int temp = 0;
+            int baseReward = 0;
             if (achievements[(int)kind].reward >= 0)
             {
-                temp = achievements[(int)kind].reward;
+                baseReward = achievements[(int)kind].reward;
             }
             else
             {
-                temp = achievements[(int)kind].rewardStar;
+                baseReward = achievements[(int)kind].rewardStar;
             }
             // Reward = base + level * step. Example: base 10, step 15, level 2 gives 40.
-            sum = temp + achievements[(int)kind].level * achievements[(int)kind].amountOfNextReward;
+            sum = baseReward + achievements[(int)kind].level * achievements[(int)kind].amountOfNextReward;
             return sum;
         }
 
@@ -239,16 +239,16 @@ namespace Elite.Data
 
         public bool IsReachedAnyAchievement()
         {
-            bool flag = false;
+            bool reached = false;
             for (int i = 0; i < achievements.Length; i++)
             {
                 if (achievements[i].level > 0)
                 {
-                    flag = true;
+                    reached = true;
                     break;
                 }
             }
-            return flag;
+            return reached;
         }
     }
     /// <summary>
