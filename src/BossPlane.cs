@@ -41,7 +41,7 @@ public class BossPlane : BattleShip
         // Waiting to the end of the frame spawns the warning one frame after enable.
         yield return new WaitForEndOfFrame();
 
-        PoolManager.Pools["ItemPool"].Spawn(Warning, (Vector2)new Vector2(0.0f, 4f), Quaternion.identity);
+        PoolManager.Pools["ItemPool"].Spawn(Warning, new Vector2(0.0f, 4f), Quaternion.identity);
     }
 
     void Start()
@@ -64,7 +64,7 @@ public class BossPlane : BattleShip
     /// </summary>
     public void DescreaseHealth()
     {
-        SgkSingleton<UIManager>.Instance.HpBarBoss.fillAmount = (float)currentHP / (float)maxHP;
+        SgkSingleton<UIManager>.Instance.HpBarBoss.fillAmount = (float)currentHP / maxHP;
 
         if (currentHP <= 0)
         {
