@@ -27,8 +27,8 @@ public class CacheAvatarManager : MonoBehaviour
 				_instance = UnityEngine.Object.FindObjectOfType<CacheAvatarManager>();
 				if (_instance == null)
 				{
-					GameObject gameObject = new GameObject();
-					_instance = gameObject.AddComponent<CacheAvatarManager>();
+					GameObject managerObject = new GameObject();
+					_instance = managerObject.AddComponent<CacheAvatarManager>();
 				}
 			}
 			return _instance;
@@ -67,12 +67,12 @@ public class CacheAvatarManager : MonoBehaviour
 		Texture2D texture = www.texture;
 		if (texture != null)
 		{
-			Sprite value = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+			Sprite avatar = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			// The first sprite stored for an ID is kept; later downloads for the same ID are
 			// dropped.
 			if (!dictImageDownloaded.ContainsKey(id))
 			{
-				dictImageDownloaded.Add(id, value);
+				dictImageDownloaded.Add(id, avatar);
 			}
 		}
 	}
