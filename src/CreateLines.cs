@@ -44,12 +44,12 @@ public class CreateLines : MonoBehaviour
     {
         for (int i = 0; i < positionOfMap.Length - 1; i++)
         {
-            GameObject hello = new GameObject("Line_" + i.ToString("00"));
+            GameObject line = new GameObject("Line_" + i.ToString("00"));
             Vector3 startPos = GetNewPosition(positionOfMap[i].position, positionOfMap[i + 1].position, distanceFromCenterOfMap, false);
             Vector3 endPos = GetNewPosition(positionOfMap[i + 1].position, positionOfMap[i].position, distanceFromCenterOfMap, true);
             // The segment's GameObject is passed but unused inside; the dots go under the parent
             // field.
-            LerpByDistance(startPos, endPos, hello.transform);
+            LerpByDistance(startPos, endPos, line.transform);
            
         }
     }
