@@ -114,9 +114,9 @@ public class AchievementBar : MonoBehaviour
 		processA.text = numberCurrentOfAchievement + "/" + missonA;
 		// Clamped so progress past the goal still shows a full bar, e.g. 75/50 gives 1.5, which
 		// becomes 1.
-		float value = Mathf.Clamp01(System.Convert.ToSingle(numberCurrentOfAchievement) / System.Convert.ToSingle(missonA));
+		float fillAmount = Mathf.Clamp01(System.Convert.ToSingle(numberCurrentOfAchievement) / System.Convert.ToSingle(missonA));
 		// A duration of zero applies the fill at once instead of animating it.
-		imgProcessA.DOFillAmount(value, 0);
+		imgProcessA.DOFillAmount(fillAmount, 0);
 
         // reward UI
         Debug.Log(PersistentSingleton<AchievementHandler>.Instance.achievements[(int)typeA].rewardStar);
