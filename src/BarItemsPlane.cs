@@ -41,7 +41,7 @@ public class BarItemsPlane : MonoBehaviour
         PowerUpHandler.PowerUpNumberChanged -= ChangeTextPowerUp;
     }
 
-    private void ChangeTextPowerUp(PowerUpKind arg1, int arg2)
+    private void ChangeTextPowerUp(PowerUpKind kind, int amount)
     {
         CheckNumberItems();
     }
