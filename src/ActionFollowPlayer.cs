@@ -5,8 +5,8 @@ using UniRx;
 public class ActionFollowPlayer : MonoBehaviour
 {
     public DragonFly dragonFly;
-    Vector2 point2Target;
-    float value;
+    Vector2 awayFromPlayer;
+    float turnFactor;
     public Rigidbody2D rb;
     public float speed = 5f;
     public float rotatingSpeed = 200f;
@@ -25,10 +25,10 @@ public class ActionFollowPlayer : MonoBehaviour
                .Subscribe(x => {
                    if (QuickAccess.Player.transform != null)
                    {
-                       point2Target = transform.position - QuickAccess.Player.transform.position;
-                       point2Target.Normalize();
-                       value = Vector3.Cross(point2Target, transform.right).z;
-                       rb.angularVelocity = rotatingSpeed * value;
+                       awayFromPlayer = transform.position - QuickAccess.Player.transform.position;
+                       awayFromPlayer.Normalize();
+                       turnFactor = Vector3.Cross(awayFromPlayer, transform.right).z;
+                       rb.angularVelocity = rotatingSpeed * turnFactor;
                        rb.velocity = transform.right * speed;
                    }
                }).AddTo(this);
