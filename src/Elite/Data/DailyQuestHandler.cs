@@ -101,8 +101,8 @@ namespace Elite.Data
             // overwritten.
             StartCoroutine(CheckData());
             // Checks for claimable quests when a scene whose name contains "Menu" becomes active;
-            // SaveWhenChangeScene does not save.
-            SceneManager.activeSceneChanged += SaveWhenChangeScene;
+            // CheckClaimableOnMenuScene does not save.
+            SceneManager.activeSceneChanged += CheckClaimableOnMenuScene;
         }
 
         /// <summary>
@@ -131,9 +131,9 @@ namespace Elite.Data
             }
         }
 
-        void SaveWhenChangeScene(Scene arg0, Scene arg1)
+        void CheckClaimableOnMenuScene(Scene previousScene, Scene newScene)
         {
-            if (arg1.name.Contains("Menu"))
+            if (newScene.name.Contains("Menu"))
             {
                 if (CheckCanClaim())
                 {
@@ -243,16 +243,16 @@ namespace Elite.Data
         /// </summary>
         public int GetRewardDailyQuest(DailyQuestType kind)
         {
-            int i = 0;
+            int reward = 0;
             if (DailyQuestSheet.Get((int)kind).gemReward == 0)
             {
-                i = DailyQuestSheet.Get((int)kind).starReward;
+                reward = DailyQuestSheet.Get((int)kind).starReward;
             }
             else
             {
-                i = DailyQuestSheet.Get((int)kind).gemReward;
+                reward = DailyQuestSheet.Get((int)kind).gemReward;
             }
-            return i;
+            return reward;
         }
 
         void OnApplicationPause(bool pause)
