@@ -75,7 +75,7 @@ namespace Elite.Data
             SceneManager.activeSceneChanged += OnSceneChange;
         }
 
-        private void OnSceneChange(Scene arg0, Scene arg1)
+        private void OnSceneChange(Scene previousScene, Scene newScene)
         {
             Save();
         }

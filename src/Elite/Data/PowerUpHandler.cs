@@ -80,12 +80,12 @@ namespace Elite.Data
                 powerUps[index].isChoosing = false;
             }
         }
-        private void OnSceneChanged(Scene arg0, Scene arg1)
+        private void OnSceneChanged(Scene previousScene, Scene newScene)
         {
             // Entering a play scene (Level*, Boss, EndLess) uses up one of each picked kind. The
             // flag stays set, so it is consumed again on the next play scene until a Menu scene
             // clears it.
-            if(arg1.name.StartsWith("Level") || arg1.name == "Boss" || arg1.name == "EndLess")
+            if(newScene.name.StartsWith("Level") || newScene.name == "Boss" || newScene.name == "EndLess")
             {
                 for(int i = 0; i < NUMBER_OF_KIND_POWERUP; i++)
                 {
@@ -96,7 +96,7 @@ namespace Elite.Data
                     } 
                 }
             }
-            else if(arg1.name.Contains("Menu"))
+            else if(newScene.name.Contains("Menu"))
             {
                 for (int i = 0; i < NUMBER_OF_KIND_POWERUP; i++)
                 {
