@@ -19,8 +19,7 @@ namespace Elite.Data
                     _instance = FindObjectOfType<T>();
                     if (_instance == null)
                     {
-                        GameObject obj = new GameObject();
-                        _instance = obj.AddComponent<T>();
+                        _instance = new GameObject().AddComponent<T>();
                     }
                 }
                 return _instance;
