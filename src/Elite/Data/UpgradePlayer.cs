@@ -127,19 +127,19 @@ namespace Elite.Data
         {
             int level = 0;
             // Six steps per rank, because subRank takes the values 0 through 5.
-            int Max_subRank = 6;
-            UpgradePlayerIndex tmp = new UpgradePlayerIndex();
+            int stepsPerRank = 6;
+            UpgradePlayerIndex saved = new UpgradePlayerIndex();
             string key = string.Format("Upgrade{0}", kind.ToString());
             if (SaveGame.Exists(key))
             {
-                tmp = SaveGame.Load<UpgradePlayerIndex>(key);
+                saved = SaveGame.Load<UpgradePlayerIndex>(key);
 
             }
             else
             {
                 return 0;
             }
-            level = tmp.rank * Max_subRank + tmp.subRank;
+            level = saved.rank * stepsPerRank + saved.subRank;
             return level;
         }
 
