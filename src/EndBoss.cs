@@ -42,13 +42,13 @@ public class EndBoss : MonoBehaviour
 
 
 	/// <summary>
-	/// Waits fame frames, then builds a sequence. Its counters run one after another, one second
+	/// Waits frameCount frames, then builds a sequence. Its counters run one after another, one second
 	/// each.
 	/// </summary>
-	IEnumerator AnimationUI (int fame)
+	IEnumerator AnimationUI (int frameCount)
 	{
 
-		for (int i = 0; i < (fame); i++) {
+		for (int i = 0; i < (frameCount); i++) {
 			yield return 0;
 		}
 

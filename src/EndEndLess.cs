@@ -72,10 +72,10 @@ public class EndEndLess : MonoBehaviour
 	}
 	
 	
-	IEnumerator AnimationUI (int fame)
+	IEnumerator AnimationUI (int frameCount)
 	{
 		
-		for (int i = 0; i < (fame); i++) {
+		for (int i = 0; i < (frameCount); i++) {
 			yield return 0;
 		}
 		
@@ -103,18 +103,18 @@ public class EndEndLess : MonoBehaviour
 		
 		yield return new WaitForEndOfFrame ();
 
-		int curnent = PersistentSingleton<Elite.Data.EndlessQuestHandler>.Instance.CurrentEnemy;
+		int currentEnemy = PersistentSingleton<Elite.Data.EndlessQuestHandler>.Instance.CurrentEnemy;
 
-		int tagert = PersistentSingleton<Elite.Data.EndlessQuestHandler>.Instance.GetQuestTarget ();
+		int target = PersistentSingleton<Elite.Data.EndlessQuestHandler>.Instance.GetQuestTarget ();
 
-		txtProgess.text = string.Format ("{0}/{1}", curnent, tagert);
+		txtProgess.text = string.Format ("{0}/{1}", currentEnemy, target);
 	
 		// Clamp01 caps the bar at full once the target is passed. For example, 45 out of 30 fills
 		// to 1.
-		float prodess = Mathf.Clamp01 ((float)curnent / (float)tagert);
+		float progress = Mathf.Clamp01 ((float)currentEnemy / target);
 
 		// A duration of 0 sets the fill at once.
-		imgProgess.DOFillAmount (prodess, 0);
+		imgProgess.DOFillAmount (progress, 0);
 
 		nameMission.text = I2.Loc.ScriptLocalization.endendles_name_mission + " " + PersistentSingleton<Elite.Data.EndlessQuestHandler>.Instance.CurrentMission.ToString ();
 		

@@ -351,9 +351,9 @@ public class EndGameUI : SgkSingleton<EndGameUI>
 	/// <summary>
 	/// Waits the given number of frames before building the count-up sequence.
 	/// </summary>
-	private IEnumerator AnimationUI(int frame)
+	private IEnumerator AnimationUI(int frameCount)
 	{
-		for (int i = 0; i < frame; i++)
+		for (int i = 0; i < frameCount; i++)
 		{
 			yield return null;
 		}
