@@ -114,11 +114,11 @@ public class EndGameUI : SgkSingleton<EndGameUI>
 		}
 	}
 
-	private void InterstitialAdLoadFailedEvent(IronSourceError obj)
+	private void InterstitialAdLoadFailedEvent(IronSourceError error)
 	{
 	}
 
-	private void RewardVideo(IronSourcePlacement obj)
+	private void RewardVideo(IronSourcePlacement placement)
 	{
 		isFinishVideo = true;
 	}
@@ -160,13 +160,13 @@ public class EndGameUI : SgkSingleton<EndGameUI>
 				starToAdd = RewardWhenCompleteMissionSheet.Get(ShowPopUpChoose.openLevel - 1).crazy;
 				break;
 			}
-			foreach (KeyValuePair<string, int> item in LevelManagerCore.enemyKilled)
+			foreach (KeyValuePair<string, int> killed in LevelManagerCore.enemyKilled)
 			{
-				totalEnemyKill += item.Value;
+				totalEnemyKill += killed.Value;
 			}
-			foreach (KeyValuePair<string, int> item2 in LevelManagerCore.enemySpawned)
+			foreach (KeyValuePair<string, int> spawned in LevelManagerCore.enemySpawned)
 			{
-				totalEnemy += item2.Value;
+				totalEnemy += spawned.Value;
 			}
 			sosao = 1;
 			if (missionCompleted < 100)
@@ -185,29 +185,29 @@ public class EndGameUI : SgkSingleton<EndGameUI>
 				allStars[0].enabled = true;
 			}
 			checkMission[0].gameObject.SetActive(true);
-			int num = 1;
-			int num2 = (missionCompleted - num * 100) / 10;
-			int num3 = missionCompleted - num * 100 - num2 * 10;
-			if (num2 == 1)
+			int clearedDigit = 1;
+			int hpGoalDigit = (missionCompleted - clearedDigit * 100) / 10;
+			int killGoalDigit = missionCompleted - clearedDigit * 100 - hpGoalDigit * 10;
+			if (hpGoalDigit == 1)
 			{
 				checkMission[1].gameObject.SetActive(true);
 				allStars[1].enabled = true;
 			}
-			if (num3 == 1)
+			if (killGoalDigit == 1)
 			{
 				checkMission[2].gameObject.SetActive(true);
 				allStars[2].enabled = true;
 			}
 			// At least 95% of spawned enemies must be killed. With none spawned, 0/0 is NaN and
 			// the check fails.
-			if ((float)totalEnemyKill / (float)totalEnemy >= 0.95f)
+			if ((float)totalEnemyKill / totalEnemy >= 0.95f)
 			{
 				sosao++;
 				// The star bonus and medal are granted only the first time a goal is met. sosao
 				// counts goals met in this run either way.
-				if (num3 == 0)
+				if (killGoalDigit == 0)
 				{
-					num3 = 1;
+					killGoalDigit = 1;
 					AddStarWhenCompleteMission();
 					TextstarMission[2].gameObject.SetActive(true);
 					mySequence.Append(TextstarMission[2].DOTextInt(0, starToAdd, duration));
@@ -219,12 +219,12 @@ public class EndGameUI : SgkSingleton<EndGameUI>
 				}
 			}
 			// HP must be at least 80% of max, for example 48 of 60.
-			if ((float)playerHp / (float)playerMaxHp >= 0.8f)
+			if ((float)playerHp / playerMaxHp >= 0.8f)
 			{
 				sosao++;
-				if (num2 == 0)
+				if (hpGoalDigit == 0)
 				{
-					num2 = 1;
+					hpGoalDigit = 1;
 					AddStarWhenCompleteMission();
 					PersistentSingleton<GameUnit>.Instance.AddMedal(1);
 					TextstarMission[1].gameObject.SetActive(true);
@@ -236,7 +236,7 @@ public class EndGameUI : SgkSingleton<EndGameUI>
 				}
 			}
 			// Rebuilds the digit code so goals met earlier stay recorded.
-			missionCompleted = num * 100 + num2 * 10 + num3;
+			missionCompleted = clearedDigit * 100 + hpGoalDigit * 10 + killGoalDigit;
 			LevelsMap.CompleteLevel(ShowPopUpChoose.openLevel, missionCompleted, ShowPopUpChoose.modePlay);
 			ShowPopUpChoose.isWin = true;
 			// Three means all goals were met in this single run.
