@@ -158,21 +158,21 @@ public class GameplayUI : SgkSingleton<GameplayUI>
         {
             // The value is read as three decimal digits, one per star. For example, 101 splits
             // into 1, 0 and 1, which hides star 0 and star 2 along with their texts.
-            int intCheckStar = ClientDataCache.LevelStarCountConst;
-            int intCeckHours = intCheckStar / 100;
-            int intCheckTwo = (intCheckStar - (intCeckHours * 100)) / 10;
-            int intCheckThree = intCheckStar - ((intCeckHours * 100) + (intCheckTwo * 10));
-            if (intCeckHours == 1)
+            int starCode = ClientDataCache.LevelStarCountConst;
+            int clearedDigit = starCode / 100;
+            int hpGoalDigit = (starCode - (clearedDigit * 100)) / 10;
+            int killGoalDigit = starCode - ((clearedDigit * 100) + (hpGoalDigit * 10));
+            if (clearedDigit == 1)
             {
                 RateStar[0].enabled = false;
                 textMiss[0].gameObject.SetActive(false);
             }
-            if (intCheckTwo == 1)
+            if (hpGoalDigit == 1)
             {
                 RateStar[1].enabled = false;
                 textMiss[1].gameObject.SetActive(false);
             }
-            if (intCheckThree == 1)
+            if (killGoalDigit == 1)
             {
                 RateStar[2].enabled = false;
                 textMiss[2].gameObject.SetActive(false);
@@ -357,8 +357,8 @@ public class GameplayUI : SgkSingleton<GameplayUI>
     {
         // This reads the saved setting once at start. Later changes arrive through
         // SkillPositionChanged.
-        SkillPosition skinPosition = SettingHandler.Instance.GetSkillPosition();
-        if (skinPosition == SkillPosition.Left)
+        SkillPosition skillPosition = SettingHandler.Instance.GetSkillPosition();
+        if (skillPosition == SkillPosition.Left)
         {
             skillButtonRectTransform.localPosition = leftGroupSkillPosition;
         }
