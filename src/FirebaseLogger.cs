@@ -138,16 +138,16 @@ public class FirebaseLogger	{
 		string levelFullName = FormatLevelName( level );
 		float previousTime = - 1;
 		bool hasValue = timeLog.TryGetValue( levelFullName, out previousTime );
-		float timeToFail = - 1;
+		float playTime = - 1;
 		if( hasValue && previousTime > 0 ) {
-			timeToFail = nowTime - previousTime;
+			playTime = nowTime - previousTime;
 			timeLog.Remove( levelFullName );
 		}
 
 		if( currentPosition == null ) {
-            Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, new Parameter[] { new Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLevel, levelFullName), new Parameter(PARAM_LEVEL_PLAY_TIME, (int)timeToFail), new Parameter( EVENT_LEVEL_GAME_MODE, game_mode) });
+            Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, new Parameter[] { new Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLevel, levelFullName), new Parameter(PARAM_LEVEL_PLAY_TIME, (int)playTime), new Parameter( EVENT_LEVEL_GAME_MODE, game_mode) });
 		} else {
-            Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, new Parameter[] { new Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLevel, levelFullName), new Parameter(PARAM_LEVEL_PLAY_TIME, (int)timeToFail), new Parameter( PARAM_LEVEL_FAIL_POSITION, currentPosition ), new Parameter(EVENT_LEVEL_GAME_MODE, game_mode) });
+            Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, new Parameter[] { new Parameter(Firebase.Analytics.FirebaseAnalytics.ParameterLevel, levelFullName), new Parameter(PARAM_LEVEL_PLAY_TIME, (int)playTime), new Parameter( PARAM_LEVEL_FAIL_POSITION, currentPosition ), new Parameter(EVENT_LEVEL_GAME_MODE, game_mode) });
         }
 	}
 
