@@ -11,7 +11,7 @@ public class EnemyChidBoss2 : BaseEnemy1943
     Vector2 newPosition;
     bool loop;
     Rigidbody2D rig;
-    bool check = true;
+    bool headingToPoint = true;
     bool checkAnim = true;
     public int SoSao = 2;
     void Start()
@@ -26,7 +26,7 @@ public class EnemyChidBoss2 : BaseEnemy1943
     /// </summary>
     void OnEnable()
     {
-        check = true;
+        headingToPoint = true;
         loop = false;
         checkAnim = true;
         newPosition = new Vector2(Random.Range(-3.7f, 3.7f), 9);
@@ -42,7 +42,7 @@ public class EnemyChidBoss2 : BaseEnemy1943
         // player while still moving forward, and the Turn animation plays once.
         if (loop)
         {
-            if (check)
+            if (headingToPoint)
             {
                 LookAt2D(newPosition);
                 MoveFollowPlayer();
@@ -65,14 +65,14 @@ public class EnemyChidBoss2 : BaseEnemy1943
 
     Transform thisTrans;
     /// <summary>
-    /// Called every frame while check is true, so it queues a new 3s delay each frame; the first
+    /// Called every frame while headingToPoint is true, so it queues a new 3s delay each frame; the first
     /// one to fire ends the phase.
     /// </summary>
     void MoveFollowPlayer()
     {
         this.Delay(3, () =>
         {
-            check = false;
+            headingToPoint = false;
         });
     }
 

@@ -17,10 +17,10 @@ public class EnemyChildBoss5 : BaseEnemy1943
     Vector2 newPosition;
     Rigidbody2D rig;
     public Animator anim;
-    float temp;
+    float phaseTimer;
     Transform thisTrans;
     Vector3 lastDirection;
-    bool check = true;
+    bool headingToPoint = true;
     void Awake()
     {
         thisTrans = transform;
@@ -31,10 +31,10 @@ public class EnemyChildBoss5 : BaseEnemy1943
     /// </summary>
     void OnEnable()
     {
-        check = true;
+        headingToPoint = true;
         newPosition = new Vector2(Random.Range(-3.7f, 3.7f), 9.5f);
         rig = GetComponent<Rigidbody2D>();
-        temp = 0;
+        phaseTimer = 0;
     }
     float distanceX;
     float distanceY;
@@ -44,18 +44,18 @@ public class EnemyChildBoss5 : BaseEnemy1943
     public int SoSao = 2;
     void Update()
     {
-        if (check)
+        if (headingToPoint)
         {
             LookAt2D(newPosition);
             MoveFollowPlayer();
         }
         else if (ID == Enemy39)
         {
-            temp += Time.deltaTime;
+            phaseTimer += Time.deltaTime;
             LookAt2D(QuickAccess.Player.transform.position);
 
 
-            if (temp <= 2)
+            if (phaseTimer <= 2)
             {
 
                 if (thisTrans.position.x - lastPos.x > 0)
@@ -74,11 +74,11 @@ public class EnemyChildBoss5 : BaseEnemy1943
                 lastPos = thisTrans.position;
 
             }
-            else if (temp > 2 && temp < 2.4f)
+            else if (phaseTimer > 2 && phaseTimer < 2.4f)
             {
                 anim.Play(State1);
             }
-            else if (temp >= 2.4f)
+            else if (phaseTimer >= 2.4f)
             {
                 // Vector2.up is a world point (0,1), not a direction, so it aims at that spot.
                 LookAt2D(Vector2.up);
@@ -89,11 +89,11 @@ public class EnemyChildBoss5 : BaseEnemy1943
         }
         else if (ID == FollowPlaneShip)
         {
-            temp += Time.deltaTime;
+            phaseTimer += Time.deltaTime;
             LookAt2D(QuickAccess.Player.transform.position);
 
 
-            if (temp <= 2)
+            if (phaseTimer <= 2)
             {
 
                 if (thisTrans.position.x - lastPos.x > 0)
@@ -125,7 +125,7 @@ public class EnemyChildBoss5 : BaseEnemy1943
     {
         this.Delay(3, () =>
         {
-            check = false;
+            headingToPoint = false;
         });
     }
     void LookAt2D(Vector2 lookAtPosition)

@@ -12,7 +12,7 @@ public class EnemyDragonFL : BaseEnemy1943
     public float rotatingSpeed = 300f;
     Rigidbody2D rb;
     Animator anim;
-    float temp;
+    float phaseTimer;
     private const string State1 = "State1";
     private const string State2 = "State2";
     public int SoSao = 2;
@@ -33,13 +33,13 @@ public class EnemyDragonFL : BaseEnemy1943
 
     }
     /// <summary>
-    /// checkfollowJet and temp are reset per spawn because instances are pooled. Jet planes also
+    /// checkfollowJet and phaseTimer are reset per spawn because instances are pooled. Jet planes also
     /// die on their own 7s after enable.
     /// </summary>
     void OnEnable()
     {
         checkfollowJet = true;
-        temp = 0;
+        phaseTimer = 0;
         if (ID == JetPlane)
         {
             StartCoroutine("WaitDieEnemy");
@@ -116,10 +116,10 @@ public class EnemyDragonFL : BaseEnemy1943
     }
     IEnumerator TranformUp()
     {
-        // temp only grows by one frame's delta per started coroutine, so State1 plays after about
+        // phaseTimer only grows by one frame's delta per started coroutine, so State1 plays after about
         // 1.2s of accumulated frames.
-        temp += Time.deltaTime;
-        if (temp >= 1.2f)
+        phaseTimer += Time.deltaTime;
+        if (phaseTimer >= 1.2f)
         {
             anim.Play(State1);
         }
