@@ -21,7 +21,7 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 
 	public int[] storeKeyReward;
 	private bool flagNextReward = false;
-	private int storeKeyRewardName;
+	private int openedBoxKind;
 	private string keyTutorial = "TutorialLuckyBox";
 	/// <summary>
 	/// listUI is indexed by draw number, so it needs at least as many slots as the larger count,
@@ -32,7 +32,7 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 	private Color fullColor = new Color(1f,1f,1f,1f);
 	private Color fadeColor = new Color(1f, 1f, 1f, 0f);
 
-    private int cKey = 0;
+    private int shownRewardCount = 0;
     protected override void Awake()
 	{
 		base.Awake();
@@ -84,7 +84,7 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 		{
 			// Skips slots already revealed, so rewards shown earlier are not credited a second
 			// time.
-			if (cKey < lengthKeyReward)
+			if (shownRewardCount < lengthKeyReward)
 			{
 				NextReward(true);
 			}
@@ -109,7 +109,7 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 		btnClaim.gameObject.SetActive(true);
 	}
 
-	private IEnumerator<float> CalGetKeyLuckyBox(int k)
+	private IEnumerator<float> CalGetKeyLuckyBox(int boxKind)
 	{
 		btnClaim.gameObject.SetActive(false);
 		panelShowAll.SetActive(false);
@@ -119,16 +119,16 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 		}
 
 		flagNextReward = true;
-		// cKey counts rewards already shown and credited. Resetting it makes the new box start
+		// shownRewardCount counts rewards already shown and credited. Resetting it makes the new box start
 		// from the first slot.
-		cKey = 0;
+		shownRewardCount = 0;
 		// Chooses which table NextReward reads. The entries of storeKeyReward are indices into
 		// that table.
-		storeKeyRewardName = k;
+		openedBoxKind = boxKind;
 		// Blocks going back until OnClickClaimReward clears the lock.
 		TimerLuckyBoxInterface.lockBackOnInterface = true;
 
-		if (k.Equals(0))
+		if (boxKind.Equals(0))
 		{
 			storeKeyReward = new int[numberRewardNormalBox];
 
@@ -155,27 +155,27 @@ public class LuckyBoxRewardUI : SgkSingleton<LuckyBoxRewardUI>
 
 	private void NextReward(bool skip)
 	{
-		if (storeKeyRewardName.Equals(0))
+		if (openedBoxKind.Equals(0))
 		{
 			// Showing a slot and crediting it happen together, so each shown reward is added to
 			// the player's stock exactly once.
-			var dataReward = TimerLuckyBoxInterface.Instance.data.dataNormalBox[storeKeyReward[cKey]];
+			var dataReward = TimerLuckyBoxInterface.Instance.data.dataNormalBox[storeKeyReward[shownRewardCount]];
 
-            listUI[cKey].gameObject.SetActive(true);
-			listUI[cKey].SetUI(TimerLuckyBoxInterface.Instance.GetSpriteFromDataReward(dataReward.typeReward), dataReward.values.ToString());
+            listUI[shownRewardCount].gameObject.SetActive(true);
+			listUI[shownRewardCount].SetUI(TimerLuckyBoxInterface.Instance.GetSpriteFromDataReward(dataReward.typeReward), dataReward.values.ToString());
 			ReceivedRewardToDataUnit(dataReward);
 		}
 		else
 		{
-			var dataReward = TimerLuckyBoxInterface.Instance.data.dataEpicBox[storeKeyReward[cKey]];
+			var dataReward = TimerLuckyBoxInterface.Instance.data.dataEpicBox[storeKeyReward[shownRewardCount]];
 
-			listUI[cKey].gameObject.SetActive(true);
-			listUI[cKey].SetUI(TimerLuckyBoxInterface.Instance.GetSpriteFromDataReward(dataReward.typeReward), dataReward.values.ToString());
+			listUI[shownRewardCount].gameObject.SetActive(true);
+			listUI[shownRewardCount].SetUI(TimerLuckyBoxInterface.Instance.GetSpriteFromDataReward(dataReward.typeReward), dataReward.values.ToString());
 
 			ReceivedRewardToDataUnit(dataReward);
 		}
 
-		cKey++;
+		shownRewardCount++;
 	}
 
 	private void ReceivedRewardToDataUnit(LuckyBoxRewardData input)
