@@ -39,25 +39,25 @@ public class MiniDesignEx2 : TurnManager
         int i = 0;
 		this.DoActionEveryTime(timeToNextEnemy, totalEnemy, () =>
         {
-            var o = PoolManager.Pools["EnemyPool"].Spawn(listMiniTurn[i].enemyPrefab,
+            var enemy = PoolManager.Pools["EnemyPool"].Spawn(listMiniTurn[i].enemyPrefab,
                 transform.position + (Vector3)listMiniTurn[i].startPosition[0], transform.rotation, transform);
-            BaseEnemy en = o.GetComponent<BaseEnemy>();
-            en.M_SplineMove.speed = listMiniTurn[i].ParamEx2.speedTurn;
+            BaseEnemy baseEnemy = enemy.GetComponent<BaseEnemy>();
+            baseEnemy.M_SplineMove.speed = listMiniTurn[i].ParamEx2.speedTurn;
             if (ShowPopUpChoose.modePlay == 1)
             {
                 // HP is hpTurn times the mode multiplier truncated to int, e.g. hpTurn 4 with a
                 // multiplier of 1.5 gives 4 * 1 = 4.
-                en.maxHP = listMiniTurn[i].ParamEx2.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeHard;
+                baseEnemy.maxHP = listMiniTurn[i].ParamEx2.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeHard;
             } 
             else if (ShowPopUpChoose.modePlay == 2)
             {
-                en.maxHP = listMiniTurn[i].ParamEx2.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeCrazy;
+                baseEnemy.maxHP = listMiniTurn[i].ParamEx2.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeCrazy;
             } 
             else
             {
-                en.maxHP = listMiniTurn[i].ParamEx2.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeNormal;
+                baseEnemy.maxHP = listMiniTurn[i].ParamEx2.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeNormal;
             }
-            InitEnemy(en, listMiniTurn[i]);
+            InitEnemy(baseEnemy, listMiniTurn[i]);
             // Consuming the position mutates the serialized list, so a second BeginTurn on the
             // same object starts with fewer positions.
             listMiniTurn[i].startPosition.RemoveAt(0);

@@ -50,25 +50,25 @@ public class MiniDesignExBomb : TurnManager
                 warningBomb = myInstanceWarning.GetComponent<WarningBomb>();
                 // Only x comes from the warning; y and z stay at this manager's position so the
                 // bomber enters from the spawner's height.
-                var o = PoolManager.Pools["EnemyPool"].Spawn(listMiniTurn[i].enemyPrefab,
+                var enemy = PoolManager.Pools["EnemyPool"].Spawn(listMiniTurn[i].enemyPrefab,
                 new Vector3(warningBomb.transform.position.x, transform.position.y, transform.position.z), transform.rotation, transform);
-                BaseEnemy en = o.GetComponent<BaseEnemy>();
-                en.M_SplineMove.speed = listMiniTurn[i].ParamEx1.speedTurn;
+                BaseEnemy baseEnemy = enemy.GetComponent<BaseEnemy>();
+                baseEnemy.M_SplineMove.speed = listMiniTurn[i].ParamEx1.speedTurn;
                 if (ShowPopUpChoose.modePlay == 1)
                 {
                     // Same difficulty scaling as MiniDesignEx2, with the multiplier truncated to
                     // int before multiplying.
-                    en.maxHP = listMiniTurn[i].ParamEx1.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeHard;
+                    baseEnemy.maxHP = listMiniTurn[i].ParamEx1.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeHard;
                 }
                 else if (ShowPopUpChoose.modePlay == 2)
                 {
-                    en.maxHP = listMiniTurn[i].ParamEx1.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeCrazy;
+                    baseEnemy.maxHP = listMiniTurn[i].ParamEx1.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeCrazy;
                 }
                 else
                 {
-                    en.maxHP = listMiniTurn[i].ParamEx1.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeNormal;
+                    baseEnemy.maxHP = listMiniTurn[i].ParamEx1.hpTurn * (int)PersistentSingleton<GameStatistic>.Instance.modeNormal;
                 }
-                InitEnemy(en, listMiniTurn[i]);
+                InitEnemy(baseEnemy, listMiniTurn[i]);
             });
            
         }, true);
