@@ -55,15 +55,15 @@ public class ItemRankingLocal : MonoBehaviour
 		// Country codes are lowercased to match flag sprite names; an unknown code gives a null
 		// sprite.
 		this.ImgCountry.sprite = this.GetSpriteCountry(player.country.ToLower());
-		int[] array = OnlineCache.LevelValueDecode(player.levelValue);
+		int[] levelsAndMedals = OnlineCache.LevelValueDecode(player.levelValue);
 		// Even slots of the decoded value are shown as levels and odd slots as medals.
-		this.txtLevel.text = $"Level: {array[0]},{array[2]},{array[4]}";
+		this.txtLevel.text = $"Level: {levelsAndMedals[0]},{levelsAndMedals[2]},{levelsAndMedals[4]}";
 		// The third medal count is capped at 60 for display.
-		if (array[5] > 60)
+		if (levelsAndMedals[5] > 60)
 		{
-			array[5] = 60;
+			levelsAndMedals[5] = 60;
 		}
-		this.txtStar.text = $"Medal:{array[1]},{array[3]},{array[5]}";
+		this.txtStar.text = $"Medal:{levelsAndMedals[1]},{levelsAndMedals[3]},{levelsAndMedals[5]}";
 		this.ShowAvatar(player.facebookId);
 		if (player.ranking > 3)
 		{
