@@ -82,9 +82,9 @@ public class IAPComponent : MonoBehaviour
 
         if (autoOpenSaleNotes)
         {
-            int i = ClientDataCache.LevelHighestNormalMode;
+            int levelHighest = ClientDataCache.LevelHighestNormalMode;
             // Auto-opens only after the player's highest normal-mode level passes 4.
-            if (i > 4)
+            if (levelHighest > 4)
             {
                 if (Notes)
                 {
