@@ -52,9 +52,9 @@ namespace LanleFen
 							IList ilist = (IList)Activator.CreateInstance (fieldType);
 
 							if (generictype.IsPrimitive || generictype.Equals (typeof(string))) {
-								IList result = (IList)dictionary [name];
-								for(int i=0; i<result.Count; i++) {
-									ilist.Add(Convert.ChangeType(result[i], generictype));
+								IList list = (IList)dictionary [name];
+								for(int i=0; i<list.Count; i++) {
+									ilist.Add(Convert.ChangeType(list[i], generictype));
 								}
 							} else {
 								IList list = (IList)dictionary [name];

@@ -64,8 +64,8 @@ namespace LanleFen
 					if (type.IsSubclassOf (typeof(SCMessage))) {
 						SCMessage message = (SCMessage)Activator.CreateInstance (type);
 						manager.Socket.On(message.GetEvent(), delegate(Socket socket, Packet packet, object[] args) {
-							Dictionary<string, object> temp = (Dictionary<string, object>)args[0];
-							DictionaryUtils.Decode(message, temp);
+							Dictionary<string, object> data = (Dictionary<string, object>)args[0];
+							DictionaryUtils.Decode(message, data);
 
                             Debug.Log("<color=#cc3333>" + message.GetType() + "</color>");
 
