@@ -13,10 +13,10 @@ public class LocalizedData : MonoBehaviour
 	void Start ()
 	{
 		// Null when no localized data exists for this ID; the text then keeps its existing value.
-		ProductMetadata sku = EasyMobile.InAppPurchasing.GetProductLocalizedData(this.ID);
+		ProductMetadata metadata = EasyMobile.InAppPurchasing.GetProductLocalizedData(this.ID);
 		
-		if (sku != null) {
-			this.GetComponent<Text> ().text = sku.localizedPriceString;
+		if (metadata != null) {
+			this.GetComponent<Text> ().text = metadata.localizedPriceString;
 		}
 
 	}
