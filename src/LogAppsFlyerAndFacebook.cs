@@ -19,10 +19,10 @@ public static class LogAppsFlyerAndFacebook
 
 	public static void TrackFacebookCompleteLevel(string level, string mode)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary["fb_level"] = level;
-		dictionary["fb_description"] = mode;
-		FB.LogAppEvent("fb_mobile_level_achieved", null, dictionary);
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		parameters["fb_level"] = level;
+		parameters["fb_description"] = mode;
+		FB.LogAppEvent("fb_mobile_level_achieved", null, parameters);
 	}
 
 	public static void LogCompleteViewVideo()
