@@ -12,9 +12,7 @@ namespace NewUI
 
         private void Awake()
         {
-            var userData = data;
-
-            Deserializer.Deserialize(userData);
+            Deserializer.Deserialize(data);
         }
     }
 }
