@@ -18,11 +18,11 @@ public class RotateLevel : MonoBehaviour
     void Start()
     {
 
-        int a = transform.childCount;
-        for (int i = 0; i < a; i++)
+        int childCount = transform.childCount;
+        for (int i = 0; i < childCount; i++)
         {
-            Transform trc = transform.GetChild(i);
-            mylist.Add(trc);
+            Transform child = transform.GetChild(i);
+            mylist.Add(child);
            for (int n = 0; n < mylist.Count; n++)
             {
                 Animator[] animators = GetComponentsInChildren<Animator>();
