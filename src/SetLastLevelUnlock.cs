@@ -21,17 +21,17 @@ public class SetLastLevelUnlock : MonoBehaviour
 
     public void SetPosLastUnlock()
     {
-        int a = transform.childCount;
-        for (int i = 0; i < a; i++)
+        int childCount = transform.childCount;
+        for (int i = 0; i < childCount; i++)
         {
             // Each level child must have at least five children; slot 3 and 4 are highlight
             // markers, slot 1 the lock cover.
-            Transform tr = transform.GetChild(i).GetChild(3);
-            Transform tr2 = transform.GetChild(i).GetChild(1);
-            Transform tr3 = transform.GetChild(i).GetChild(4);
-            mylist.Add(tr);
-            mylistUnlock.Add(tr2);
-            mylist2.Add(tr3);
+            Transform highlight = transform.GetChild(i).GetChild(3);
+            Transform lockCover = transform.GetChild(i).GetChild(1);
+            Transform secondHighlight = transform.GetChild(i).GetChild(4);
+            mylist.Add(highlight);
+            mylistUnlock.Add(lockCover);
+            mylist2.Add(secondHighlight);
         }
 
         for (int n = 0; n < mylist.Count; n++)
