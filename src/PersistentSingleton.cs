@@ -16,8 +16,8 @@ public class PersistentSingleton<T> : MonoBehaviour where T : Component
                 _instance = FindObjectOfType<T>();
                 if (_instance == null)
                 {
-                    GameObject obj = new GameObject();
-                    _instance = obj.AddComponent<T>();
+                    GameObject host = new GameObject();
+                    _instance = host.AddComponent<T>();
                 }
             }
             return _instance;
