@@ -4,7 +4,7 @@ using Sirenix.OdinInspector;
 public class RepeatingBackground : MonoBehaviour
 {
     public BoxCollider2D groundCollider;
-    private float groundHorizontalLength;
+    private float groundHeight;
     private Rigidbody2D rb2d;
     public float speed;
     private Transform thisTrans;
@@ -12,7 +12,7 @@ public class RepeatingBackground : MonoBehaviour
 
     void Awake()
     {
-        groundHorizontalLength = groundCollider.size.y;
+        groundHeight = groundCollider.size.y;
         thisTrans = transform;
     }
 
@@ -25,7 +25,7 @@ public class RepeatingBackground : MonoBehaviour
     {
         // Velocity is set again every frame, so changes to speed apply at once.
         rb2d.velocity = new Vector2(0, -speed);
-        if (thisTrans.position.y < -groundHorizontalLength * saiso) //Nếu vị trí của Background nhỏ hơn thì thực hiện di chuyển hình nền   
+        if (thisTrans.position.y < -groundHeight * saiso) //Nếu vị trí của Background nhỏ hơn thì thực hiện di chuyển hình nền   
         {
             RepositionBackground();
         }
@@ -35,7 +35,7 @@ public class RepeatingBackground : MonoBehaviour
     {
         // Jumps up by twice the threshold; with a collider height of 10 and saiso 1.7, passing -17
         // moves it up 34.
-        Vector2 vc = new Vector2(0, groundHorizontalLength * saiso * 2f);
-        thisTrans.position = (Vector2)thisTrans.position + vc;
+        Vector2 offset = new Vector2(0, groundHeight * saiso * 2f);
+        thisTrans.position = (Vector2)thisTrans.position + offset;
     }
 }
