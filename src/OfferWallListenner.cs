@@ -14,20 +14,20 @@ public class OfferWallListenner : MonoBehaviour
 		btnOfferWall.SetActive(OfferWallController.Instance.isHasOfferWall);
 	}
 
-	private void WhenSomethingChangeInOfferWall(bool obj)
+	private void WhenSomethingChangeInOfferWall(bool hasOfferWall)
 	{
-		btnOfferWall.SetActive(obj);
+		btnOfferWall.SetActive(hasOfferWall);
 	}
 
 	/// <summary>
 	/// Expects "amount unit", e.g. "50 Gem"; units other than Star and Gem are ignored, and a text
 	/// with no space or number throws.
 	/// </summary>
-	private void OnRewardClaim(string obj)
+	private void OnRewardClaim(string reward)
 	{
-		int num = obj.LastIndexOf(" ");
-		int amount = int.Parse(obj.Substring(0, num));
-		switch (obj.Substring(num + 1, obj.Length - (num + 1)))
+		int spaceIndex = reward.LastIndexOf(" ");
+		int amount = int.Parse(reward.Substring(0, spaceIndex));
+		switch (reward.Substring(spaceIndex + 1, reward.Length - (spaceIndex + 1)))
 		{
 		case "Star":
 			PersistentSingleton<GameUnit>.Instance.AddStar(amount);
