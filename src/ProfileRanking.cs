@@ -88,12 +88,12 @@ public class ProfileRanking : SgkSingleton<ProfileRanking>
         }
     }
 
-    void SumitName(string arg0)
+    void SumitName(string newName)
     {
         // An empty submit restores the previous name instead of clearing it.
-        if (arg0.Length != 0)
+        if (newName.Length != 0)
         {
-            OnlineCache.Name = arg0;
+            OnlineCache.Name = newName;
             txtName.text = OnlineCache.Name;
             inputField.text = OnlineCache.Name;
             ChangeName();

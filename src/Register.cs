@@ -33,11 +33,11 @@ public class Register : MonoBehaviour
         inputField.onEndEdit = _submitEvent;
     }
 
-    void SumitName(string arg0)
+    void SumitName(string newName)
     {
-        if(arg0.Length != 0)
+        if(newName.Length != 0)
         {
-            OnlineCache.Name = arg0;
+            OnlineCache.Name = newName;
             ProfileRanking.Instance.ChangeName();
         }
     }
@@ -62,8 +62,7 @@ public class Register : MonoBehaviour
 
             if (FB.IsLoggedIn)
             {
-                string url = "/me?fields=name,picture.width(135).height(135).type(normal)";
-                FB.API(url, HttpMethod.GET,delegate (IGraphResult result) {
+                FB.API("/me?fields=name,picture.width(135).height(135).type(normal)", HttpMethod.GET,delegate (IGraphResult result) {
                     if (!string.IsNullOrEmpty(result.Error))
                     {
                         return;
@@ -81,17 +80,16 @@ public class Register : MonoBehaviour
                     new CSFacebookConnect(aToken.TokenString, aToken.UserId,tempResponse.name).Send();
                 });
                
-                string url2 = "/me?fields=friends";
-                FB.API(url2,HttpMethod.GET,delegate (IGraphResult result) {
+                FB.API("/me?fields=friends",HttpMethod.GET,delegate (IGraphResult result) {
                     FBUser tempResponse = JsonReader.Deserialize<FBUser>(result.RawResult);
                     if(tempResponse.friends.data.Count > 0)
                     {
-                        JSONObject jo = ExJSONExtensions.ToJsonObject("[]");
+                        JSONObject friendIds = ExJSONExtensions.ToJsonObject("[]");
                         for(int i = 0; i < tempResponse.friends.data.Count; i++)
                         {
-                            jo.AddItem(tempResponse.friends.data[i].id);
+                            friendIds.AddItem(tempResponse.friends.data[i].id);
                         }
-                        new CSFacebookFriends(jo.ToJson()).Send();
+                        new CSFacebookFriends(friendIds.ToJson()).Send();
                     }
                 });
             }
