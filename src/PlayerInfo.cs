@@ -96,9 +96,8 @@ public class PlayerInfo : MonoBehaviour
             {
                 PlayerPrefs.SetInt(CheckLoginfb, 1);
                 PersistentSingleton<GameUnit>.Instance.AddStar(1000);
-                string url = "/me?fields=name,picture.width(135).height(135).type(normal)";
                 // The two requests complete independently and in any order.
-                FB.API(url, HttpMethod.GET, delegate (IGraphResult result) {
+                FB.API("/me?fields=name,picture.width(135).height(135).type(normal)", HttpMethod.GET, delegate (IGraphResult result) {
                     FBUser tempResponse = JsonReader.Deserialize<FBUser>(result.RawResult);
                     var aToken = AccessToken.CurrentAccessToken;
                     OnlineCache.Name = tempResponse.name;
@@ -113,20 +112,19 @@ public class PlayerInfo : MonoBehaviour
                     new CSFacebookConnect(aToken.TokenString, aToken.UserId, tempResponse.name).Send();
                 });
 
-                string url2 = "/me?fields=friends";
-                FB.API(url2, HttpMethod.GET, delegate (IGraphResult result) {
+                FB.API("/me?fields=friends", HttpMethod.GET, delegate (IGraphResult result) {
                     FBUser tempResponse = JsonReader.Deserialize<FBUser>(result.RawResult);
                     if (tempResponse.friends.data.Count > 0)
                     {
                         // Friend ids are collected into a JSON array; with no friends nothing is
                         // sent.
-                        JSONObject jo = ExJSONExtensions.ToJsonObject("[]");
+                        JSONObject friendIds = ExJSONExtensions.ToJsonObject("[]");
                         for (int i = 0; i < tempResponse.friends.data.Count; i++)
                         {
-                            jo.AddItem(tempResponse.friends.data[i].id);
+                            friendIds.AddItem(tempResponse.friends.data[i].id);
                         }
-                        Debug.Log("data friends : " + jo.ToJson());
-                        new CSFacebookFriends(jo.ToJson()).Send();
+                        Debug.Log("data friends : " + friendIds.ToJson());
+                        new CSFacebookFriends(friendIds.ToJson()).Send();
                     }
                 });
             }
