@@ -62,8 +62,7 @@ public class MissionEndLessManager : MonoBehaviour
 		ChangeUIMission();
 		ChangeListPlayer();
 		// The player is sent to the server before the world leaderboard is requested.
-		CSUpdatePlayer cSUpdatePlayer = new CSUpdatePlayer(Player.GetCurPlayer());
-		cSUpdatePlayer.Send();
+		new CSUpdatePlayer(Player.GetCurPlayer()).Send();
 		ChooseTypeRanking(0);
 	}
 
@@ -72,8 +71,8 @@ public class MissionEndLessManager : MonoBehaviour
 		PersistentSingleton<EndlessQuestHandler>.Instance.ClaimReward();
 		if (isSpawnUI)
 		{
-			Transform transform = SgkSingleton<PoolSpawnMoney>.Instance.SpawnUI(gemSpawnUIObj, parrentGemSpawnUI, rectCloneSpawnUI);
-			transform.GetComponent<AnimMoneyUICtrl>().RunAnim();
+			Transform icon = SgkSingleton<PoolSpawnMoney>.Instance.SpawnUI(gemSpawnUIObj, parrentGemSpawnUI, rectCloneSpawnUI);
+			icon.GetComponent<AnimMoneyUICtrl>().RunAnim();
 		}
 		ChangeUIMission();
 		SoundBase.instance.PlayOne(SoundBase.instance.Click, 1f);
@@ -93,8 +92,8 @@ public class MissionEndLessManager : MonoBehaviour
 		}
 		txtProgess.text = currentEnemy + "/" + questTarget;
 		// Clamped so the bar stays full once kills pass the target, e.g. 150/100 fills to 1.
-		float num = Mathf.Clamp01((float)currentEnemy / (float)questTarget);
-		barProgess.DOFillAmount(num, 0f);
+		float progress = Mathf.Clamp01((float)currentEnemy / questTarget);
+		barProgess.DOFillAmount(progress, 0f);
 		numberStarClaim.text = PersistentSingleton<EndlessQuestHandler>.Instance.GetRewardOfCurrentMission().ToString();
 		nameMission.text = ScriptLocalization.endendles_name_mission + " " + PersistentSingleton<EndlessQuestHandler>.Instance.CurrentMission;
 		targetMission.text = ScriptLocalization.name_kill + " " + questTarget + " " + ScriptLocalization.name_enemies;
@@ -132,26 +131,26 @@ public class MissionEndLessManager : MonoBehaviour
 		ShowPopUpChoose.listPlane = bomber2 * 10000 + fighter4 * 1000 + fighter6 * 100 + fighter100 * 10 + fighterXP55;
 	}
 
-	public void ChooseTypeRanking(int st)
+	public void ChooseTypeRanking(int tab)
 	{
 		SgkSingleton<ShowRankingEndLess>.Instance.Loading.SetActive(true);
 		for (int i = 0; i < Light.Length; i++)
 		{
-			Light[i].SetActive(i == st);
+			Light[i].SetActive(i == tab);
 		}
 		SgkSingleton<ShowRankingEndLess>.Instance.contentEndless.SetActive(false);
 		// Tabs 0 to 2 map to the endless types WORLD_ENDLESS, COUNTRY_ENDLESS and FRIEND_ENDLESS
 		// (6 to 8).
-		switch (st)
+		switch (tab)
 		{
 		case 0:
-			new CSLeaderboard(6).Send();
+			new CSLeaderboard((uint)RankType.WORLD_ENDLESS).Send();
 			break;
 		case 1:
-			new CSLeaderboard(7).Send();
+			new CSLeaderboard((uint)RankType.COUNTRY_ENDLESS).Send();
 			break;
 		case 2:
-			new CSLeaderboard(8).Send();
+			new CSLeaderboard((uint)RankType.FRIEND_ENDLESS).Send();
 			break;
 		}
 	}
