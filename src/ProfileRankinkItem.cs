@@ -69,12 +69,12 @@ public class ProfileRankinkItem : MonoBehaviour
             LoadAvatar(cur.topRanking[stItem].facebookId);
             // Slots 0, 2 and 4 are shown as levels and 1, 3 and 5 as medals. The last medal value
             // is capped at 60.
-            int[] LDecode = OnlineCache.LevelValueDecode(cur.topRanking[stItem].levelValue);
-            if(LDecode[5]>60){
-                LDecode[5]=60;
+            int[] levelValues = OnlineCache.LevelValueDecode(cur.topRanking[stItem].levelValue);
+            if(levelValues[5]>60){
+                levelValues[5]=60;
             }
-            this.txtLevel.text = I2.Loc.ScriptLocalization.name_level + ": " + LDecode[0] + "," + LDecode[2] + "," + LDecode[4];
-            this.txtMedal.text = I2.Loc.ScriptLocalization.upgrade_title_medal + ": " + LDecode[1] + "," + LDecode[3] + "," + LDecode[5];
+            this.txtLevel.text = I2.Loc.ScriptLocalization.name_level + ": " + levelValues[0] + "," + levelValues[2] + "," + levelValues[4];
+            this.txtMedal.text = I2.Loc.ScriptLocalization.upgrade_title_medal + ": " + levelValues[1] + "," + levelValues[3] + "," + levelValues[5];
 
             itemdmg.text = I2.Loc.ScriptLocalization.upgrade_title_DMG + ": " + playerInfo.upgradeDam.ToString();
             itemfuel.text = I2.Loc.ScriptLocalization.upgrade_title_FUEL + ": " + playerInfo.upgradeFuel.ToString();
@@ -119,17 +119,17 @@ public class ProfileRankinkItem : MonoBehaviour
 
 
 	/// <summary>
-	/// Treats CountList as a leading 1 followed by one flag digit per plane. Icon 0 is always
+	/// Treats planeFlags as a leading 1 followed by one flag digit per plane. Icon 0 is always
 	/// hidden, and a digit of 1 hides its icon. Example: 11010 gives digits 1, 0, 1, 0, so icons 0,
 	/// 1 and 3 are hidden.
 	/// </summary>
-	void  LoadListPlayerUse(int  CountList)
+	void  LoadListPlayerUse(int  planeFlags)
 	{
 		leadDigit = 1;
-		planeDigit1 = (CountList-leadDigit*10000)/1000;
-		planeDigit2 = (CountList-leadDigit*10000-planeDigit1*1000)/100;
-		planeDigit3 = (CountList-leadDigit*10000-planeDigit1*1000-planeDigit2*100)/10;
-		planeDigit4 = CountList-leadDigit*10000-planeDigit1*1000-planeDigit2*100-planeDigit3*10;   
+		planeDigit1 = (planeFlags-leadDigit*10000)/1000;
+		planeDigit2 = (planeFlags-leadDigit*10000-planeDigit1*1000)/100;
+		planeDigit3 = (planeFlags-leadDigit*10000-planeDigit1*1000-planeDigit2*100)/10;
+		planeDigit4 = planeFlags-leadDigit*10000-planeDigit1*1000-planeDigit2*100-planeDigit3*10;   
         this.itemlistPlane[0].SetActive(false);
         if (planeDigit1 == 1)  this.itemlistPlane[1].SetActive(false);
         if (planeDigit2 == 1)  this.itemlistPlane[2].SetActive(false); 
