@@ -91,11 +91,11 @@ public class PlayerAttackLaser : APlayerAttack
         }
     }
 
-    void CheckBullet(int type)
+    void CheckBullet(int level)
     {
         // The event argument is overwritten with the current BulletLevel, so the property value
         // decides the layout.
-        switch (type = BulletLevel)
+        switch (level = BulletLevel)
         {
             case 0:
                 Debug.Log("1111111111");
