@@ -192,7 +192,7 @@ public class NotificationUIAuto : MonoBehaviour
         objNotifyTabA2.SetActive(true);
     }
 
-    void OnDailyQuestClaim(DailyQuestType arg1, int arg2, int arg3)
+    void OnDailyQuestClaim(DailyQuestType kind, int starReward, int gemReward)
     {
         // The shared badge is hidden only when neither quests nor achievements have anything left
         // to claim.
@@ -222,11 +222,11 @@ public class NotificationUIAuto : MonoBehaviour
 
     bool CheckAchievementAndDailyQuestClaim()
     {
-        bool _return = false;
+        bool canClaim = false;
         if (PersistentSingleton<AchievementHandler>.Instance.CheckCanClaim() || (PersistentSingleton<DailyQuestHandler>.Instance.CheckCanClaim()))
         {
-            _return = true;
+            canClaim = true;
         }
-        return _return;
+        return canClaim;
     }
 }
