@@ -73,10 +73,10 @@ public class PlayerController : APlayerMove
         SettingHandler.SensivityChanged += OnSensitiveChanged;
     }
 
-    private void OnSensitiveChanged(int obj)
+    private void OnSensitiveChanged(int sensitivity)
     {
         // Sensitivity maps linearly: 0 gives 1, and 4 gives 2.
-        relativeScale = (float)obj * 0.25f + 1;
+        relativeScale = (float)sensitivity * 0.25f + 1;
     }
 
     private void OnDestroy()
@@ -207,9 +207,9 @@ public class PlayerController : APlayerMove
         return transform.DOMove(dest, t).OnComplete(onComplete);
     }
 
-    public void TransformTo(Vector2 d)
+    public void TransformTo(Vector2 position)
     {
-        transform.position = new Vector3(d.x, d.y, transform.position.z);
+        transform.position = new Vector3(position.x, position.y, transform.position.z);
     }
 
     public void TypeMove(ControlType type)
