@@ -163,9 +163,9 @@ public class OnlineReward : MonoBehaviour
 	/// <summary>
 	/// Index 0 to 2 gives 200, 500 or 1000 stars, and 3 gives a normal box.
 	/// </summary>
-	public void Claim(int st)
+	public void Claim(int index)
 	{
-		switch (st)
+		switch (index)
 		{
 		case 0:
 			PersistentSingleton<GameUnit>.Instance.AddStar(200);
@@ -180,10 +180,10 @@ public class OnlineReward : MonoBehaviour
 			PersistentSingleton<GameUnit>.Instance.AddNormalBox(1);
 			break;
 		}
-		buttonClaim[st].interactable = false;
-		textDoneClaim[st].text = ScriptLocalization.community_btn_done;
+		buttonClaim[index].interactable = false;
+		textDoneClaim[index].text = ScriptLocalization.community_btn_done;
 		// The badge is rechecked only after the button is turned off, so the last claim hides it.
 		checkNotifine();
-		ClientDataCache.SetClaimX(st, 1);
+		ClientDataCache.SetClaimX(index, 1);
 	}
 }
