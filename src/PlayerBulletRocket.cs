@@ -14,9 +14,9 @@ public class PlayerBulletRocket : SgkBullet
         if (SceneManager.GetActiveScene().name == "Demo") return;
         // Same formula as the other player bullets: base + base * ratio * level, so level 0 leaves
         // the base damage unchanged.
-        float UpDamageBullet = UpgradeBulletDamageSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage)).ratio;
-        float AirCraftDamageBullet = AirCraftInfoSheet.Get((int)AirCraftHandler.GetChoosingAirCraftOnGamePlay()).m_superrocket;
-        power = AirCraftDamageBullet + AirCraftDamageBullet * UpDamageBullet * UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage);
+        float ratio = UpgradeBulletDamageSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage)).ratio;
+        float baseDamage = AirCraftInfoSheet.Get((int)AirCraftHandler.GetChoosingAirCraftOnGamePlay()).m_superrocket;
+        power = baseDamage + baseDamage * ratio * UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage);
     }
     public override void Explosion()
     {

@@ -11,12 +11,12 @@ public class PlayerBulletThree : SgkBullet
     {
         thisTrans = transform;
         if (SceneManager.GetActiveScene().name == "Demo") return;
-        float UpDamageBullet = UpgradeBulletDamageSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage)).ratio;
+        float ratio = UpgradeBulletDamageSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage)).ratio;
         // Takes the first three-way damage value, the same entry PlayerBulletP4Missing uses for
         // TypeBullet.Three.
-        float AirCraftDamageBullet = AirCraftInfoSheet.Get((int)AirCraftHandler.GetChoosingAirCraftOnGamePlay()).m_3way[0];
+        float baseDamage = AirCraftInfoSheet.Get((int)AirCraftHandler.GetChoosingAirCraftOnGamePlay()).m_3way[0];
         // Example: base 20, ratio 0.05, level 4 gives 20 + 20*0.05*4 = 24.
-        power = AirCraftDamageBullet + AirCraftDamageBullet * UpDamageBullet * UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage);
+        power = baseDamage + baseDamage * ratio * UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.BulletDamage);
     }
     public override void Explosion()
     {
