@@ -178,23 +178,23 @@ public class StarterPack : SgkSingleton<StarterPack>
 	/// total of 100, and a roll of 65 falls under 80, so index 1 is picked. An empty array returns
 	/// -1, which leaves every pack inactive.
 	/// </summary>
-	private int GetRandomRewardLuckyBox(int[] Values)
+	private int GetRandomRewardLuckyBox(int[] weights)
 	{
-		int num = 0;
-		int num2 = Values.Length;
-		for (int i = 0; i < num2; i++)
+		int total = 0;
+		int count = weights.Length;
+		for (int i = 0; i < count; i++)
 		{
-			if (Values[i] <= 0)
+			if (weights[i] <= 0)
 			{
 				throw new ArgumentException("Chưa có bộ giá trị để tính xác suất");
 			}
-			num += Values[i];
+			total += weights[i];
 		}
-		int num3 = new System.Random().Next(0, num);
-		int num4 = 0;
-		for (int j = 0; j < num2; j++)
+		int roll = new System.Random().Next(0, total);
+		int runningSum = 0;
+		for (int j = 0; j < count; j++)
 		{
-			if (num3 < (num4 += Values[j]))
+			if (roll < (runningSum += weights[j]))
 			{
 				return j;
 			}
