@@ -108,10 +108,10 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
 
         // At the last plane the index is clamped and the scroll stays, yet the aircraft is chosen
         // again.
-        var maxPlanes = maxPlane - 1;
-        if (ValueIdPlane > maxPlanes)
+        var lastPlane = maxPlane - 1;
+        if (ValueIdPlane > lastPlane)
         {
-            ValueIdPlane = maxPlanes;
+            ValueIdPlane = lastPlane;
         }
         else
         {
