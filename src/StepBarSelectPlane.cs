@@ -432,12 +432,12 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
 
         StartControlPlane(keyPlane);
         
-        foreach (var a in avatarPlane)
+        foreach (var avatar in avatarPlane)
         {
-            if (a.gameObject.activeInHierarchy)
+            if (avatar.gameObject.activeInHierarchy)
             {
                 // Every visible avatar is reset to idle so only the selected plane moves.
-                a.SetFloat(planeStatePara, 0);
+                avatar.SetFloat(planeStatePara, 0);
             }
         }
 
