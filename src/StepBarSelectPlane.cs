@@ -448,9 +448,9 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                 deltaTime = Time.deltaTime;
                 if (runAnim == false)
                 {
-                    // Idle phase: t eases down to 0 while tt counts down the wait before the next
+                    // Idle phase: t eases down to 0 while idleWait counts down the wait before the next
                     // swing.
-                    tt -= deltaTime;
+                    idleWait -= deltaTime;
                     
                     t -= 3.5f * deltaTime;
                     
@@ -458,17 +458,17 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                     {
                         t = 0;
                     }
-                    if (tt < 0)
+                    if (idleWait < 0)
                     {
                         // After the first wait of 0.55 seconds, later waits last 1.5 seconds.
-                        tt = 1.5f;
+                        idleWait = 1.5f;
                         runAnim = true;
                     }
                 }
 
                 if (runAnim)
                 {
-                    if (flagT)
+                    if (swingingDown)
                     {
                         t -= 3.5f * deltaTime;
                         // Swing phase: t goes down to -1.7 then up to 1.7 at 3.5 per second,
@@ -476,7 +476,7 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                         if (t <= -1.7f)
                         {
                             t = -1;
-                            flagT = false;
+                            swingingDown = false;
                         }
                     }
                     else
@@ -485,7 +485,7 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                         if (t >= 1.7f)
                         {
                             t = 1;
-                            flagT = true;
+                            swingingDown = true;
                             runAnim = false;
                         }
                     }
@@ -499,8 +499,8 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
     private float t;
     private float deltaTime;
     private bool runAnim;
-    private float tt = 0.55f;
-    private bool flagT = true;
+    private float idleWait = 0.55f;
+    private bool swingingDown = true;
     #endregion
 
     private void OnEnable()
