@@ -267,7 +267,7 @@ public class ShopManager : MonoBehaviour
         }
     }
 
-    private void RewardedAdComplete(IronSourcePlacement obj)
+    private void RewardedAdComplete(IronSourcePlacement placement)
     {
         //Reward
         PersistentSingleton<GameUnit>.Instance.AddGem(PersistentSingleton<GameStatistic>.Instance.gemWatchAdsShop);

@@ -405,7 +405,7 @@ public class ShowPopUpChoose : MonoBehaviour
     /// <summary>
     /// Grants an attempt only while idReward is 1, then resets it to 0 so one ad pays out once.
     /// </summary>
-    private void RewardVideo(IronSourcePlacement obj)
+    private void RewardVideo(IronSourcePlacement placement)
     {
         if (idReward == 1)
         {
