@@ -108,10 +108,10 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
 
         // At the last plane the index is clamped and the scroll stays, yet the aircraft is chosen
         // again.
-        var maxPlanes = maxPlane - 1;
-        if (ValueIdPlane > maxPlanes)
+        var lastPlane = maxPlane - 1;
+        if (ValueIdPlane > lastPlane)
         {
-            ValueIdPlane = maxPlanes;
+            ValueIdPlane = lastPlane;
         }
         else
         {
@@ -432,12 +432,12 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
 
         StartControlPlane(keyPlane);
         
-        foreach (var a in avatarPlane)
+        foreach (var avatar in avatarPlane)
         {
-            if (a.gameObject.activeInHierarchy)
+            if (avatar.gameObject.activeInHierarchy)
             {
                 // Every visible avatar is reset to idle so only the selected plane moves.
-                a.SetFloat(planeStatePara, 0);
+                avatar.SetFloat(planeStatePara, 0);
             }
         }
 
@@ -448,9 +448,9 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                 deltaTime = Time.deltaTime;
                 if (runAnim == false)
                 {
-                    // Idle phase: t eases down to 0 while tt counts down the wait before the next
+                    // Idle phase: t eases down to 0 while idleWait counts down the wait before the next
                     // swing.
-                    tt -= deltaTime;
+                    idleWait -= deltaTime;
                     
                     t -= 3.5f * deltaTime;
                     
@@ -458,17 +458,17 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                     {
                         t = 0;
                     }
-                    if (tt < 0)
+                    if (idleWait < 0)
                     {
                         // After the first wait of 0.55 seconds, later waits last 1.5 seconds.
-                        tt = 1.5f;
+                        idleWait = 1.5f;
                         runAnim = true;
                     }
                 }
 
                 if (runAnim)
                 {
-                    if (flagT)
+                    if (swingingDown)
                     {
                         t -= 3.5f * deltaTime;
                         // Swing phase: t goes down to -1.7 then up to 1.7 at 3.5 per second,
@@ -476,7 +476,7 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                         if (t <= -1.7f)
                         {
                             t = -1;
-                            flagT = false;
+                            swingingDown = false;
                         }
                     }
                     else
@@ -485,7 +485,7 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
                         if (t >= 1.7f)
                         {
                             t = 1;
-                            flagT = true;
+                            swingingDown = true;
                             runAnim = false;
                         }
                     }
@@ -499,8 +499,8 @@ public class StepBarSelectPlane : SgkSingleton<StepBarSelectPlane>
     private float t;
     private float deltaTime;
     private bool runAnim;
-    private float tt = 0.55f;
-    private bool flagT = true;
+    private float idleWait = 0.55f;
+    private bool swingingDown = true;
     #endregion
 
     private void OnEnable()
