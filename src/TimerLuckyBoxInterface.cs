@@ -192,31 +192,31 @@ public class TimerLuckyBoxInterface : SgkSingleton<TimerLuckyBoxInterface>
     }
 
     /// <summary>
-    /// Weighted pick that returns an index into Values. Example: weights {1,3} give index 0 for
+    /// Weighted pick that returns an index into weights. Example: weights {1,3} give index 0 for
     /// rolls 0, or index 1 for rolls 1 to 3, so index 1 comes up 75% of the time. Any weight of
     /// zero or less throws.
     /// </summary>
-    int GetRandomRewardLuckyBox(int[] Values)
+    int GetRandomRewardLuckyBox(int[] weights)
     {
-        int ValueSum = 0;
-        int ValuesLen = Values.Length;
-        for (int i = 0; i < ValuesLen; i++)
+        int weightSum = 0;
+        int count = weights.Length;
+        for (int i = 0; i < count; i++)
         {
-            if (Values[i] <= 0)
+            if (weights[i] <= 0)
                 throw new ArgumentException("Chưa có bộ giá trị để tính xác suất");
             else
-                ValueSum += Values[i];
+                weightSum += weights[i];
         }
         // The upper bound is exclusive, so the roll lies in [0, sum). An empty array gives a sum
         // of 0, and the method then returns -1.
-        int randomValue = new System.Random().Next(0, ValueSum);
-        int sameValue = 0;
-        for (int i = 0; i < ValuesLen; i++)
+        int roll = new System.Random().Next(0, weightSum);
+        int runningSum = 0;
+        for (int i = 0; i < count; i++)
         {
-            if (randomValue < (sameValue = sameValue + Values[i]))
+            if (roll < (runningSum = runningSum + weights[i]))
                 return i;
         }
-        // Reached only when Values is empty.
+        // Reached only when weights is empty.
         return -1;
     }
 
