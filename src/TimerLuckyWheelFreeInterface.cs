@@ -179,7 +179,7 @@ public class TimerLuckyWheelFreeInterface : SgkSingleton<TimerLuckyWheelFreeInte
 		flagRewardVideoRunSpin = false;
 	}
 
-	private void RewardedAdComplete(IronSourcePlacement obj)
+	private void RewardedAdComplete(IronSourcePlacement placement)
 	{
 		flagRewardVideoRunSpin = true;
 	}
