@@ -60,8 +60,8 @@ public class TutorialManager : MonoBehaviour
         originScale = blurFocus.transform.localScale;
         for (int i = 0; i < queueNotify.Count; i++)
         {
-            var x = queueNotify[i];
-            x._mother = this;
+            var notify = queueNotify[i];
+            notify._mother = this;
         }
 
         canTakeActionNotify += FireTutorial;
@@ -100,8 +100,8 @@ public class TutorialManager : MonoBehaviour
         {
             for (int i = 0; i < queueNotify.Count; i++)
             {
-                var x = queueNotify[i];
-                x.ForceEventOn();
+                var notify = queueNotify[i];
+                notify.ForceEventOn();
             }
         }
         ZUIManager.Instance.EscIsBack = true;
@@ -155,8 +155,8 @@ public class TutorialManager : MonoBehaviour
         if (currentNotify < sizeNoti - 1)
         {
             currentNotify++;
-            var x = queueNotify[currentNotify];
-            x.TakeAction();
+            var notify = queueNotify[currentNotify];
+            notify.TakeAction();
         }
         else
         {
