@@ -12,9 +12,9 @@ public class TxtScore : MonoBehaviour {
         txtHighScore.text = "HI-SCORE: " + OnlineCache.Score;
         // The high-score label follows the live score only while it beats the stored best; the
         // stored value itself is not changed here.
-        SgkSingleton<LevelManagerCore>.Instance.OnScoreChange += (x) =>
+        SgkSingleton<LevelManagerCore>.Instance.OnScoreChange += (score) =>
         {
-		txtScore.text ="SCORE: "+ x;
+		txtScore.text ="SCORE: "+ score;
         if(OnlineCache.Score < LevelManagerCore.Score)
         {
             txtHighScore.text = "HI-SCORE: " + LevelManagerCore.Score;
