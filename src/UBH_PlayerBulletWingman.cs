@@ -21,24 +21,24 @@ public class UBH_PlayerBulletWingman : SgkBullet
         }
         else
         {
-            UpgradePlayer UpWingMan = new UpgradePlayer(UpgradeKind.Wingman);
-            float AirCraftWingManDmg = AirCraftInfoSheet.Get(0).damageWingman;
-            float AirCraftChoosingWingmanDmg = AirCraftInfoSheet.Get((int)AirCraftHandler.GetChoosingAirCraftOnGamePlay()).damageWingman;
-            power = (UpgradeWingManSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.Wingman)).bulletNumber) * AirCraftChoosingWingmanDmg / AirCraftWingManDmg;
-            int nameplane = (int)AirCraftHandler.GetChoosingAirCraftOnGamePlay();
-            LoadSprite(nameplane);
+            UpgradePlayer upgradeWingman = new UpgradePlayer(UpgradeKind.Wingman);
+            float baseWingmanDamage = AirCraftInfoSheet.Get(0).damageWingman;
+            float chosenWingmanDamage = AirCraftInfoSheet.Get((int)AirCraftHandler.GetChoosingAirCraftOnGamePlay()).damageWingman;
+            power = (UpgradeWingManSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.Wingman)).bulletNumber) * chosenWingmanDamage / baseWingmanDamage;
+            int planeIndex = (int)AirCraftHandler.GetChoosingAirCraftOnGamePlay();
+            LoadSprite(planeIndex);
         }
         thisTrans = transform;
     }
-    private void LoadSprite(int st)
+    private void LoadSprite(int planeIndex)
     {
         // The list order sets the mapping from plane index to sprite array: 0 to F4F, 1 to F6F, 2
         // to basic, 3 to F100, 4 to XP55.
         spriteBulletLists = new List<Sprite[]> { spriteBulletF4F, spriteBulletF6F, spriteBulletBasic, spriteBulletF100, spriteBulletXP55 };
-        UpgradePlayer UpWingMan = new UpgradePlayer(UpgradeKind.Wingman);
-        int level = UpWingMan.upgradePlayerIndex.rank;
+        UpgradePlayer upgradeWingman = new UpgradePlayer(UpgradeKind.Wingman);
+        int level = upgradeWingman.upgradePlayerIndex.rank;
         // The plane index and the rank must both lie inside the arrays, or indexing throws.
-        GetComponent<SpriteRenderer>().sprite = spriteBulletLists[st][level];
+        GetComponent<SpriteRenderer>().sprite = spriteBulletLists[planeIndex][level];
     }
     protected override void OnTriggerEnter2D(Collider2D c)
     {
