@@ -40,18 +40,18 @@ public class UILocalRanking : MonoBehaviour
         ChooseTypeRanking(0);
     }
 
-    public void ChooseTypeRanking(int st)
+    public void ChooseTypeRanking(int tabIndex)
     {
         // The spinner is shown and the old content hidden until ShowContentLeaderboard turns it
-        // back on; an st outside 0 to 2 sends no request.
+        // back on; a tabIndex outside 0 to 2 sends no request.
         SgkSingleton<ShowRankingEndLess>.Instance.LoadingRankingLocal.SetActive(true);
         for (int i = 0; i < Light.Length; i++)
         {
-            Light[i].SetActive(i == st);
+            Light[i].SetActive(i == tabIndex);
         }
         SgkSingleton<ShowRankingEndLess>.Instance.contentLocal.SetActive(false);
 
-        switch (st)
+        switch (tabIndex)
         {
             case 0:
                 {
