@@ -117,9 +117,9 @@ public class UIManager : SgkSingleton<UIManager>
                     // Each part is truncated separately. For example, ratio 12.5 at level 3 gives
                     // 37.5, which becomes 37; with a start fuel of 100, max HP is 137.
                     float ratioFuel = UpgradeFuelSheet.Get(UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.Fuel)).ratioplus * UpgradePlayer.GetLevelOfUpgrade(UpgradeKind.Fuel);
-                    float startBlood = AirCraftInfoSheet.Get((int)thisKind).startFuel;
+                    float startFuel = AirCraftInfoSheet.Get((int)thisKind).startFuel;
                     EndGameUI.playerHp = QuickAccess.Player.Health.CurrentHP;
-                    EndGameUI.playerMaxHp = (int)ratioFuel + (int)startBlood;
+                    EndGameUI.playerMaxHp = (int)ratioFuel + (int)startFuel;
                 }
 
                 EndGameUI.playerStar = QuickAccess.Player.State.Star;
@@ -322,16 +322,16 @@ public class UIManager : SgkSingleton<UIManager>
         });
     }
 
-    IEnumerator CoroutineCountDown(int firstTime)
+    IEnumerator CoroutineCountDown(int secondsLeft)
     {
-        textThemMang.text = firstTime.ToString();
+        textThemMang.text = secondsLeft.ToString();
 
-        while (firstTime > 0)
+        while (secondsLeft > 0)
         {
             // Real time, because timeScale is 0 here.
             yield return new WaitForSecondsRealtime(1);
-            firstTime--;
-            textThemMang.text = firstTime.ToString();
+            secondsLeft--;
+            textThemMang.text = secondsLeft.ToString();
         }
 
         // When the countdown runs out, the offer is treated as declined.
