@@ -227,7 +227,7 @@ public class UiIAPHandler : MonoBehaviour
         // Flips left before reaching the end in the current direction. With 4 pages at page 1
         // moving right that is 4 - 1 - 1 = 2. At either end the direction is forced inward first,
         // so the count is at least 1.
-        int timeLoop = _dirLeft2Right ? _maxPage - _currentPage - 1 : _currentPage;
+        int flipCount = _dirLeft2Right ? _maxPage - _currentPage - 1 : _currentPage;
         // The first flip waits timeWaitChangePage. Each later one waits timeFlipPage +
         // timeWaitChangePage, e.g. 0.5 + 5 = 5.5 s.
         _disposable = this.Delay(timeWaitChangePage, () =>
@@ -265,7 +265,7 @@ public class UiIAPHandler : MonoBehaviour
                 {
                     DOTween.Kill(seq, false);
                 }
-            }).AppendInterval(timeFlipPage + timeWaitChangePage).SetLoops(timeLoop, LoopType.Restart).OnComplete(() =>
+            }).AppendInterval(timeFlipPage + timeWaitChangePage).SetLoops(flipCount, LoopType.Restart).OnComplete(() =>
             {
                 // At the end of a run the direction reverses and a new cycle is scheduled, so
                 // pages sweep back and forth.
@@ -346,13 +346,13 @@ public class UiIAPHandler : MonoBehaviour
         }).Play();
     }
 
-    private void TransformNotesAction(bool setX)
+    private void TransformNotesAction(bool interactable)
     {
-        previousBtn.interactable = setX;
-        nextBtn.interactable = setX;
+        previousBtn.interactable = interactable;
+        nextBtn.interactable = interactable;
         for (int i = 0; i < actionButtons.Length; i++)
         {
-            actionButtons[i].interactable = setX;
+            actionButtons[i].interactable = interactable;
         }
     }
 
@@ -471,8 +471,8 @@ public class UiIAPHandler : MonoBehaviour
             }
         }
         PageIndex = indexPage;
-        Paper pagex = papers[PageIndex];
-        var newIapUnit = pagex.Front.GetComponent<IAPUnit>();
+        Paper salePaper = papers[PageIndex];
+        var newIapUnit = salePaper.Front.GetComponent<IAPUnit>();
         if (newIapUnit)
         {
             newIapUnit.ActiveSale();
