@@ -42,9 +42,9 @@ public class WaveCacheManager : SerializedMonoBehaviour
 
             GOContainer container = this.difficultyToGOContainer[level];
 
-            int x = UnityEngine.Random.Range(0, container.gos.Length);
+            int prefabIndex = UnityEngine.Random.Range(0, container.gos.Length);
 
-            GameObject manager = GameObject.Instantiate(container.gos[x], Vector3.zero, Quaternion.identity);
+            GameObject manager = GameObject.Instantiate(container.gos[prefabIndex], Vector3.zero, Quaternion.identity);
 
             manager.transform.parent = this.levelManager.transform;
         }
@@ -60,8 +60,8 @@ public class WaveCacheManager : SerializedMonoBehaviour
         this.curZigZagIndex %=zigZags.Length;
         int level = Int32.Parse(zigZags[curZigZagIndex].zigzag.Split(',')[curZigZagOffset]);
         GOContainer container = this.difficultyToGOContainer[level];
-        int x = UnityEngine.Random.Range(0, container.gos.Length);
-        GameObject manager = GameObject.Instantiate(container.gos[x], Vector3.zero, Quaternion.identity);
+        int prefabIndex = UnityEngine.Random.Range(0, container.gos.Length);
+        GameObject manager = GameObject.Instantiate(container.gos[prefabIndex], Vector3.zero, Quaternion.identity);
         AddWave(manager);
 
         WaveManager waveManager = manager.GetComponent<WaveManager>();
@@ -90,8 +90,8 @@ public class WaveCacheManager : SerializedMonoBehaviour
 
     public void AddWave(GameObject go)
     { 
-        WaveManager mWaveManager = go.GetComponent<WaveManager>();
-        this.levelManager.AddWave(mWaveManager);
+        WaveManager waveManager = go.GetComponent<WaveManager>();
+        this.levelManager.AddWave(waveManager);
 
         this.sumWave++;
         this.curZigZagOffset++;
@@ -113,17 +113,17 @@ public class WaveCacheManager : SerializedMonoBehaviour
 
     private float GetCurCoeff()
     {
-         int K = 0;
-        for (int T = 0; T < this.sumWave && K < this.zigZags.Length; K++)
+         int zigZagCount = 0;
+        for (int waveCount = 0; waveCount < this.sumWave && zigZagCount < this.zigZags.Length; zigZagCount++)
         {
-            T += this.zigZags[K].zigzag.Split(',').Length;
+            waveCount += this.zigZags[zigZagCount].zigzag.Split(',').Length;
         }
-        if (K >= zigZags.Length)
+        if (zigZagCount >= zigZags.Length)
         {
-            K = zigZags.Length;
+            zigZagCount = zigZags.Length;
         }
-        Debug.Log("K: " + K);
-        return this.zigZags[K - 1].coeff;
+        Debug.Log("K: " + zigZagCount);
+        return this.zigZags[zigZagCount - 1].coeff;
     }
 }
 
