@@ -47,8 +47,7 @@ public class CreateLines : MonoBehaviour
             GameObject line = new GameObject("Line_" + i.ToString("00"));
             Vector3 startPos = GetNewPosition(positionOfMap[i].position, positionOfMap[i + 1].position, distanceFromCenterOfMap, false);
             Vector3 endPos = GetNewPosition(positionOfMap[i + 1].position, positionOfMap[i].position, distanceFromCenterOfMap, true);
-            // The segment's GameObject is passed but unused inside; the dots go under the parent
-            // field.
+            // The dots go under the segment's GameObject: the parameter hides the parent field.
             LerpByDistance(startPos, endPos, line.transform);
            
         }

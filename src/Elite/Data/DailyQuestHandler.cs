@@ -100,8 +100,7 @@ namespace Elite.Data
             // CheckData waits one frame so the sheet data is ready before names and targets are
             // overwritten.
             StartCoroutine(CheckData());
-            // Checks for claimable quests when a scene whose name contains "Menu" becomes active;
-            // CheckClaimableOnMenuScene does not save.
+            // Checks for claimable quests when a scene whose name contains "Menu" becomes active.
             SceneManager.activeSceneChanged += CheckClaimableOnMenuScene;
         }
 
